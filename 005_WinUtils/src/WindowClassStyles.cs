@@ -1,0 +1,7 @@
+namespace WinUtils
+{
+    public class WindowClassStyles
+    {
+        public const int CS_DBLCLKS = 0x0008;
+    }
+}

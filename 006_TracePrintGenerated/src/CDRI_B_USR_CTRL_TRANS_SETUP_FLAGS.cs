@@ -1,0 +1,19 @@
+namespace TracePrintGenerated
+{
+	[System.Flags]
+	public enum CDRI_B_USR_CTRL_TRANS_SETUP_FLAGS : int
+	{
+		FREE_ON_EXIT = 2048,
+		ACTIVATE_FIX1 = 1024,
+		EXPLICIT_HL_ATTACH = 512,
+		KEEP_OPEN_ON_RUN_ERROR = 256,
+		CHILD = 128,
+		CROSS_CONNECT = 64,
+		FOREIGN_XFER = 32,
+		CONNECT_PEER_CHANNEL = 16,
+		STATIC_ADDR = 8,
+		STATIC_CONFIG = 4,
+		ACTIVATE = 2,
+		ENABLE = 1,
+	}
+}

@@ -1,0 +1,15 @@
+namespace TracePrintGenerated {
+
+public enum CDRI_E_ADDR_TYPE {
+	UNKNOWN,
+	STRING,
+	UUID,
+	SW_CHANNEL,
+	FS_LOG_STORAGE,
+	FS_PHY_STORAGE,
+	PS_PHYS_ADDR,
+	PS_VIRT_ADDR,
+	MAX
+}
+
+}

@@ -1,0 +1,9 @@
+namespace TracePrintGenerated
+{
+	public enum CDRI_E_MEDIA_TYPE : int
+	{
+		VIDEO = 1,
+		AUDIO = 0,
+		MAX = 2,
+	}
+}

@@ -1,0 +1,8 @@
+namespace TracePrintGenerated
+{
+	[System.Flags]
+	public enum CDRI_E_PVD_FLAGS : int
+	{
+		READY = 1,
+	}
+}

@@ -1,0 +1,15 @@
+namespace TracePrintGenerated {
+
+public enum CDRI3_E_MEDIA_PBX_XCON_OP {
+	CONNECT,
+	DISCONNECT,
+	MUTE_RX,
+	MUTE_TX,
+	UNMUTE_RX,
+	UNMUTE_TX,
+	SET_PROGRESS_WINDOW,
+	DELETE_CONFERENCE,
+	MAX
+}
+
+}

@@ -1,0 +1,14 @@
+namespace TracePrintGenerated {
+
+public enum COFF_CDRI_E_STATE {
+	IDLE,
+	HEADER,
+	OPTIONAL_HEADER,
+	STRING_TABLE_SIZE,
+	STRING_TABLE,
+	SECTION_HEADER,
+	SECTION_DATA,
+	MAX
+}
+
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated {
+
+public enum CP_E_CALL_LEG_TYPE {
+	USER,
+	STATION,
+	CR,
+	MAX
+}
+
+}

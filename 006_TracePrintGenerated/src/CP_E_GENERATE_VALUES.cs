@@ -1,0 +1,10 @@
+namespace TracePrintGenerated {
+
+public enum CP_E_GENERATE_VALUES {
+	NO,
+	YES,
+	COND,
+	MAX
+}
+
+}

@@ -1,0 +1,12 @@
+namespace TracePrintGenerated {
+
+public enum CP_E_SCREENING_IND {
+	DEFAULT,
+	USER_NOT_SCREENED,
+	USER_VERIFIED_AND_PASSED,
+	USER_VERIFIED_AND_FAILED,
+	NETWORK,
+	MAX
+}
+
+}

@@ -1,0 +1,22 @@
+namespace TracePrintGenerated {
+
+public enum CTI_E_OBJECT_TYPE {
+	STATION,
+	CALL_ID,
+	PORT,
+	MSG,
+	ALL,
+	GLOBAL,
+	PROFILE,
+	SERVICE,
+	USER,
+	PARK,
+	TERMINAL,
+	ACD_GROUP,
+	CONTACT_CENTER,
+	BINDING,
+	DRANEVIO_CALL_INFO,
+	MAX
+}
+
+}

@@ -1,0 +1,23 @@
+namespace TracePrintGenerated {
+
+public enum DB_E_COL_FORMAT {
+	DEFAULT,
+	UNSIGNED,
+	BOOL,
+	BIN,
+	HEX,
+	ENUM,
+	BITFIELD,
+	DATE,
+	TIME,
+	TIME_MSEC,
+	TIME_USEC,
+	DATETIME,
+	DATETIME_MSEC,
+	DATETIME_USEC,
+	IP_ADDR,
+	MAC_ADDR,
+	MAX
+}
+
+}

@@ -1,0 +1,20 @@
+namespace TracePrintGenerated {
+
+public enum DB_E_COL_TYPE {
+	RECORDS,
+	INTEGER,
+	REAL,
+	CHAR,
+	UUID,
+	DATETIME,
+	TIMESTAMP,
+	PCHAR,
+	IMAGE,
+	SUBVIEW,
+	DIRTY,
+	GROUP_BEGIN,
+	GROUP_END,
+	MAX
+}
+
+}

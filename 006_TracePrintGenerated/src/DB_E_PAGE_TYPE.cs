@@ -1,0 +1,10 @@
+namespace TracePrintGenerated {
+
+public enum DB_E_PAGE_TYPE {
+	EMPTY,
+	VERSION,
+	RECORDS,
+	MAX
+}
+
+}

@@ -1,0 +1,9 @@
+namespace TracePrintGenerated {
+
+public enum DB_E_RELATION_TYPE {
+	SIMPLE,
+	PARAM,
+	MAX
+}
+
+}

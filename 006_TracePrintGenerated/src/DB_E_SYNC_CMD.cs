@@ -1,0 +1,10 @@
+namespace TracePrintGenerated {
+
+public enum DB_E_SYNC_CMD {
+	INSERT,
+	UPDATE,
+	DELETE,
+	MAX
+}
+
+}

@@ -1,0 +1,39 @@
+namespace TracePrintGenerated {
+
+[System.Flags]
+public enum DB_T_EVENT {
+	INSERT					=	1,
+	UPDATE					=	2,
+	DELETE					=	4,
+	ROW_INSERT				=	8,
+	ROW_UPDATE				=	16,
+	ROW_DELETE				=	32,
+	FK_RELEASE_REQUEST	=	64,
+	SPARE_7					=	128,
+	SPARE_8					=	256,
+	SPARE_9					=	512,
+	SPARE_10				=	1024,
+	SPARE_11				=	2048,
+	SPARE_12				=	4096,
+	SPARE_13				=	8192,
+	SPARE_14				=	16384,
+	SPARE_15				=	32768,
+	SPARE_16				=	65536,
+	SPARE_17				=	131072,
+	SPARE_18				=	262144,
+	SPARE_19				=	524288,
+	SPARE_20				=	1048576,
+	SPARE_21				=	2097152,
+	SPARE_22				=	4194304,
+	SPARE_23				=	8388608,
+	SPARE_24				=	16777216,
+	SPARE_25				=	33554432,
+	SPARE_26				=	67108864,
+	SPARE_27				=	134217728,
+	SPARE_28				=	268435456,
+	SPARE_29				=	536870912,
+	SPARE_30				=	1073741824,
+	SPARE_31				=	-2147483648
+}
+
+}

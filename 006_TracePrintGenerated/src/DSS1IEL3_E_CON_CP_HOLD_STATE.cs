@@ -1,0 +1,12 @@
+namespace TracePrintGenerated {
+
+public enum DSS1IEL3_E_CON_CP_HOLD_STATE {
+	IDLE,
+	HOLD_IND_WAIT_CHAN,
+	RETRIEVE_IND_WAIT_CHAN,
+	HOLD_REQ_WAIT_CHAN,
+	RETRIEVE_REQ_WAIT_CHAN,
+	MAX
+}
+
+}

@@ -1,0 +1,9 @@
+namespace TracePrintGenerated {
+
+public enum DSS1IEL3_E_Q931_STATE_TYPE {
+	CALL,
+	HOLD,
+	MAX
+}
+
+}

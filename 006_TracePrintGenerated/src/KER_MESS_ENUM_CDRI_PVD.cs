@@ -1,0 +1,24 @@
+namespace TracePrintGenerated
+{
+	public enum KER_MESS_ENUM_CDRI_PVD : int
+	{
+		CLOSE_REQ = 1,
+		RX_DATA_RESP = 16,
+		TX_DATA_REQ = 15,
+		TX_FLUSH_REQ = 14,
+		CONTROL_REQ = 13,
+		DEACTIVATE_REQ = 12,
+		ACTIVATE_REQ = 11,
+		CHILD_OPEN_RESP = 10,
+		CHILD_OPEN_REQ = 9,
+		SET_STATE_REQ = 8,
+		LL_DETACH_REQ = 7,
+		LL_ATTACH_REQ = 6,
+		ACTIVITY_CONF = 5,
+		ACTIVITY_REQ = 4,
+		DISABLE_REQ = 3,
+		ENABLE_REQ = 2,
+		OPEN_REQ = 0,
+		MAX = 17,
+	}
+}

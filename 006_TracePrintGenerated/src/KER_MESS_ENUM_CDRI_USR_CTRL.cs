@@ -1,0 +1,23 @@
+namespace TracePrintGenerated
+{
+	public enum KER_MESS_ENUM_CDRI_USR_CTRL : int
+	{
+		ERROR_IND = 4,
+		TX_ERROR_IND = 15,
+		RX_ERROR_IND = 14,
+		RX_EMPTY_IND = 13,
+		LL_DETACH_IND = 12,
+		LL_ATTACH_IND = 11,
+		LL_ATTACH_CONF = 10,
+		CHILD_OPEN_IND = 9,
+		CHILD_OPEN_CONF = 8,
+		CONTROL_IND = 7,
+		DEACTIVATE_IND = 6,
+		ACTIVATE_IND = 5,
+		DISABLE_CONF = 3,
+		ENABLE_CONF = 2,
+		CLOSE_CONF = 1,
+		OPEN_CONF = 0,
+		MAX = 16,
+	}
+}

@@ -1,0 +1,19 @@
+namespace TracePrintGenerated
+{
+    public enum KER_MESS_ENUM_DB_STORAGE
+    {
+        DB_STORAGE_GET_DESCR_REQ,
+        DB_STORAGE_GET_DESCR_CONF,
+        DB_STORAGE_GET_MAP_REQ,
+        DB_STORAGE_GET_MAP_CONF,
+        DB_STORAGE_READ_REQ,
+        DB_STORAGE_READ_CONF,
+        DB_STORAGE_WRITE_REQ,
+        DB_STORAGE_WRITE_CONF,
+        DB_STORAGE_COMMIT_REQ,
+        DB_STORAGE_COMMIT_CONF,
+        DB_STORAGE_BACKUP_REQ,
+        DB_STORAGE_BACKUP_CONF,
+        MAX
+    }
+}

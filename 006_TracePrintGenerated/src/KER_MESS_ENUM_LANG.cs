@@ -1,0 +1,28 @@
+namespace TracePrintGenerated {
+    public enum KER_MESS_ENUM_LANG {
+        LANG_REGISTER_REQ = 0, 
+        LANG_REGISTER_CONF = 1, 
+        LANG_ADD_LANG_IND = 2, 
+        LANG_REMOVE_LANG_IND = 3, 
+        LANG_REMOVE_LANG_RESP = 4, 
+        LANG_INIT_DONE_IND = 5, 
+        LANG_REGISTER_FILES_REQ = 6, 
+        LANG_CLOSE_FILES_REQ = 7, 
+        LANG_CLOSE_FILES_CONF = 8, 
+        LANG_CLIENT_REGISTER_REQ = 9, 
+        LANG_CLIENT_LANG_ADD_IND = 10, 
+        LANG_CLIENT_LANG_REMOVE_IND = 11, 
+        LANG_CLIENT_GETMEM_REQ = 12, 
+        LANG_CLIENT_GETMEM_CONF = 13, 
+        LANG_CLIENT_INIT_DONE_IND = 14, 
+        LANG_WRITE_LANGUAGE_REQ = 15, 
+        LANG_GETUNINST_INFO_REQ = 16, 
+        LANG_GETUNINST_INFO_CONF = 17, 
+        LANG_REMOVE_PCKG_REQ = 18, 
+        LANG_INSTALL_REQ = 19, 
+        LANG_INSTALL_CONF = 20, 
+        LANG_UNINSTALL_REQ = 21, 
+        LANG_UNINSTALL_CONF = 22, 
+        MAX = 23
+    }
+}

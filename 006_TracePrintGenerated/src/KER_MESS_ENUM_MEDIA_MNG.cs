@@ -1,0 +1,13 @@
+namespace TracePrintGenerated {
+    public enum KER_MESS_ENUM_MEDIA_MNG {
+        AUDIO_GET_SYSTEM_SETTING_REQ = 0, 
+        AUDIO_GET_SYSTEM_SETTING_CONF = 1, 
+        AUDIO_GET_ENDPOINTS_REQ = 2, 
+        AUDIO_GET_ENDPOINTS_CONF = 3, 
+        AUDIO_SET_DEFAULT_ENDPOINTS_IND = 4, 
+        AUDIO_SET_ENDPOINT_CONTROL_VALUE_REQ = 5, 
+        AUDIO_SET_ENDPOINT_CONTROL_VALUE_IND = 6, 
+        AUDIO_SET_ENDPOINT_REQ = 7, 
+        MAX = 8
+    }
+}

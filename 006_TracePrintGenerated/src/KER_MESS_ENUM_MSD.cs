@@ -1,0 +1,25 @@
+namespace TracePrintGenerated {
+    public enum KER_MESS_ENUM_MSD {
+        MSD_MSG_SET_AS_READ_REQ = 0, 
+        MSD_MSG_SET_AS_READ_CONF = 1, 
+        MSD_MSG_DELETE_REQ = 2, 
+        MSD_MSG_DELETE_CONF = 3, 
+        MSD_MSG_GET_REQ = 4, 
+        MSD_MSG_GET_CONF = 5, 
+        MSD_MSG_DELETE_ALL_REQ = 6, 
+        MSD_MSG_DELETE_ALL_CONF = 7, 
+        MSD_MSG_DELETE_READ_REQ = 8, 
+        MSD_MSG_DELETE_READ_CONF = 9, 
+        MSD_MSG_DELETE_UNREAD_REQ = 10, 
+        MSD_MSG_DELETE_UNREAD_CONF = 11, 
+        MSD_GET_USER_PROPERTIES_REQ = 12, 
+        MSD_GET_USER_PROPERTIES_CONF = 13, 
+        MSD_GET_PORT_PROPERTIES_REQ = 14, 
+        MSD_GET_PORT_PROPERTIES_CONF = 15, 
+        MSD_STORE_MESSAGE_REQ = 16, 
+        MSD_STORE_MESSAGE_CONF = 17, 
+        MSD_MSG_NOTIFICATION_REQ = 18, 
+        MSD_MSG_NOTIFICATION_IND = 19, 
+        MAX = 20
+    }
+}

@@ -1,0 +1,19 @@
+namespace TracePrintGenerated
+{
+  public enum KER_MESS_ENUM_SIP_PRIVATE 
+  {
+    TRAN_RESEND = 0,
+    TRAN_NETWORK_ERROR,
+    TRAN_RELEASE,
+    SOCKET_KEEP_ALIVE,
+    SOCKET_RX_QUEUE_EVENT,
+    REFRESH_REGISTRATION,
+    KEEP_ALIVE,
+    SUBSCR_EXPIRED,
+    STUN_EXPIRED,
+    STUN_REFRESH,
+    STUN_RESEND,
+    
+    MAX
+ };
+}

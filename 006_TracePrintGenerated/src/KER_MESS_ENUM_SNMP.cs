@@ -1,0 +1,24 @@
+namespace TracePrintGenerated
+{
+  public enum KER_MESS_ENUM_SNMP
+  {
+    DB_INIT_REQ = 0,
+    DB_INIT_CONF,
+
+    TRANSPORT_TARGET_INFO_IND,
+    TRANSPORT_TARGET_DELETE_IND,
+
+    USER_CHANGE_IND,
+
+    NOTIFY_WALK_REQ,
+    NOTIFY_WALK_CONF,
+
+    PDU_AUTHORIZE_REQ,
+    PDU_AUTHORIZE_CONF,
+    PDU_ACCESS_REQ,
+    PDU_ACCESS_CONF,
+    PDU_TIMER_IND,
+
+    MAX
+  };
+}

@@ -1,0 +1,20 @@
+namespace TracePrintGenerated
+{
+	public enum KER_MESS_ENUM_ZENVOFEN_SD_SYNC : int
+	{
+		MAX = 13,
+		MSG_TIMER = 12,
+		MSG_SCHED_TRIGGER_IND = 11,
+		MSG_PROGRESS_IND = 10,
+		MSG_SYNC_DONE = 9,
+		MSG_PAUSE_IND = 8,
+		MSG_PLAYLIST_IND = 7,
+		MSG_ACTION_IND = 6,
+		MSG_SYNC_WAIT_IND = 5,
+		MSG_SYNC_REQ = 4,
+		MSG_SPKADD_RESP = 3,
+		MSG_SPKADD_REQ = 2,
+		MSG_CHANGE_IND = 1,
+		MSG_CHANGE_REQ = 0,
+	}
+}

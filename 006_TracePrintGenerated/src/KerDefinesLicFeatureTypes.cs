@@ -1,0 +1,34 @@
+namespace TracePrintGenerated
+{
+	public enum KerDefinesLicFeatureTypes
+	{
+		COLL_NM_EVENT_REPORT = 0,
+		TRIAL = 1,
+		SW_CHANNEL = 2,
+		SW_CONF_SUBSCRIBERS = 3,
+		SURF_CHANNEL = 4,
+		SS_MODEM = 5,
+		VM_USER = 6,
+		SS_CONF_ROOMS = 7,
+		CALLREC = 8,
+		ADVANCED_ROUTING = 9,
+		SS_CONF_ROOMS_NSSW = 10,
+		CALLREC_NSSW = 11,
+		ME_USER = 13,
+		CB_USER = 14,
+		ACD_GROUP = 15,
+		ASSIST_CTI = 16,
+		ASSIST_INTERNAL = 17,
+		ASSIST_EXTERNAL = 18,
+		ASSIST_HOTEL = 19,
+		PS_PORT = 20,
+		PS_CHANNEL = 21,
+		GSM_1ST_SIM_LOCK = 22,
+		GSM_1ST_NET_LOCK = 23,
+		GSM_CLR_LOCKS = 24,
+		GSM_LOCK_MNG = 25,
+		SIP_TERMINAL = 26,
+		ZENVOFEN_CNT = 27,
+		MAX = 28,
+	}
+}

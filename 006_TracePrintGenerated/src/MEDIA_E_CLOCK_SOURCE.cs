@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+    public enum MEDIA_E_CLOCK_SOURCE : int
+    {
+        UNKNOWN,
+        SYSTEMTICK,
+        REALTIME,
+        MAX
+    }
+}

@@ -1,0 +1,21 @@
+namespace TracePrintGenerated
+{
+	public enum MEDIA_E_CODEC_MP3_BITRATE : int
+	{
+		BITRATE_384 = 13,
+		BITRATE_320 = 12,
+		BITRATE_256 = 11,
+		BITRATE_224 = 10,
+		BITRATE_192 = 9,
+		BITRATE_160 = 8,
+		BITRATE_128 = 7,
+		BITRATE_112 = 6,
+		BITRATE_96 = 5,
+		BITRATE_80 = 4,
+		BITRATE_64 = 3,
+		BITRATE_56 = 2,
+		BITRATE_48 = 1,
+		BITRATE_32 = 0,
+		MAX = 14,
+	}
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+    public enum MEDIA_E_SOURCE_GENRE : int
+    {
+        UNKNOWN,
+        ROCK,
+        JAZZ,
+        MAX
+    }
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+    public enum MEDIA_E_SOURCE_PROTOCOL : int
+    {
+        HTTP,
+        RTSP,
+        MMS,
+        MAX
+    }
+}

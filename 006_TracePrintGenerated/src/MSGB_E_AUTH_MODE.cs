@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+	public enum MSGB_E_AUTH_MODE
+	{
+		NONE,
+		DIGEST,
+		SECSRV,
+		MAX
+	}
+}

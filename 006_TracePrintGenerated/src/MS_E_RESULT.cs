@@ -1,0 +1,16 @@
+namespace TracePrintGenerated
+{
+	public enum MS_E_RESULT
+	{
+		SENDED,
+		USER_CANCELED,
+		TRY_AGAIN_LATER,
+		DESTINATION_INVALID,
+		DISABLED,
+		PROCEEDING,
+		TRY,
+		POSTPONED,
+		DESTINATION_UNKNOWN,
+		MAX
+	}
+}

@@ -1,0 +1,11 @@
+namespace TracePrintGenerated
+{
+	public enum MS_E_SME
+	{
+		DEFAULT,
+		BY_SETTINGS,
+		ALLWAYS,
+		NEVER,
+		MAX
+	}
+}

@@ -1,0 +1,12 @@
+namespace TracePrintGenerated
+{
+	public enum NET_E_INTERFACE_BIND_TYPE
+	{
+		UNKNOWN,
+		NET_SMTP_SERVER,
+		NET_SMTP_ACCOUNT,
+		NET_DHCP_SUBNET,
+		SIP_USER_AGENTS,
+		MAX
+	}
+}

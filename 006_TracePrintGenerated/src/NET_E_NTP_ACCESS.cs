@@ -1,0 +1,9 @@
+namespace TracePrintGenerated
+{
+	public enum NET_E_NTP_ACCESS
+	{
+		UDP,
+		MSGB,
+		MAX
+	}
+}

@@ -1,0 +1,9 @@
+namespace TracePrintGenerated
+{
+	public enum NET_E_SCANNER_MSG_CLASS
+	{
+		REQUEST,
+		RESPONSE,
+		MAX
+	}
+}

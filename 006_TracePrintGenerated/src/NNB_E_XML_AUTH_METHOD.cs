@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+	public enum NNB_E_XML_AUTH_METHOD
+	{
+		OS,
+		LOGON,
+		SASL,
+		MAX
+	}
+}

@@ -1,0 +1,11 @@
+namespace TracePrintGenerated
+{
+	public enum NNB_E_XML_ERROR_AUTH
+	{
+		OUT_OF_ORDER,
+		METHOD_UNSPECIFIED,
+		MECHANISM_UNSPECIFIED,
+		MISSING_CREDENTIALS,
+		MAX
+	}
+}

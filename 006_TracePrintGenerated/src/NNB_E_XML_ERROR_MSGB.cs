@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+	public enum NNB_E_XML_ERROR_MSGB
+	{
+		ERROR,
+		DISCONNECTED,
+		UNREADY,
+		MAX
+	}
+}

@@ -1,0 +1,38 @@
+namespace TracePrintGenerated
+{
+    public enum SP_E_KEY
+    {
+        NONE,
+        HOOK_ON,
+        HOOK_OFF,
+        N0,
+        N1,
+        N2,
+        N3,
+        N4,
+        N5,
+        N6,
+        N7,
+        N8,
+        N9,
+        STAR,
+        CROSS,
+        LEFT,
+        RIGHT,
+        ENTER,
+        PLUS,
+        MINUS,
+        BACK,
+        FLASH,
+        LONG_BACK,
+        MSG,
+        MENU,
+        HANDSFREE,
+        CALL_LIST,
+        MUTE,
+        REDIAL,
+        DND,
+        USER,
+        MAX
+    }
+}

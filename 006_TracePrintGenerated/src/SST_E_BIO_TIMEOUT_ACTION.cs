@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+    public enum SST_E_BIO_TIMEOUT_ACTION
+    {
+        NONE,
+        CLEARING,
+        CALL,
+        MAX
+    }
+}

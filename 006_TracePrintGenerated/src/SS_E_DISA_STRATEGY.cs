@@ -1,0 +1,9 @@
+namespace TracePrintGenerated
+{
+    public enum SS_E_DISA_STRATEGY
+    {
+        IMMEDIATE,
+        ALERTING,
+        MAX
+    }
+}

@@ -1,0 +1,24 @@
+namespace TracePrintGenerated {
+public enum SS_E_VPS_STATE {
+    NULL,
+    CREATED,
+    FREED,
+    IN_WAIT_RESOURCES,
+    IN_ALERTING,
+    IN_CONNECTING,
+    IN_ACTIVE,
+    OUT_WAIT_START,
+    OUT_WAIT_CR,
+    OUT_INIT,
+    OUT_ROUTING,
+    OUT_PROCEEDING,
+    OUT_ALERTING,
+    OUT_ACTIVE_WAIT_INFO,
+    OUT_ACTIVE,
+    MSG_WAIT_RESOURCES,
+    MSG_ACTIVE,
+    WAIT_RESP,
+    CLEARING,
+    MAX
+    };
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+    public enum STELLARIS_LM3S_E_FLASH_STATE
+    {
+        IDLE,
+        ERASE,
+        WRITE,
+        MAX
+    }
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_AXIS_APP_STATUS
+	{
+		IDLE,
+		STOPPED,
+		RUNNING,
+		MAX
+	}
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_AXIS_COMMAND_STATE
+	{
+		IDLE,
+		RUN,
+		PROCESS,
+		MAX
+	}
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_AXIS_OBJECT_TYPE
+	{
+		UNKNOWN,
+		SITE,
+		DEST,
+		MAX
+	}
+}

@@ -1,0 +1,15 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_CAPT_STATE
+	{
+		IDLE,
+		ONLINE,
+		WAIT_OFFLINE,
+		PLAYING,
+		WAIT_SESSION,
+		WAIT_SESSION_STOP,
+		WAIT_PLAY_SESSION,
+		WAIT_PLAY_SESSION_STOP,
+		MAX
+	}
+}

@@ -1,0 +1,13 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_FW_AUDIO_RENDER_MODE
+	{
+		DISABLED,
+		FILE,
+		NET_SERVER_STREAM,
+		NET_SERVER_STREAM_LOOPBACK,
+		NET_RTP_STREAM,
+		NET_UDP_STREAM,
+		MAX
+	}
+}

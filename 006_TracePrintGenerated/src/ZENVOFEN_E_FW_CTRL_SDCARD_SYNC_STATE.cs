@@ -1,0 +1,20 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_FW_CTRL_SDCARD_SYNC_STATE
+	{
+		IDLE,
+		RUN,
+		STOP,
+		FORMAT,
+		SYNC_CHECK,
+		SYNC_BEGIN,
+		SYNC_END,
+		DIR_CHECK,
+		DIR_LOAD,
+		DIR_HASH,
+		FILE_CHECK,
+		FILE_LOAD,
+		FILE_HASH,
+		MAX
+	}
+}

@@ -1,0 +1,11 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_HW_DESC_VARIANT
+	{
+		UNKNOWN,
+		F,
+		R,
+		O,
+		MAX
+	}
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_KEY_EVENT
+	{
+		ON,
+		ON_HOLD,
+		OFF,
+		MAX
+	}
+}

@@ -1,0 +1,21 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_E_STATE_LED_STATE
+	{
+		UNKNOWN,
+		IDLE,
+		LOGGED,
+		SRVSTREAM,
+		RTPSTREAM,
+		SDSTREAM,
+		CAPTURE,
+		FW_DOWNLOAD,
+		FW_UPGRADE,
+		SDCARD_SCANNING,
+		SDCARD_OK,
+		SDCARD_ERROR,
+		MUTED,
+		BLINK,
+		MAX
+	}
+}

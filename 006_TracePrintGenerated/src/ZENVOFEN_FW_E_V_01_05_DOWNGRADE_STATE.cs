@@ -1,0 +1,13 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_FW_E_V_01_05_DOWNGRADE_STATE
+	{
+		FORMAT_QUERY,
+		READ_FILE_HEAD,
+		READ_BLOCK_HEAD_SIZE,
+		READ_BLOCK_HEAD,
+		READ_BLOCK_DATA,
+		READ_FILE_END,
+		MAX
+	}
+}

@@ -1,0 +1,11 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_FW_MNG_E_FILE_STATE
+	{
+		IDLE,
+		OPENED,
+		READ,
+		CLOSED,
+		MAX
+	}
+}

@@ -1,0 +1,10 @@
+namespace TracePrintGenerated
+{
+	public enum ZENVOFEN_FW_MNG_E_FILE_TYPE
+	{
+		BOOT,
+		APP,
+		V01_05_UPGRADE,
+		MAX
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Wrapper
+{
+	public class CdriFileInfo : CdriStorageInfo
+	{
+		public CdriFileInfo(CdriAddr addr, String name) : base(addr, name)
+		{
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Wrapper
+{
+  public class DbXmlOptimizeHint
+  {
+    public int m_Pos;
+    public int m_Count;
+  }
+}

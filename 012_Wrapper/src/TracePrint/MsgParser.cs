@@ -1,0 +1,6 @@
+using Wrapper.Trace;
+using CommonUtils;
+
+namespace Wrapper.TracePrint
+{
+}
