@@ -51,6 +51,11 @@ namespace CommonUtils
 
         protected const bool m_CreateNonExistKeys = true;
 
+        public const string HelpFileMask = "{0}.html";
+        public const string HixFileMask = "{0}Hix.xml";
+        public const string IniFileMask = "{0}.xml";
+        public const string LangsFileMask = "{0}Langs.xml";
+
         private string m_WorkingDirectory;
 
         public AppStorage(string appExeName, string versionFolder, string version,

@@ -1,0 +1,14 @@
+namespace CommonUtils
+{
+    public enum AppStorageType
+    {
+        AllUsers,
+        AllUsersVersion,
+        CurrentUser,
+        CurrentUserVersion,
+        ExeDir,
+        WorkingDir,
+        ExeFolder = ExeDir,
+        CommonData = AllUsers
+    }
+}
