@@ -1,5 +1,4 @@
-using CommonUtils.Numeric;
-using CommonUtils.Expressions.NumericExpresion;
+using static CommonUtils.Expressions.NumericExpresion;
 
 namespace CommonUtils.Expressions.Types
 {

@@ -1,5 +1,4 @@
 using System;
-using CommonUtils.Numeric;
 
 namespace CommonUtils.Expressions.Types
 {
