@@ -73,7 +73,7 @@ namespace CommonUtils
             DefaultDataStorageType = defaultDataStorage;
 
             m_Version = version;
-            m_WorkingDirectory = Directory.GetCurrentDirectory() + @"\";
+            m_WorkingDirectory = Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar;
         }
 
         public virtual string GetWrapperExternalPath()
@@ -164,54 +164,54 @@ namespace CommonUtils
         protected virtual string GetAllUserDataPath()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) +
-                "\\" + m_CompanyName + "\\" + m_ProductName + "\\" + m_AppName;
+                Path.DirectorySeparatorChar + m_CompanyName + Path.DirectorySeparatorChar + m_ProductName + Path.DirectorySeparatorChar + m_AppName;
         }
 
         protected virtual string GetUserDataPath()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
-                    "\\" + m_CompanyName + "\\" + m_ProductName + "\\" + m_AppName;
+                    Path.DirectorySeparatorChar + m_CompanyName + Path.DirectorySeparatorChar + m_ProductName + Path.DirectorySeparatorChar + m_AppName;
         }
 
         protected virtual string GetAllUserVersionDataPath()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) +
-                "\\" + m_CompanyName + "\\" + m_ProductName + "\\" + m_AppName + "\\" + m_VersionFolder;
+                Path.DirectorySeparatorChar + m_CompanyName + Path.DirectorySeparatorChar + m_ProductName + Path.DirectorySeparatorChar + m_AppName + Path.DirectorySeparatorChar + m_VersionFolder;
         }
 
         protected virtual string GetUserVersionDataPath()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.Personal) +
-                    "\\" + m_CompanyName + "\\" + m_ProductName + "\\" + m_AppName + "\\" + m_VersionFolder;
+                    Path.DirectorySeparatorChar + m_CompanyName + Path.DirectorySeparatorChar + m_ProductName + Path.DirectorySeparatorChar + m_AppName + Path.DirectorySeparatorChar + m_VersionFolder;
         }
 
         protected virtual string GetAllUserConfigPath()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) +
-                "\\" + m_CompanyName + "\\" + m_ProductName + "\\" + m_AppName;
+                Path.DirectorySeparatorChar + m_CompanyName + Path.DirectorySeparatorChar + m_ProductName + Path.DirectorySeparatorChar + m_AppName;
         }
 
         protected virtual string GetUserConfigPath()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
-                    "\\" + m_CompanyName + "\\" + m_ProductName + "\\" + m_AppName;
+                    Path.DirectorySeparatorChar + m_CompanyName + Path.DirectorySeparatorChar + m_ProductName + Path.DirectorySeparatorChar + m_AppName;
         }
 
         protected virtual string GetAllUserVersionConfigPath()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) +
-                "\\" + m_CompanyName + "\\" + m_ProductName + "\\" + m_AppName + "\\" + m_VersionFolder;
+                Path.DirectorySeparatorChar + m_CompanyName + Path.DirectorySeparatorChar + m_ProductName + Path.DirectorySeparatorChar + m_AppName + Path.DirectorySeparatorChar + m_VersionFolder;
         }
 
         protected virtual string GetUserVersionConfigPath()
         {
             return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) +
-                    "\\" + m_CompanyName + "\\" + m_ProductName + "\\" + m_AppName + "\\" + m_VersionFolder;
+                    Path.DirectorySeparatorChar + m_CompanyName + Path.DirectorySeparatorChar + m_ProductName + Path.DirectorySeparatorChar + m_AppName + Path.DirectorySeparatorChar + m_VersionFolder;
         }
 
         protected virtual string GetExePath()
         {
-            return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "\\";
+            return Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + Path.DirectorySeparatorChar;
         }
 
         protected virtual string GetWorkingDir()

@@ -83,7 +83,7 @@ namespace WinUtils
 
                     path = (config ? BuildConfigPath(id, currentUser, version, ref currentUser) :
                         BuildDataPath(id, currentUser, version, ref currentUser)) +
-                        @"\" + id;
+                        Path.DirectorySeparatorChar + id;
                 }
 
                 key.Close();
@@ -99,7 +99,7 @@ namespace WinUtils
 
                 path = (config ? BuildConfigPath(id, currentUser, version, ref currentUser) :
                     BuildDataPath(id, currentUser, version, ref currentUser)) +
-                    @"\" + id;
+                    Path.DirectorySeparatorChar + id;
             }
 
             return path;
