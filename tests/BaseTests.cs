@@ -130,6 +130,18 @@ namespace Tests
             Assert.EndsWith(dataEnd, storage.GetDataPath());
         }
 
+        [Theory]
+        [InlineData(new byte[] { 0, 0xFF, 0xFB, 0x90, 0x64 }, true)]
+        [InlineData(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0 }, false)]
+        public void Mp3_header_is_found_and_checked(byte[] data, bool valid)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, data);
+            Assert.True(Mp3HeaderParser.Parse(file, out Mp3Header header));
+            Assert.Equal(valid, header != null);
+            File.Delete(file);
+        }
+
         [Fact]
         public void Unique_program_runs_once_per_id()
         {
