@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using ExternalTrace;
-using WrapperMain;
 using Wrapper.Trace;
 using CommonUtils;
 

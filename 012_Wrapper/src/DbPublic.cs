@@ -160,6 +160,7 @@ namespace Wrapper
     [Flags]
     public enum WrapperComponent
     {
+        None = 0,
         Trace = 0x01,
         Db = 0x02,
         Cdri = 0x04,
@@ -168,7 +169,13 @@ namespace Wrapper
         Audio = 0x20,
         Sp = 0x40,
         Scanner = 0x80,
-        All = 0x3F
+        All = 0x3F,
+        WRP_DB_CLIENT = Db,
+        WRP_DB_APPMODEPROXY = Db,
+        WRP_DB_LOCAL_DATABASE = Db,
+        WRP_TRACKER = None,
+        WRP_DEBUG_OUTPUT = None,
+        WRP_AUTHORIZATION = None
     }
 
     public enum DbDirType

@@ -1,6 +1,5 @@
 using System;
 
-using CommonCS;
 using Wrapper.Trace;
 
 namespace Wrapper

@@ -6,10 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Shapes;
 using System.Windows.Media.Animation;
 using System.Xml;
-using DbSql;
 using CommonUtils;
 using Wrapper.Database;
-using Wrapper.UI;
 using System.Xml.Serialization;
 
 namespace Wrapper

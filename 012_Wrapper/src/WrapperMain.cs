@@ -584,11 +584,14 @@ namespace Wrapper
                 {
                     int locX, locY;
 
+                    if (m_MainForm != null)
+                    {
                     locX = (m_MainForm.Size.Width - m_Progress.Width) / 2;
                     locY = (m_MainForm.Size.Height - m_Progress.Height) / 2;
                     if (locX <= 0) locX = 0;
                     if (locY <= 0) locY = 0;
                     m_Progress.SetLocation(locX + m_MainForm.Location.X, locY + m_MainForm.Location.Y);
+                    }
                     m_Progress.SetTexts();
 
                     if (text_but == null)
@@ -1121,7 +1124,7 @@ namespace Wrapper
                     // External DB Event
                     // --------------------------------------------------
 
-                    if (DbExternal.m_Event != EExternalDbEvent.Null)
+                    if (DbExternal.m_Event != EDbEvent.None)
                     {
                         DbMain.ProcessEvent();
                     }
@@ -1139,7 +1142,7 @@ namespace Wrapper
                     // StatEvent 
                     // --------------------------------------------------
 
-                    if (StatExternal.m_Event != EExternalStatEvent.Null && m_StatViewer != null)
+                    if (StatExternal.m_Event != EStatExternalEvent.None && m_StatViewer != null)
                     {
                         m_StatViewer.StatEvent();
                     }
