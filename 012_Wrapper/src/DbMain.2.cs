@@ -7,15 +7,6 @@ using System.Linq;
 using System.Xml.Serialization;
 
 namespace Wrapper {
-    public enum EDbLoadState {
-        /// No data is loaded in the table
-        None = 0,
-        /// Only part of the data is loaded in the table
-        Partial = 1,
-        /// All data is loaded in the table
-        All = 2
-    }
-
     public class DbMap {
         public int[] m_Orders;
         public int[] m_Ids;
@@ -315,13 +306,6 @@ namespace Wrapper {
         }
     }
 
-    public enum DbCmdType {
-        None,
-        Select,
-        Update,
-        TimeCond
-    }
-
     public class DbCmd {
         public DbCmdType m_Type;
         public DbPrimaryKey m_Pk;
@@ -336,22 +320,10 @@ namespace Wrapper {
         }
     }
 
-    public enum DbConState {
-        Open,
-        Connecting,
-        Error
-    }
-
     public class DbCon {
         public int m_ActWrapRef;
         public DbConState m_State;
         public DbCmd m_Cmd;
-    }
-
-    public enum DbSaveAction {
-        Insert,
-        Delete,
-        Update
     }
 
     public class DbSaveItem {
@@ -446,14 +418,6 @@ namespace Wrapper {
             }
         }
     }
-
-    public enum DbSaveState {
-        BeginTran,
-        Send,
-        EndTran,
-        WaitCommands,
-        Finished
-    };
 
     public class DbSave {
         public const int MAX_CMD = 10;
