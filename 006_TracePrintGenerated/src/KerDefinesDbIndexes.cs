@@ -1,7 +1,4 @@
 using System.Runtime;
-using fenvovio;
-using fenvovio.common;
-using fenvovio.common.engines;
 
 namespace TracePrintGenerated
 {

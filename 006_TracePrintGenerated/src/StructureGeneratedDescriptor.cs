@@ -9,7 +9,6 @@ namespace TracePrintGenerated {
       public TracePrintTypeFormatMode TraceFormatMode;
 
       static public ValueType[] Desc = new ValueType[] {
-         new StructureGeneratedDescriptor(KerDefinesGeneratedTypes.UnDef,TracePrintTypeFormatMode.PrintTypeProps_Pvalue ) // 0
       };
 
       public StructureGeneratedDescriptor(KerDefinesGeneratedTypes a_StructureTypeId,TracePrintTypeFormatMode a_TraceFormatMode) {

@@ -424,6 +424,40 @@ namespace TracePrintGenerated
         public static ValueType[] Desc = new ValueType[0];
     }
 
+    public struct StructureTraceFormatingLineDescriptor
+    {
+        public KerDefinesGeneratedTypes StructureTypeId;
+        public string TraceFormat;
+        public string TraceArgs;
+        public int TraceLine;
+
+        public StructureTraceFormatingLineDescriptor(KerDefinesGeneratedTypes a_StructureTypeId, int a_TraceLine, string a_TraceFormat, string a_TraceArgs)
+        {
+            StructureTypeId = a_StructureTypeId;
+            TraceFormat = a_TraceFormat;
+            TraceArgs = a_TraceArgs;
+            TraceLine = a_TraceLine;
+        }
+
+        public static ValueType[] Desc = new ValueType[0];
+    }
+
+    public struct TraceAddressGeneratedDescriptor
+    {
+        public KerDefinesGeneratedTypes StructureTypeId;
+        public KerDefinesTraceAddresses Address;
+        public string Field;
+
+        public TraceAddressGeneratedDescriptor(KerDefinesGeneratedTypes a_StructureTypeId, KerDefinesTraceAddresses a_Address, string a_Field)
+        {
+            StructureTypeId = a_StructureTypeId;
+            Address = a_Address;
+            Field = a_Field;
+        }
+
+        public static ValueType[] Desc = new ValueType[0];
+    }
+
     #region ApiAl enums
     public enum APIALCOMMON_E_CALL_TYPE
     {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 #region User namespaces
-using CommonUtils.IO;
 using CommonUtils.DefsGen;
 #endregion
 
