@@ -66,8 +66,7 @@ namespace Wrapper
         {
             if (e != null)
             {
-                if (e.m_Type == SetDataEventType.Clear ||
-                    e.m_Type == SetDataEventType.Rollback) return;
+                if (e.m_Type == SetDataEventType.Rollback) return;
             }
             if ((e != null) && (e.m_Type == SetDataEventType.Deleted)) return;
             DataView dataRow = GetPar(m_par);

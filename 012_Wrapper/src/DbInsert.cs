@@ -82,7 +82,7 @@ namespace Wrapper
 				Insert();
 			else if (m_NeedPk)
 			{
-				if (table.m_LoadState == EDbLoadState.Empty && table.m_Con == null)
+				if (table.m_LoadState == EDbLoadState.None && table.m_Con == null)
 				{
 					DbExternal.Subscribe(table.m_LocalDb, -2, table.GetDbId());
 					table.m_LoadState = EDbLoadState.Some;

@@ -67,7 +67,7 @@ namespace Wrapper
   
         public static void Init()
         {
-            m_CacheDir = WrapperMain.m_AppStorage.GetConfigFilePath(AppConsts.DbCacheDir) + "\\";
+            m_CacheDir = WrapperMain.m_AppStorage.GetConfigFilePath(AppConsts.DbCacheDir) + Path.DirectorySeparatorChar;
             if (Directory.Exists(m_CacheDir) == false)
                 Directory.CreateDirectory(m_CacheDir);
         }
@@ -125,7 +125,7 @@ namespace Wrapper
                     return false;
                 }
             }
-            m_StoredFilename = directory_name + "\\" + AppConsts.DbFileName;
+            m_StoredFilename = Path.Combine(directory_name, AppConsts.DbFileName);
             return true;
         }
 
@@ -1080,7 +1080,7 @@ namespace Wrapper
             {
                 return true;
             }
-            if ((m_ActDb == null) || (WrapperMain.Mode == DbMode.NotConnected))
+            if ((m_ActDb == null) || (WrapperMain.Mode == DbMode.Login))
             {
                 return true;
             }
@@ -2093,7 +2093,7 @@ namespace Wrapper
                 if (age.TotalHours >= WrapperMain.m_ActDevice.m_AutoSavePeriod)
                 {
                     DateTime time = fileInfo.LastWriteTime;
-                    string name = string.Format("{0}\\{1:D4}-{2:D2}-{3:D2} {4:D2}-{5:D2}.xml", directory, time.Year, time.Month, time.Day, time.Hour, time.Minute);
+                    string name = string.Format("{0}{6}{1:D4}-{2:D2}-{3:D2} {4:D2}-{5:D2}.xml", directory, time.Year, time.Month, time.Day, time.Hour, time.Minute, Path.DirectorySeparatorChar);
                     File.Copy(m_StoredFilename, name, true);
                 }
                 DirectoryInfo di = new DirectoryInfo(directory);
@@ -2286,7 +2286,7 @@ namespace Wrapper
                     stored_table = old.FindTable(table.TableName);
                     if (stored_table == null)
                         continue;
-                    if (stored_table.m_DbTable.Storage != EDbStorageType.Memory)
+                    if (stored_table.m_DbTable.Storage != EDbStorageType.Nul)
                         continue;
                     table.m_LoadState = stored_table.m_LoadState;
                     table.m_EmptyKeys = stored_table.m_EmptyKeys;
@@ -3665,7 +3665,7 @@ namespace Wrapper
             {
                 if (tab.m_DbTable.ReadOnly == false)
                 {
-                    if (tab.m_DbTable.Storage == EDbStorageType.Memory)  // only memory tables
+                    if (tab.m_DbTable.Storage == EDbStorageType.Nul)  // only memory tables
                     {
                         foreach (DataRow row in tab.Rows)
                         {

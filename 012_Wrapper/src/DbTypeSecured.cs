@@ -4,7 +4,6 @@ using System.Linq;
 using System.IO;
 using System.Data;
 
-using Wrapper.Attrs;
 
 namespace Wrapper
 {

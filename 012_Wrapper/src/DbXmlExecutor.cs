@@ -188,7 +188,7 @@ namespace Wrapper
             string minds = "File:'" + filename + "'";
             try
             {
-                XmlReader reader = XmlReader.Create(dir + "\\" + filename);
+                XmlReader reader = XmlReader.Create(Path.Combine(dir, filename));
                 Add(minds, reader, load_id);
                 reader.Close();
             }
@@ -257,7 +257,7 @@ namespace Wrapper
                     path = dir_name;
                     break;
                 case DbDirType.CVSRoot:
-                    path = "..\\..\\..\\..\\..\\..\\" + dir_name;
+                    path = Path.Combine("..", "..", "..", "..", "..", "..", dir_name);
                     break;
                 default: return;
             }

@@ -1079,7 +1079,7 @@ namespace Wrapper
       {
         for (; ; )
         {
-          if (WrapperMain.Mode == StateEnum.Normal)
+          if (WrapperMain.Mode == DbMode.Login)
           {
             DbMain.XMLCleanup();
             if (DbXmlExecutor.m_NoControlsHide)
@@ -1091,7 +1091,7 @@ namespace Wrapper
 
           while (m_ActPos >= m_Nodes.Count)
           {
-            if (WrapperMain.Mode == StateEnum.Normal)
+            if (WrapperMain.Mode == DbMode.Login)
             {
               DbMain.XMLCleanup();
               if (DbXmlExecutor.m_NoControlsHide)
