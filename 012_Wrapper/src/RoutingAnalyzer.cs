@@ -233,7 +233,7 @@ namespace Wrapper
 
                             item.SubItems.Add(st.GetCR());
                             if (lstVirt != null && lstVirt.Length > 0)
-                                item.SubItems.Add(lstVirt[0].PrintValue());
+                                item.SubItems.Add(lstVirt[0].PrintValue(0));
                             else
                                 item.SubItems.Add("");
                             item.SubItems.Add(st.PrintPort());
@@ -262,7 +262,7 @@ namespace Wrapper
                             }
                             item.SubItems[1].Text = st.GetCR();
                             if (lstVirt != null && lstVirt.Length > 0)
-                                item.SubItems[2].Text = lstVirt[0].PrintValue();
+                                item.SubItems[2].Text = lstVirt[0].PrintValue(0);
                             else
                                 item.SubItems[2].Text = "";
                             item.SubItems[3].Text = st.PrintPort();
@@ -459,7 +459,6 @@ namespace Wrapper
                         }
                         index = index == virtStp.Length ? index - 1 : index;                        
                         cr_from += string.Format(" -> CR:{0}", Owner.m_Tm.PrintNum(virtStp[index].GetValue().Value));
-                        virtStp[index].SetValue(virtStp[index].GetValue(), false);
                     }
                 }
                

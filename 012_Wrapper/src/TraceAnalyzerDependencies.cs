@@ -442,7 +442,6 @@ namespace Wrapper
             System.Diagnostics.Debug.Assert((record is Trace.TraceRecordBase) == true);
             this.m_Record = record;
             this.m_NumFormat = this.m_Owner.m_Tm.NumFormat;
-            System.Diagnostics.Debug.Assert(m_NumFormat != Trace.TraceNumFormat.Undef);
             this.Print();
             this.PrintToOneLine();
             this.Clear();

@@ -47,14 +47,14 @@ namespace CommonUtils.DefsGen
         String = CNT_STRING,
         TraceRecordMultiLineString = CNT_STRING,
         CNT_TEXT = 3,
-        RawMessage = CNT_TEXT,
-        TraceRecordOldMessage = CNT_TEXT,
+        Default = CNT_TEXT,
         CNT_DECODED = 4,
         Message = CNT_DECODED,
         TraceRecordMessage = CNT_DECODED,
         Ies = 5,
         TraceRecordOldInformationElement = Ies,
-        Default = 6,
+        RawMessage = 6,
+        TraceRecordOldMessage = RawMessage,
         Invalid = 7,
     }
 

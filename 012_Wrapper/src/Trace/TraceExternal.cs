@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using CommonUtils;
-using ExternalTrace;
 
 namespace Wrapper.Trace
 {

@@ -44,5 +44,8 @@ namespace Wrapper.Trace {
 
             return size;
         }
+
+        public virtual void FillAddresses() {
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace Wrapper.TracePrint
             Mask = ((uint)((1 << GD.Width) - 1)) << GD.Offset;
             Offset = GD.Offset;
             Width = GD.Width;
-            if (GD.IdEnum != TracePrintGenerated.KerDefinesGeneratedTypes.GenType_unknow_id)
+            if (GD.IdEnum != TracePrintGenerated.KerDefinesGeneratedTypes.MAX)
                 EnumDesc = TD.GetEnumDesc(GD.IdEnum);
         }
     }

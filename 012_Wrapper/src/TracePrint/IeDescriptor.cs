@@ -19,7 +19,7 @@ namespace Wrapper.TracePrint
             Format = TraceRecordPrinter.GetDefaultFormatIEDelegate(ContentsType);
         }
 
-        static private IEDescriptor m_UnknownId = new IEDescriptor(TracePrintGenerated.KerDefinesIEs.Ie_unknown_id);
+        static private IEDescriptor m_UnknownId = new IEDescriptor(TracePrintGenerated.KerDefinesIEs.MAX);
         public static IEDescriptor UnknownId { get { return m_UnknownId; } }
 
         public IEDescriptor(TracePrintGenerated.IEGeneratedDescriptor GD)

@@ -107,7 +107,7 @@ public class TraceCoreInfo {
 
                          protected FileIntroTraceRecord AllocRecord (TraceCoreInfo Core, KER_INDEP_CORE_E_TRACE_HANDLE_EVENT Event)
                          {
-                              FileIntroTraceRecord R = new FileIntroTraceRecord(Core, KerDefinesTraceIds.TRACE_KER_INDEP_CORE_HandleMng_Id);
+                              FileIntroTraceRecord R = new FileIntroTraceRecord(Core, KerDefinesTraceIds.HANDLE_MNG);
 
                               R.W.Write ((UInt32) Value);
                               R.W.Write ((UInt32) Type);
@@ -119,7 +119,7 @@ public class TraceCoreInfo {
                          {
                               FileIntroTraceRecord R;
 
-                              R = AllocRecord (Core, KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.Create);
+                              R = AllocRecord (Core, KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.CREATE);
 
                               R.WriteString (Name);
                               R.Store (W);
@@ -137,7 +137,7 @@ public class TraceCoreInfo {
                          public CoreMapInfo RemoteCoreMap;
                          
                          
-                         public HandleMsgBChannelInfo(Int32 Value, Int64 Index, TraceCoreInfo Core) : base (Value, KER_HANDLE_TYPE.MsgBChannel, Index, Core)
+                         public HandleMsgBChannelInfo(Int32 Value, Int64 Index, TraceCoreInfo Core) : base (Value, KER_HANDLE_TYPE.MSGB_CHANNEL, Index, Core)
                          {
                               this.RemoteCoreMap = null;
                          }
@@ -159,7 +159,7 @@ public class TraceCoreInfo {
                          public HandleInfo Thread;
                          
                          
-                         public HandleRemoteObjectInfo(Int32 Value, Int64 Index, TraceCoreInfo Core) : base (Value, KER_HANDLE_TYPE.MsgBRemoteObject, Index, Core)
+                         public HandleRemoteObjectInfo(Int32 Value, Int64 Index, TraceCoreInfo Core) : base (Value, KER_HANDLE_TYPE.MSGB_REMOTE_OBJECT, Index, Core)
                          {
                          }
 
@@ -221,7 +221,7 @@ public class TraceCoreInfo {
                          {
                               if (ParsValid)
                               {
-                                   FileIntroTraceRecord R = AllocRecord (Core, KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.SetPars);
+                                   FileIntroTraceRecord R = AllocRecord (Core, KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.SET_PARS);
 
                                    R.W.Write ((UInt32) this.ChanId);
                                    R.W.Write ((UInt32) this.ThreadId);
@@ -276,7 +276,7 @@ public class TraceCoreInfo {
 
                          public void StoreToWriteFileIntro (TraceCoreInfo Core, BinaryWriter W)
                          {
-                              FileIntroTraceRecord R = new FileIntroTraceRecord(Core, KerDefinesTraceIds.TRACE_KER_INDEP_CORE_MapId_Id);
+                              FileIntroTraceRecord R = new FileIntroTraceRecord(Core, KerDefinesTraceIds.MSGB_CORE_MAP_ID_MNG);
 
                               R.W.Write ((UInt32) 0);
                               R.W.Write ((UInt32) LocalId);
@@ -374,9 +374,9 @@ public class TraceCoreInfo {
                  if (Alignment < PointerAlignment)
                       PointerAlignment = Alignment;
 
-                 TypeAlignments = new Int32[2313];
+                 TypeAlignments = new Int32[(int)TracePrintGenerated.KerDefinesGeneratedTypes.MAX];
                  for (int i = 0 ; i < TypeAlignments.Length ; i++) TypeAlignments[i] = -1;
-                 TypeSizes = new Int32[2313];
+                 TypeSizes = new Int32[(int)TracePrintGenerated.KerDefinesGeneratedTypes.MAX];
                  for (int i = 0 ; i < TypeSizes.Length ; i++) TypeSizes[i] = -2;
                  }
                  
@@ -671,18 +671,18 @@ public class TraceCoreInfo {
 
                       switch ((KER_INDEP_CORE_E_TRACE_HANDLE_EVENT) EventE.ValueInt)
                       {
-                           case KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.Create :
+                           case KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.CREATE :
                                 S = Pars.SearchMemberPath ("Data.Create.Name") as TraceRecordElementString;
                                 HandleCreate (HandleE.ValueInt, (KER_HANDLE_TYPE)TypeE.ValueInt, S.Value, Record);
                                 break;
-                           case KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.SetName :
+                           case KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.SET_NAME :
                                 S = Pars.SearchMemberPath ("Data.SetName.Name") as TraceRecordElementString;
                                 HandleSetName (HandleE.ValueInt, (KER_HANDLE_TYPE)TypeE.ValueInt, S.Value, Record);
                                 break;
-                           case KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.Destroy :
+                           case KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.DESTROY :
                                 HandleDestroy (HandleE.ValueInt, Record);
                                 break;
-                           case KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.SetPars :
+                           case KER_INDEP_CORE_E_TRACE_HANDLE_EVENT.SET_PARS :
                                 HandleSetPars (HandleE.ValueInt, (KER_HANDLE_TYPE)TypeE.ValueInt, Record);
                                 break;
                       }
@@ -735,8 +735,8 @@ public class TraceCoreInfo {
                       {
                            switch (Type)
                            {
-                                case KER_HANDLE_TYPE.MsgBChannel : HI = new HandleMsgBChannelInfo (Value, Index, this); break;
-                                case KER_HANDLE_TYPE.MsgBRemoteObject : HI = new HandleRemoteObjectInfo (Value, Index, this); break;
+                                case KER_HANDLE_TYPE.MSGB_CHANNEL : HI = new HandleMsgBChannelInfo (Value, Index, this); break;
+                                case KER_HANDLE_TYPE.MSGB_REMOTE_OBJECT : HI = new HandleRemoteObjectInfo (Value, Index, this); break;
                                 default : HI = new HandleInfo (Value, Type, Index, this); break;
                            }
 
@@ -808,7 +808,7 @@ public class TraceCoreInfo {
                       switch (Printer.ThreadNameFormat)
                       {
                            case  Trace.TraceThreadNameFormat.CoreNameForNonLocal :
-                                AddCoreName = (HI.Owner.Link.CoreId != 0 || HI.Type == KER_HANDLE_TYPE.MsgBRemoteObject);
+                                AddCoreName = (HI.Owner.Link.CoreId != 0 || HI.Type == KER_HANDLE_TYPE.MSGB_REMOTE_OBJECT);
                                 break;
                            case Trace.TraceThreadNameFormat.CoreNameAlways :
                                 AddCoreName = true;
@@ -895,12 +895,12 @@ public class TraceCoreInfo {
 
                       switch ((KER_MSGB_CORE_E_MAP_ID_ACTION) ActionE.ValueInt)
                       {
-                           case KER_MSGB_CORE_E_MAP_ID_ACTION.KER_MSGB_CORE_E_MAP_ID_ACTION_CREATE :
+                           case KER_MSGB_CORE_E_MAP_ID_ACTION.CREATE :
                                 if (Record.Core.Link.CoreId == 0)
                                      Record.Reader.CoreCreate (LocalIdE.ValueInt);
                                 CreateCoreMap (LocalIdE.ValueInt, Record);
                                 break;
-                           case KER_MSGB_CORE_E_MAP_ID_ACTION.KER_MSGB_CORE_E_MAP_ID_ACTION_DELETE :
+                           case KER_MSGB_CORE_E_MAP_ID_ACTION.DELETE :
                                 if (Record.Core.Link.CoreId == 0)
                                      Record.Reader.CoreDelete (LocalIdE.ValueInt);
                                 DeleteCoreMap (LocalIdE.ValueInt, Record);
@@ -956,7 +956,7 @@ public class TraceCoreInfo {
 
                       if (CoreTypeSizes != null)
                       {
-                           R = new FileIntroTraceRecord(this, KerDefinesTraceIds.TRACE_KER_INDEP_CORE_SizeOfCSpecificTypes_Id);
+                           R = new FileIntroTraceRecord(this, KerDefinesTraceIds.CORE_TYPE_SIZES);
                            R.W.Write (CoreTypeSizes);
                            R.Store (W);
                       }
@@ -965,7 +965,7 @@ public class TraceCoreInfo {
                       {
                            if (CoreAppVersion != null)
                            {
-                                R = new FileIntroTraceRecord(this, KerDefinesTraceIds.TRACE_KER_INDEP_CORE_CoreApplicationVersion_Id);
+                                R = new FileIntroTraceRecord(this, KerDefinesTraceIds.CORE_APP_VERSION);
                                 R.WriteString (CoreAppVersion);
                                 R.Store (W);
                            }
@@ -980,7 +980,7 @@ public class TraceCoreInfo {
 
                       if (CoreTraceName!= null)
                       {
-                           R = new FileIntroTraceRecord(this, KerDefinesTraceIds.TRACE_KER_INDEP_CORE_CoreTraceName_Id);
+                           R = new FileIntroTraceRecord(this, KerDefinesTraceIds.CORE_TRACENAME);
                            R.WriteString (CoreTraceName);
                            R.Store (W);
                       }
@@ -999,7 +999,7 @@ public class TraceCoreInfo {
 
                                 if (HI.StopValidityIndex > FromIndex)
                                 {
-                                     if (HI.Type != KER_HANDLE_TYPE.MsgBRemoteObject)
+                                     if (HI.Type != KER_HANDLE_TYPE.MSGB_REMOTE_OBJECT)
                                           RelatedChannels.Add (HI);
                                      else
                                           RelatedObjects.Add (HI);

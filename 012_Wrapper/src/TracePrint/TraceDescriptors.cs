@@ -28,20 +28,20 @@ namespace Wrapper.TracePrint
                 Modules[i++] = new UsedModuleDescriptor(GD);
             }
 
-            TraceIds = new TraceIdDescriptor[(int)KerDefinesTraceIds.Trace_unknown_id];
+            TraceIds = new TraceIdDescriptor[(int)KerDefinesTraceIds.MAX];
 
             foreach (TraceIdGeneratedDescriptor GD in TraceIdGeneratedDescriptor.Desc)
             {
-                if ((int)GD.Id < (int)KerDefinesTraceIds.Trace_unknown_id)
+                if ((int)GD.Id < (int)KerDefinesTraceIds.MAX)
                 {
                     TraceIds[(int)GD.Id] = new TraceIdDescriptor(GD);
                 }
             }
 
-            IEs = new IEDescriptor[(int)KerDefinesIEs.Ie_unknown_id];
+            IEs = new IEDescriptor[(int)KerDefinesIEs.MAX];
             foreach (IEGeneratedDescriptor GD in IEGeneratedDescriptor.Desc)
             {
-                if ((int)GD.Id < (int)KerDefinesIEs.Ie_unknown_id)
+                if ((int)GD.Id < (int)KerDefinesIEs.MAX)
                 {
                     IEs[(int)GD.Id] = new IEDescriptor(GD);
                 }
@@ -49,28 +49,28 @@ namespace Wrapper.TracePrint
 
 
 
-            MessGroups = new MessGroupDescriptor[(int)KerDefinesMessGroups.Group_unknown_id];
+            MessGroups = new MessGroupDescriptor[(int)KerDefinesMessGroups.MAX];
             foreach (MessGroupGeneratedDescriptor GD in MessGroupGeneratedDescriptor.Desc)
             {
-                if ((int)GD.Group < (int)KerDefinesMessGroups.Group_unknown_id)
+                if ((int)GD.Group < (int)KerDefinesMessGroups.MAX)
                 {
                     MessGroups[(int)GD.Group] = new MessGroupDescriptor(GD);
                 }
             }
 
-            BaseTypes = new BaseTypeDescriptor[(int)KerDefinesGeneratedTypes.GenType_unknow_id];
+            BaseTypes = new BaseTypeDescriptor[(int)KerDefinesGeneratedTypes.MAX];
             foreach (BaseTypeGeneratedDescriptor GD in BaseTypeGeneratedDescriptor.Desc)
             {
-                if ((int)GD.Id < (int)KerDefinesGeneratedTypes.GenType_unknow_id)
+                if ((int)GD.Id < (int)KerDefinesGeneratedTypes.MAX)
                 {
                     BaseTypes[(int)GD.Id] = new BaseTypeDescriptor(GD);
                 }
             }
 
-            Structures = new StructureDescriptor[(int)KerDefinesGeneratedTypes.GenType_unknow_id];
-            Unions = new UnionDescriptor[(int)KerDefinesGeneratedTypes.GenType_unknow_id];
-            Typedefs = new TypedefDescriptor[(int)KerDefinesGeneratedTypes.GenType_unknow_id];
-            EnumsBitfields = new EnumBitFieldBaseDescriptor[(int)KerDefinesGeneratedTypes.GenType_unknow_id];
+            Structures = new StructureDescriptor[(int)KerDefinesGeneratedTypes.MAX];
+            Unions = new UnionDescriptor[(int)KerDefinesGeneratedTypes.MAX];
+            Typedefs = new TypedefDescriptor[(int)KerDefinesGeneratedTypes.MAX];
+            EnumsBitfields = new EnumBitFieldBaseDescriptor[(int)KerDefinesGeneratedTypes.MAX];
 
             foreach (BaseTypeDescriptor Type in BaseTypes)
             {
@@ -183,7 +183,7 @@ namespace Wrapper.TracePrint
         {
             get
             {
-                if (Id >= KerDefinesTraceIds.Trace_unknown_id)
+                if (Id >= KerDefinesTraceIds.MAX)
                     return TraceIdDescriptor.UnknownId;
                 TraceIdDescriptor Res = TraceIds[(int)Id];
                 if (Res == null)
@@ -196,7 +196,7 @@ namespace Wrapper.TracePrint
         {
             get
             {
-                if (Id < KerDefinesGeneratedTypes.GenType_unknow_id)
+                if (Id < KerDefinesGeneratedTypes.MAX)
                 {
                     BaseTypeDescriptor Res = BaseTypes[(int)Id];
                     if (Res != null)
@@ -210,7 +210,7 @@ namespace Wrapper.TracePrint
         {
             get
             {
-                if (Id < KerDefinesIEs.Ie_unknown_id)
+                if (Id < KerDefinesIEs.MAX)
                 {
                     IEDescriptor Res = IEs[(int)Id];
                     if (Res != null)
@@ -224,7 +224,7 @@ namespace Wrapper.TracePrint
         {
             get
             {
-                if (Id < KerDefinesMessGroups.Group_unknown_id)
+                if (Id < KerDefinesMessGroups.MAX)
                 {
                     MessGroupDescriptor Res = MessGroups[(int)Id];
                     if (Res != null)
@@ -238,7 +238,7 @@ namespace Wrapper.TracePrint
 
         public ConstructedTypeDescriptor GetConstructedTypeDesc(KerDefinesGeneratedTypes Id)
         {
-            if (Id < KerDefinesGeneratedTypes.GenType_unknow_id)
+            if (Id < KerDefinesGeneratedTypes.MAX)
             {
                 StructureDescriptor SRes = Structures[(int)Id];
                 if (SRes != null)
@@ -260,7 +260,7 @@ namespace Wrapper.TracePrint
         }
         public TypedefDescriptor GetTypedefDesc(KerDefinesGeneratedTypes Id)
         {
-            if (Id < KerDefinesGeneratedTypes.GenType_unknow_id)
+            if (Id < KerDefinesGeneratedTypes.MAX)
             {
                 TypedefDescriptor Res = Typedefs[(int)Id];
                 if (Res != null)
@@ -270,7 +270,7 @@ namespace Wrapper.TracePrint
         }
         public StructureDescriptor GetStructureDesc(KerDefinesGeneratedTypes Id)
         {
-            if (Id < KerDefinesGeneratedTypes.GenType_unknow_id)
+            if (Id < KerDefinesGeneratedTypes.MAX)
             {
                 StructureDescriptor Res = Structures[(int)Id];
                 if (Res != null)
@@ -280,7 +280,7 @@ namespace Wrapper.TracePrint
         }
         public UnionDescriptor GetUnionDesc(KerDefinesGeneratedTypes Id)
         {
-            if (Id < KerDefinesGeneratedTypes.GenType_unknow_id)
+            if (Id < KerDefinesGeneratedTypes.MAX)
             {
                 UnionDescriptor Res = Unions[(int)Id];
                 if (Res != null)
@@ -290,7 +290,7 @@ namespace Wrapper.TracePrint
         }
         public EnumBitFieldBaseDescriptor GetEnumBitfieldBaseDesc(KerDefinesGeneratedTypes Id)
         {
-            if (Id < KerDefinesGeneratedTypes.GenType_unknow_id)
+            if (Id < KerDefinesGeneratedTypes.MAX)
             {
                 EnumBitFieldBaseDescriptor Res = EnumsBitfields[(int)Id];
                 if (Res != null)

@@ -28,7 +28,7 @@ namespace Wrapper.TracePrint
         }
 
         private static TraceIdDescriptor m_UnknownId 
-            = new TraceIdDescriptor(TracePrintGenerated.KerDefinesTraceIds.Invalid);
+            = new TraceIdDescriptor(TracePrintGenerated.KerDefinesTraceIds.MAX);
 
         public static TraceIdDescriptor UnknownId
         {

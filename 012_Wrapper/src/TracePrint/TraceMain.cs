@@ -204,7 +204,7 @@ namespace Wrapper.TracePrint {
         }
 
         public int GetTraceIDsCount() {
-            return ((Int32)TracePrintGenerated.KerDefinesTraceIds.__LAST_TRACE_ID__);
+            return ((Int32)TracePrintGenerated.KerDefinesTraceIds.MAX);
         }
 
         public String GetTraceID(int Id) {
@@ -212,14 +212,14 @@ namespace Wrapper.TracePrint {
         }
 
         public int GetAddressIDsCount() {
-            return ((int) TracePrintGenerated.KerDefinesTraceAddresses.__LAST_TRACE_ADDRESS__);
+            return ((int) TracePrintGenerated.KerDefinesTraceAddresses.MAX);
         }
 
         public static List<KeyValuePair<int, string>> GetAddressesGaps() {
             List<KeyValuePair<int, string>> Gaps = new List<KeyValuePair<int, string>>();
 
             int Gapnum = 1;
-            for (int i = (int)TracePrintGenerated.KerDefinesTraceAddresses.__LAST_TRACE_ADDRESS__, j = 0; j < i; j++) {
+            for (int i = (int)TracePrintGenerated.KerDefinesTraceAddresses.MAX, j = 0; j < i; j++) {
                 string name = Enum.GetName(typeof(TracePrintGenerated.KerDefinesTraceAddresses), j);
                 if (name == null) {
                     name = "Gap" + Gapnum;
@@ -378,7 +378,7 @@ namespace Wrapper.TracePrint {
             }
 
             if (MaxIndex == -1) {
-                m_CircName = String.Format("{0}\\trace0000.bin", Preferences.m_FileDirectory);
+                m_CircName = Path.Combine(Preferences.m_FileDirectory, "trace0000.bin");
                 return;
             }
 
@@ -389,7 +389,7 @@ namespace Wrapper.TracePrint {
             if (MaxIndex >= 10000) {
                 int NameCounter = 0;
                 foreach (FileInfo FI in Files) {
-                    m_CircName = String.Format("{0}\\trace{1:D4}.bin", Preferences.m_FileDirectory, NameCounter++);
+                    m_CircName = Path.Combine(Preferences.m_FileDirectory, String.Format("trace{0:D4}.bin", NameCounter++));
                     FI.MoveTo(m_CircName);
                 }
                 return;
@@ -412,7 +412,7 @@ namespace Wrapper.TracePrint {
                 }
             }
 
-            m_CircName = String.Format("{0}\\trace{1:D4}.bin", Preferences.m_FileDirectory, MaxIndex);
+            m_CircName = Path.Combine(Preferences.m_FileDirectory, String.Format("trace{0:D4}.bin", MaxIndex));
             
             return;
         }
@@ -487,7 +487,7 @@ namespace Wrapper.TracePrint {
         }
         
         void AppendFiles(OpenFileDialog Dialog) {
-            if (WrapperMain.Mode == DbMode.Off) {
+            if (WrapperMain.Mode == DbMode.Login) {
                 WrapperMain.SetMode(DbMode.OfflineTrace);
             }
             

@@ -4,7 +4,7 @@ namespace Wrapper.TracePrint {
 
     public class TraceCoreCoreIdAddress : TraceRecordElementOrdinal {
         public TraceCoreCoreIdAddress(TraceCoreInfoLink CoreLink)
-            : base(CoreLink, CoreLink.Reader.Descs[TracePrintGenerated.KerDefinesGeneratedTypes.t0027], "CoreId", CoreLink.Reader.Descs[TracePrintGenerated.KerDefinesGeneratedTypes.t0027].ExplicitWidth) {
+            : base(CoreLink, CoreLink.Reader.Descs[TracePrintGenerated.KerDefinesGeneratedTypes.KER_T_TRACE_CORE_ID], "CoreId", CoreLink.Reader.Descs[TracePrintGenerated.KerDefinesGeneratedTypes.KER_T_TRACE_CORE_ID].ExplicitWidth) {
             ValueLong = CoreLink.CoreId;
         }
     }

@@ -86,8 +86,8 @@ namespace Wrapper.TracePrint {
 
     public override void FillAddresses() {
       LockParser();
-      AddressCollection[] Addresses = new AddressCollection[(int)KerDefinesTraceAddresses.TraceAddrCount];
-      for (int i = 0; i < (int)KerDefinesTraceAddresses.TraceAddrCount; i++) {
+      AddressCollection[] Addresses = new AddressCollection[(int)KerDefinesTraceAddresses.MAX];
+      for (int i = 0; i < (int)KerDefinesTraceAddresses.MAX; i++) {
         Addresses[i] = new AddressCollection();
       }
       Parser.ParseRecord();
@@ -220,22 +220,22 @@ namespace Wrapper.TracePrint {
 
       try {
         switch ((KerDefinesTraceIds)Record.Id) {
-          case KerDefinesTraceIds.TIDTT_CORETYPES:
+          case KerDefinesTraceIds.CORE_TYPE_SIZES:
             Record.Core.CoreTypeSizesTraceId(Record);
             break;
-          case KerDefinesTraceIds.TIDTT_CORECREATE:
+          case KerDefinesTraceIds.CORE_APP_VERSION:
             Record.Core.CoreAppVersionTraceId(Record);
             break;
-          case KerDefinesTraceIds.TIDTT_CORENAME:
+          case KerDefinesTraceIds.CORE_TRACENAME:
             Record.Core.CoreTraceNameTraceId(Record);
             break;
-          case KerDefinesTraceIds.TIDTT_TIMECYCLE:
+          case KerDefinesTraceIds.TIME:
             Record.Core.TimeTraceId(Record);
             break;
-          case KerDefinesTraceIds.TIDTT_COREMAP_ID:
+          case KerDefinesTraceIds.MSGB_CORE_MAP_ID_MNG:
             Record.Core.CoreMapIdMngTraceId(Record);
             break;
-          case KerDefinesTraceIds.TIDTT_NEWHANDLE:
+          case KerDefinesTraceIds.HANDLE_MNG:
             Record.Core.HandleMngTraceId(Record);
             break;
         }
@@ -435,7 +435,7 @@ namespace Wrapper.TracePrint {
             }
           }
         }
-        if (Desc.TraceAddress != KerDefinesTraceAddresses.TraceAddrNone) {
+        if (Desc.TraceAddress != KerDefinesTraceAddresses.MAX) {
           foreach (TraceRecordElementBase E in Elements) {
             TraceRecordElementBaseType T = E as TraceRecordElementBaseType;
             if (T != null) {
@@ -472,9 +472,9 @@ namespace Wrapper.TracePrint {
       }
       // ядро
       if (Record.CoreIdAddress != null) {
-        Address[(int)KerDefinesTraceAddresses.TraceAddrProcessId].Addr = new TraceRecordElementBaseType[1];
-        Address[(int)KerDefinesTraceAddresses.TraceAddrProcessId].Addr[0] = Record.CoreIdAddress;
-        Address[(int)KerDefinesTraceAddresses.TraceAddrProcessId].Count = 1;
+        Address[(int)KerDefinesTraceAddresses.CoreId].Addr = new TraceRecordElementBaseType[1];
+        Address[(int)KerDefinesTraceAddresses.CoreId].Addr[0] = Record.CoreIdAddress;
+        Address[(int)KerDefinesTraceAddresses.CoreId].Count = 1;
       }
 
       // адреса объявлены явно

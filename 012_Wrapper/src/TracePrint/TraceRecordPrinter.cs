@@ -524,20 +524,14 @@ namespace Wrapper.TracePrint
 	    //------------------------------------------------------------------
 	    public static FormaterTypeDelegate GetDefaultFormaterTypeDelegate(TypeContents Contents, KerDefinesGeneratedTypes Id)
 	    {
-		    switch (Id)
-		    {
-			    case KerDefinesGeneratedTypes.KERD_GEN_DUMP:
-				    return FormaterTypeDump;
-			    case KerDefinesGeneratedTypes.KERD_GEN_STRING:
-				    return FormaterTypeString;
-		    }
-
 		    switch (Contents)
 		    {
 			    case TypeContents.Union:
 				    return FormaterTypeUnion;
 			    case TypeContents.Struct:
 				    return FormaterTypeStruct;
+			    case TypeContents.ExplicitWidthPrimitive:
+			    case TypeContents.ImplicitWidthPrimitive:
 			    case TypeContents.Pointer:
 			    case TypeContents.Enum:
 			    case TypeContents.Function:
@@ -732,7 +726,7 @@ namespace Wrapper.TracePrint
 		    S = Parser.Elements[0] as TraceRecordElementMultiLineString;
 		    if (S != null && S.Lines.Length > 0)
 		    {
-			    Node.Head.AppendFormat(S.Lines[0]);
+			    Node.Head.Append(S.Lines[0]);
 			    for (int i = 1; i < S.Lines.Length; i++)
 			    {
 				    Node.AddNode(S.Lines[i]);

@@ -12,7 +12,7 @@ namespace Wrapper.TracePrint.Modules.ApiCc
             TraceRecordElementMessageHead MessageElement = IE.Parser.Elements[0] as TraceRecordElementMessageHead;
             if (MessageElement != null)
             {
-                if (MessageElement.Group == TracePrintGenerated.KerDefinesMessGroups.GroupCc)
+                if (MessageElement.Group == TracePrintGenerated.KerDefinesMessGroups.CC)
                 {
                     if (  (MessageElement.MessId == 3)
                         ||(MessageElement.MessId == 5)

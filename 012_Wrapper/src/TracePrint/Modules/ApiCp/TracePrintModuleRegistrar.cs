@@ -29,9 +29,9 @@ namespace Wrapper.TracePrint.Modules.ApiCp
                     return;
                 }
                 Node.Contents.Append(string.Format("PHONE_NUMBER[{0}:{1}] [NumPl:{2} Scr:{3} Pres:{4}]",
-                            Printer.FormatEnum(TAttr.ValueInt, TracePrintGenerated.KerDefinesGeneratedTypes.CPAttrNumberTypeEnum),
-                            Info, Printer.FormatEnum(NAttr.ValueInt & 15, TracePrintGenerated.KerDefinesGeneratedTypes.CPAttrNumberPlanEnum),
-                                Printer.FormatEnum((NAttr.ValueInt >> 4) & 15, TracePrintGenerated.KerDefinesGeneratedTypes.CPAttrNumberScreenEnum), Printer.FormatEnum(((NAttr.ValueInt >> 8) & 15), TracePrintGenerated.KerDefinesGeneratedTypes.CPAttrNumberPresentEnum)
+                            Printer.FormatEnum(TAttr.ValueInt, TracePrintGenerated.KerDefinesGeneratedTypes.CP_E_NUMBER_TYPE),
+                            Info, Printer.FormatEnum(NAttr.ValueInt & 15, TracePrintGenerated.KerDefinesGeneratedTypes.CP_E_NUMBERING_PLAN),
+                                Printer.FormatEnum((NAttr.ValueInt >> 4) & 15, TracePrintGenerated.KerDefinesGeneratedTypes.CP_E_SCREENING_IND), Printer.FormatEnum(((NAttr.ValueInt >> 8) & 15), TracePrintGenerated.KerDefinesGeneratedTypes.CP_E_PRESENTATION_IND)
                             ));
             }
             else
@@ -41,7 +41,7 @@ namespace Wrapper.TracePrint.Modules.ApiCp
             }
             else
             {
-                Node.Contents.Append( Printer.FormatEnum(Scheme.ValueInt, TracePrintGenerated.KerDefinesGeneratedTypes.CPAttrSchemeEnum));
+                Node.Contents.Append( Printer.FormatEnum(Scheme.ValueInt, TracePrintGenerated.KerDefinesGeneratedTypes.CP_E_SCHEME));
             }
 
         }
@@ -161,7 +161,7 @@ namespace Wrapper.TracePrint.Modules.ApiCp
                             SubNode.Contents.Append(",");
                         }
                         RemoveComma = true;
-                        SubNode.Contents.Append(Printer.FormatEnum(I, TracePrintGenerated.KerDefinesGeneratedTypes.CPProgressToneEnum));
+                        SubNode.Contents.Append(I);
                         SubNode.Contents.Append(":");
                         SubNode.Contents.Append(TonesC[I]);
                     }

@@ -18,14 +18,14 @@ namespace Wrapper.TracePrint.Modules.ApiNet
 
             switch ( (TracePrintGenerated.NET_E_IP_VERSION)  Version.ValueInt)
             {
-                case TracePrintGenerated.NET_E_IP_VERSION.NetInvalidIp:
+                case TracePrintGenerated.NET_E_IP_VERSION.VERSION_UNKNOWN:
                     Node.Contents.Append(  "?" );
                     return;
-                case TracePrintGenerated.NET_E_IP_VERSION.NetIpVersion4:
+                case TracePrintGenerated.NET_E_IP_VERSION.VERSION_4:
                     TraceRecordElementOrdinal       V4 = Spec.GetMember("V4[-1]",true) as TraceRecordElementOrdinal;
                     Node.Contents.Append(  NetIpAddress.Version4BodyToString( (uint)V4.ValueInt) );
                     return;
-                case TracePrintGenerated.NET_E_IP_VERSION.NetIpVersion6:
+                case TracePrintGenerated.NET_E_IP_VERSION.VERSION_6:
                     TraceRecordElementDump          V6 = Spec.GetMember("V6[-1]",true)   as TraceRecordElementDump;
                     Node.Contents.Append(  NetIpAddress.Version6BodyToString( V6.DumpData, 0 ) );
                     return;
@@ -42,7 +42,7 @@ namespace Wrapper.TracePrint.Modules.ApiNet
             TraceRecordElementOrdinal   Version = Ip.GetMember("Version[-1]",true) as TraceRecordElementOrdinal;
             TracePrintGenerated.NET_E_IP_VERSION        VerEnum = (TracePrintGenerated.NET_E_IP_VERSION)Version.ValueInt;
 
-            if ( VerEnum == TracePrintGenerated.NET_E_IP_VERSION.NetIpVersion6 )
+            if ( VerEnum == TracePrintGenerated.NET_E_IP_VERSION.VERSION_6 )
             {
                 Node.Contents.AppendFormat(Printer, "[{0}]:{1}", Ip, Port);
                 return;

@@ -22,16 +22,6 @@ namespace Wrapper.TracePrint.Modules.ApiTablesCc
             {
                 Node.Contents.Append( (TracePrintGenerated.CC_E_DEST_TYPE)DestType.ValueInt);
                 Node.Contents.Append("[");
-                if  ( DestType.ValueInt == (int)TracePrintGenerated.CC_E_DEST_TYPE.EDestCC )
-                {
-                    Node.Contents.Append( Printer.FormatEnum( DestId.ValueInt, TracePrintGenerated.KerDefinesGeneratedTypes.CCInternalMessageTypesEnum));
-                }
-                else
-                if  ( DestType.ValueInt == (int)TracePrintGenerated.CC_E_DEST_TYPE.EDestCP )
-                {
-                    Node.Contents.Append( Printer.FormatEnum( DestId.ValueInt, TracePrintGenerated.KerDefinesGeneratedTypes.CPInternalMessageTypesEnum));
-                }
-                else
                 {
                     Node.Contents.Append( DestId.ValueInt );
                 }

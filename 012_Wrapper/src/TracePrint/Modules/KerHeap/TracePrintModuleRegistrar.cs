@@ -9,7 +9,7 @@ namespace Wrapper.TracePrint.Modules.KerHeap
 
         private static void FormatHeapTop(TraceRecordPrinter Printer, TraceRecordParser Parser, TraceRecordPrintNode Node)
         {
-            System.Diagnostics.Debug.Assert(Parser.ElementsCount == 1);
+            System.Diagnostics.Debug.Assert(Parser.Elements.Count == 1);
             TraceRecordElementBaseType Top = Parser.Elements[0] as TraceRecordElementBaseType;
             TraceRecordElementOrdinal  Type = Top.GetMember("Type[-1]", true) as TraceRecordElementOrdinal;
             TraceRecordElementOrdinal  Size = Top.GetMember("Size[-1]", true) as TraceRecordElementOrdinal;
@@ -18,7 +18,7 @@ namespace Wrapper.TracePrint.Modules.KerHeap
         }
         private static void FormatHeapStamp(TraceRecordPrinter Printer, TraceRecordParser Parser, TraceRecordPrintNode Node)
         {
-            System.Diagnostics.Debug.Assert(Parser.ElementsCount == 1);
+            System.Diagnostics.Debug.Assert(Parser.Elements.Count == 1);
             TraceRecordElementBaseType Top   = Parser.Elements[0] as TraceRecordElementBaseType;
             TraceRecordElementOrdinal  Type  = Top.GetMember("Type[-1]", true) as TraceRecordElementOrdinal;
             TraceRecordElementOrdinal  Size  = Top.GetMember("Size[-1]", true) as TraceRecordElementOrdinal;
@@ -30,7 +30,7 @@ namespace Wrapper.TracePrint.Modules.KerHeap
         }
         private static void FormatHeapStampLimit(TraceRecordPrinter Printer, TraceRecordParser Parser, TraceRecordPrintNode Node)
         {
-            System.Diagnostics.Debug.Assert(Parser.ElementsCount == 1);
+            System.Diagnostics.Debug.Assert(Parser.Elements.Count == 1);
             TraceRecordElementBaseType Top   = Parser.Elements[0] as TraceRecordElementBaseType;
             TraceRecordElementOrdinal  Type  = Top.GetMember("Type[-1]", true) as TraceRecordElementOrdinal;
             TraceRecordElementOrdinal  Size  = Top.GetMember("Size[-1]", true) as TraceRecordElementOrdinal;
