@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -87,10 +88,10 @@ namespace Tests
         }
 
         /// <summary>Logs in to the stand-in device (at 127.0.0.1:6992) with stored credentials, without the database.</summary>
-        public DbMode LogIn(string user, string password)
+        public DbMode LogIn(string user, string password, int port = 6992)
         {
             DevicePref dev = new DevicePref { m_Name = "Office", m_Storage = Path.Combine(Dir, "Office") };
-            DeviceConnection con = new DeviceConnection { m_Name = "LAN", m_UseDb = false, m_UsePassw = true, m_Username = user };
+            DeviceConnection con = new DeviceConnection { m_Name = "LAN", m_Port = port, m_UseDb = false, m_UsePassw = true, m_Username = user };
             dev.m_Connections.Add(con);
             Do(() =>
             {
@@ -100,8 +101,9 @@ namespace Tests
                 Login.ChosenIsOnline = true;
                 WrapperMain.Login();
             });
-            int failed = Login.Failed;
-            WaitFor(() => WrapperMain.Mode == DbMode.Online || Login.Failed > failed);
+            int inits = Login.Inits;
+            WaitFor(() => WrapperMain.Mode == DbMode.Online || Login.Inits > inits);
+            Do(() => { });
             return WrapperMain.Mode;
         }
 
@@ -140,7 +142,7 @@ namespace Tests
         [InlineData("wrong", DbMode.Login)]
         public void Login_authenticates_against_the_device_users(string password, DbMode mode)
         {
-            int logged = f.Login.LoggedCount, failed = f.Login.Failed, inits = f.Login.Inits;
+            int logged = f.Login.LoggedCount, failed = f.Login.Failed, inits = f.Login.Inits, states = f.Login.States.Count;
             Assert.Equal(mode, f.LogIn("admin", password));
             if (mode == DbMode.Online)
             {
@@ -155,9 +157,21 @@ namespace Tests
             else
             {
                 Assert.Equal(failed + 1, f.Login.Failed);
-                Assert.Contains(LoginState.UnsuccesfullTryToLog, f.Login.States);
+                Assert.Contains(LoginState.UnsuccesfullTryToLog, f.Login.States.Skip(states));
                 Assert.Null(WrapperMain.GetActDevice());
             }
+        }
+
+        [Fact]
+        public void Link_error_cancels_the_connection_with_auto_cancel()
+        {
+            int states = f.Login.States.Count, failed = f.Login.Failed;
+            f.Do(() => WrapperMain.ConnectionAutoCancel = true);
+            Assert.Equal(DbMode.Login, f.LogIn("admin", "admin123", 6993));
+            f.Do(() => WrapperMain.ConnectionAutoCancel = false);
+            Assert.Contains(LoginState.UnsuccesfullTryToLog, f.Login.States.Skip(states));
+            Assert.Equal(failed, f.Login.Failed);
+            Assert.Null(WrapperMain.GetActDevice());
         }
 
         [Fact]
