@@ -550,6 +550,8 @@ namespace Wrapper.TracePrint {
                 OpenWriter();
             }
             Reader.MaxUsedBytesCount = Preferences.m_MaxMemSize << 20;
+            NumFormat = Preferences.m_NumFormat;
+            ThreadNameFormat = Preferences.m_ThreadNameFormat;
         }
 
         public void SaveSettings() {

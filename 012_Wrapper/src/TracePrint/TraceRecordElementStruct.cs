@@ -16,7 +16,13 @@ namespace Wrapper.TracePrint
 
     protected override void ParseTypeContents()
     {
-      foreach (StructureMemberDescriptor M in Parser.Descs.GetStructureDesc(Desc.Id).Members)
+      StructureDescriptor SD = Parser.Descs.GetStructureDesc(Desc.Id);
+      if (SD.Members.Count == 0)
+      {
+        // No member table for this structure: its layout is unknown.
+        throw new NotSupportedException(string.Format("Layout of {0} unknown", Desc.Id));
+      }
+      foreach (StructureMemberDescriptor M in SD.Members)
       {
         ParseMember(this, M, M.Name);
       }
