@@ -31,9 +31,19 @@ namespace Wrapper.TracePrint
     public override void ParseOffsetPointerContent()
     {
       Parser.SetOffsetPointerPosition((int)Value);
-      TraceRecordElementBaseType E = IsExplicitPointer && Depth == 1
-        ? GetNewTypeElement(this, Desc.Id, Name)
-        : GetNewTypeElement(this, Desc.PointerBaseId, Name);
+      TraceRecordElementBaseType E;
+      if (!IsExplicitPointer)
+      {
+        E = GetNewTypeElement(this, Desc.PointerBaseId, Name);
+      }
+      else if (Depth > 1)
+      {
+        E = new TraceRecordElementPointer(this, Desc, Name, true, Depth - 1);
+      }
+      else
+      {
+        E = GetNewTypeElement(this, Desc.Id, Name);
+      }
       if (E != null)
       {
         E.Parse();
