@@ -1,0 +1,177 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Wrapper;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The database layer as WrapperMain joins it, on the stand-in device's database.</summary>
+    [Collection("Wrapper")]
+    public class DatabaseTests
+    {
+        private readonly WrapperFixture f;
+        public DatabaseTests(WrapperFixture fixture) { f = fixture; }
+
+        /// <summary>Logs in with the database, online (device) or offline (db.xml in the device's storage folder).</summary>
+        DbMode LogIn(string user, string password, bool online, string storage = "Office")
+        {
+            DevicePref dev = new DevicePref { m_Name = storage, m_Storage = Path.Combine(f.Dir, storage) };
+            DeviceConnection con = new DeviceConnection { m_Name = "LAN", m_UseDb = true, m_UsePassw = true, m_Username = user };
+            dev.m_Connections.Add(con);
+            Directory.CreateDirectory(dev.m_Storage);
+            f.Do(() =>
+            {
+                con.m_Password = DeviceStorage.EncryptString(password);
+                f.Login.ChosenDevice = dev;
+                f.Login.ChosenDeviceConnection = con;
+                f.Login.ChosenIsOnline = online;
+                WrapperMain.Login();
+            });
+            WrapperFixture.WaitFor(() => WrapperMain.Mode == (online ? DbMode.Online : DbMode.Offline));
+            return WrapperMain.Mode;
+        }
+
+        /// <summary>Runs accessor calls on the wrapper's thread and waits until their requests are done.</summary>
+        DbAccessor Access(Action<DbAccessor> calls)
+        {
+            bool done = false;
+            DbAccessor accessor = new DbAccessor();
+            f.Do(() => { accessor.Begin(() => done = true); calls(accessor); accessor.End(); });
+            Assert.True(WrapperFixture.WaitFor(() => done));
+            return accessor;
+        }
+
+        bool Save(bool local = false)
+        {
+            bool? saved = null;
+            f.Do(() => DbMain.Save(local, false, ok => saved = ok));
+            Assert.True(WrapperFixture.WaitFor(() => saved != null));
+            return saved.Value;
+        }
+
+        static string[] Column(string table, string column)
+        {
+            return DbMain.GetTable(table).Select("", "").Select(r => r[column].ToString()).ToArray();
+        }
+
+        [Fact]
+        public void Connect_loads_the_scheme_and_the_rows_asked_for()
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Assert.Equal(DbState.Connected, DbMain.m_State);
+            Assert.NotNull(DbMain.GetTable("loc_ELLELIX_SEST_SESSIONS"));
+            Access(a =>
+            {
+                a.ReadRows("ELLELIX_SRVT_SPEAKERS", "");
+                a.ReadRows("ELLELIX_SRVT_SPEAKERS_INFO", "1");
+                a.ReadColumns("ELLELIX_SRVT_COMMON_DSTS", "pName");
+            });
+            DbDataTable speakers = DbMain.GetTable("ELLELIX_SRVT_SPEAKERS");
+            Assert.Equal(EDbLoadState.All, speakers.m_LoadState);
+            Assert.Equal(new[] { "Entrance", "Lobby" }, Column("ELLELIX_SRVT_SPEAKERS", "pName"));
+            Assert.Equal(new[] { "False", "True" }, Column("ELLELIX_SRVT_SPEAKERS", "Flags_MUTE"));
+            Assert.Equal(new[] { "SP0001", "SP0002" }, Column("ELLELIX_SRVT_SPEAKERS", "UniKey_Serial"));
+            Assert.Equal(new[] { "ONLINE" }, Column("ELLELIX_SRVT_SPEAKERS_INFO", "State"));
+            Assert.Equal(EDbLoadState.Some, DbMain.GetTable("ELLELIX_SRVT_SPEAKERS_INFO").m_LoadState);
+            Assert.Equal(new[] { "Background music" }, Column("ELLELIX_SRVT_COMMON_DSTS", "pName"));
+            Assert.Equal(EDbLoadState.Partial, DbMain.GetTable("ELLELIX_SRVT_COMMON_DSTS").m_LoadState);
+            f.LogOut();
+        }
+
+        [Fact]
+        public void Edits_are_saved_to_the_device_and_undone()
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Access(a => { a.ReadRows("ELLELIX_SRVT_GROUPS", ""); a.ReadRows("ELLELIX_SRVT_GROUPS_RECS", ""); });
+            DbDataTable groups = DbMain.GetTable("ELLELIX_SRVT_GROUPS");
+            DataRow inserted = Access(a => a.Insert("ELLELIX_SRVT_GROUPS", "", new DbColFill("pName", "Garden"))).m_LastInserted;
+            Assert.Equal(4m, inserted["GroupId"]);
+            f.Do(() => groups.Select("pName='Hall'")[0]["Volume"] = 65m);
+            Access(a => a.Delete(groups.Select("pName='Offices'")[0]));
+            Access(a => a.CloneRow(groups.Select("pName='Stage'")[0], "GroupId"));
+            Assert.DoesNotContain("2", Column("ELLELIX_SRVT_GROUPS_RECS", "GroupId"));
+            Assert.True(DbMain.HasChanges(false));
+            Assert.True(Save());
+            Assert.False(DbMain.HasChanges(false));
+
+            f.Do(() => groups.Select("pName='Hall'")[0]["Volume"] = 10m);
+            f.Do(() => DbMain.Undo(false));
+            Assert.Equal(65m, groups.Select("pName='Hall'")[0]["Volume"]);
+            Assert.False(DbMain.HasChanges(false));
+
+            f.LogOut();
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Access(a => { a.ReadRows("ELLELIX_SRVT_GROUPS", ""); a.ReadRows("ELLELIX_SRVT_GROUPS_RECS", ""); });
+            Assert.Equal(new[] { "Hall:65", "Stage:80", "Garden:50", "Stage:80" },
+                DbMain.GetTable("ELLELIX_SRVT_GROUPS").Select("", "GroupId").Select(r => r["pName"] + ":" + r["Volume"]).ToArray());
+            Assert.Equal(new[] { "1", "1" }, Column("ELLELIX_SRVT_GROUPS_RECS", "GroupId"));
+            f.LogOut();
+        }
+
+        [Fact]
+        public void Offline_database_is_saved_to_db_xml_and_loaded_back()
+        {
+            string storage = "Offline" + Guid.NewGuid().ToString("N");
+            Assert.Equal(DbMode.Offline, LogIn("admin", "admin123", false, storage));
+            Access(a => a.Insert("ELLELIX_SRVT_USERS", "", new DbColFill("pName", "guest")));
+            Assert.True(Save());
+            string file = Path.Combine(f.Dir, storage, "db.xml");
+            Assert.Contains("guest", File.ReadAllText(file));
+            f.LogOut();
+
+            Assert.Equal(DbMode.Offline, LogIn("admin", "admin123", false, storage));
+            Assert.Equal(new[] { "guest" }, Column("ELLELIX_SRVT_USERS", "pName"));
+            f.LogOut();
+        }
+
+        [Fact]
+        public void Xml_script_selects_inserts_deletes_and_exports_rows()
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            string export = Path.Combine(f.Dir, "sessions.xml");
+            DbXmlExecutor.AddResource("Sessions.xml",
+                "<root><func Name=\"NewSession\" Pars=\"name\" Outs=\"count\">" +
+                "<select Table=\"'loc_ELLELIX_SEST_SESSIONS'\" Var=\"all\"/>" +
+                "<insert Table=\"'loc_ELLELIX_SEST_SESSIONS'\" Var=\"s\"><col pName=\"name\"/></insert>" +
+                "<clone_row Var=\"c\" Src=\"s\" OmitCollumns=\"SessionId\"/>" +
+                "<select Table=\"'loc_ELLELIX_SEST_SESSIONS'\" Var=\"def\" Where=\"pName='Default'\"/>" +
+                "<delete Var=\"def\"/>" +
+                "<select Table=\"'loc_ELLELIX_SEST_SESSIONS'\" Var=\"sel\" Where=\"pName=Exp(name)\"/>" +
+                "<set Var=\"count\" Exp=\"0\"/>" +
+                "<foreach Var=\"r\" In=\"sel\"><inc Var=\"count\"/></foreach>" +
+                "<exporttables2xml File=\"'" + export + "'\" OverWrite=\"true\"><t Rows=\"sel\" Name=\"'session'\" Columns=\"SessionId,pName\"/></exporttables2xml>" +
+                "</func></root>");
+            object count = null;
+            f.Do(() => DbXmlExecutor.Execute("NewSession", task => count = task == null ? "failed" : task.GetVar("count", false), "Quiz"));
+            Assert.True(WrapperFixture.WaitFor(() => count != null));
+            Assert.Equal(2m, count);
+            Assert.Equal(new[] { "Quiz", "Quiz" }, Column("loc_ELLELIX_SEST_SESSIONS", "pName"));
+            Assert.Contains("Quiz", File.ReadAllText(export));
+            Assert.True(Save(true));
+            Assert.False(DbMain.HasChanges(true));
+            f.LogOut();
+        }
+
+        [Theory]
+        [InlineData("admin", "admin123", "ELLELIX_SRVT_SPEAKERS_INFO", "9", null)]
+        [InlineData("admin", "admin123", "ELLELIX_SRVT_COMMON_DSTS", "1,2", "Invalid pk count specified")]
+        [InlineData("operator", "op456", null, null, null)]
+        public void Wrong_requests_end_in_the_error_path(string user, string password, string table, string key, string error)
+        {
+            Assert.Equal(DbMode.Online, LogIn(user, password, true));
+            if (table == null)
+                Assert.False(Save());
+            else if (error == null)
+            {
+                Access(a => a.ReadRows(table, key));
+                Assert.Empty(DbMain.GetTable(table).Rows);
+                Assert.True(DbMain.GetTable(table).m_EmptyKeys.ContainsKey(key));
+            }
+            else
+                Assert.Equal(error, Access(a => a.Insert(table, key)).m_LastError);
+            f.LogOut();
+        }
+    }
+}
