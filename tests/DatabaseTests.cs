@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Wrapper;
 using Xunit;
 
@@ -151,6 +152,44 @@ namespace Tests
             Assert.Contains("Quiz", File.ReadAllText(export));
             Assert.True(Save(true));
             Assert.False(DbMain.HasChanges(true));
+            f.LogOut();
+        }
+
+        [Fact]
+        public void View_binds_columns_to_controls_and_the_viewer_shows_tables()
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Form form = null;
+            TextBox text = null;
+            CheckBox check = null;
+            DbViewer viewer = null;
+            f.Do(() =>
+            {
+                form = new Form();
+                DbBasicView view = new DbBasicView { Dock = DockStyle.Fill };
+                text = new TextBox();
+                check = new CheckBox();
+                view.Controls.Add(text);
+                view.Controls.Add(check);
+                form.Controls.Add(view);
+                form.Show();
+                DbBasicView.InitView(view, null);
+                int par = view.AddNeededPar("ELLELIX_SRVT_SPEAKERS", "2", "");
+                view.AddAssign(new DbAssignControl(view, text, null, par, "pName"));
+                view.AddAssign(new DbAssignCheckBox(view, check, null, par, "Flags_MUTE"));
+                viewer = new DbViewer();
+                viewer.InitListBox();
+            });
+            string shown = null;
+            Assert.True(WrapperFixture.WaitFor(() => { f.Do(() => shown = text.Text + ":" + check.Checked); return shown == "Lobby:True"; }));
+            f.Do(() => { text.Text = "Lobby B"; check.Checked = false; });
+            Assert.Equal(new[] { "Lobby B:False" }, DbMain.GetTable("ELLELIX_SRVT_SPEAKERS").Select("", "SpeakerId").Select(r => r["pName"] + ":" + r["Flags_MUTE"]).ToArray());
+            f.Do(() => { DbMain.Undo(false); shown = text.Text + ":" + check.Checked; });
+            Assert.Equal("Lobby:True", shown);
+            Assert.Contains("ELLELIX_SRVT_SPEAKERS", viewer.Tables.Cast<string>());
+            f.Do(() => viewer.ShowTable("loc_ELLELIX_SEST_SESSIONS"));
+            Assert.True(WrapperFixture.WaitFor(() => viewer.Grid.DataSource == DbMain.GetTable("loc_ELLELIX_SEST_SESSIONS")));
+            f.Do(() => form.Close());
             f.LogOut();
         }
 
