@@ -193,6 +193,20 @@ namespace Tests
             f.LogOut();
         }
 
+        [Fact]
+        public void Change_the_device_refuses_fails_the_save_and_stays_pending()
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Access(a => a.ReadRows("ELLELIX_SRVT_SPEAKERS_INFO", ""));
+            f.Do(() => DbMain.GetTable("ELLELIX_SRVT_SPEAKERS_INFO").Rows[0]["PowerSupply"] = "Battery");
+            f.Do(() => DbMain.Save(false, false, null));
+            Assert.True(WrapperFixture.WaitFor(() => WrapperMain.m_Progress.Visible));
+            Assert.Equal("Command failed: READ_ONLY", DbMain.m_Save.m_Error);
+            Assert.True(DbMain.HasChanges(false));
+            f.Do(() => { WrapperMain.m_Progress.Result = DialogResult.OK; DbMain.Undo(false); });
+            f.LogOut();
+        }
+
         [Theory]
         [InlineData("admin", "admin123", "ELLELIX_SRVT_SPEAKERS_INFO", "9", null)]
         [InlineData("admin", "admin123", "ELLELIX_SRVT_COMMON_DSTS", "1,2", "Invalid pk count specified")]
