@@ -3,7 +3,8 @@
 // stubs/data/database.xml: tables with their columns (keys, types, sizes; offsets packed in the declared
 // order), enums, bit fields, relations and rows. Rows are kept as fixed-layout records and changed for
 // real; each request is answered through the WrapperExternal event queue; a transaction's inserts,
-// updates and deletes are applied together at its end, then subscribers are notified.
+// updates and deletes are applied together at its end, then subscribers are notified. Synchronisation with
+// a stored database file (backup, restore, get/put changes) works on pages, one per table.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -205,7 +206,7 @@ namespace Wrapper
 
         // --- events -----------------------------------------------------------------------------------
 
-        static int Answer(EDbEvent ev, bool local, int uref, int tran, List<byte[]> bytes, string error, Action before = null)
+        static int Answer(EDbEvent ev, bool local, int uref, int tran, List<byte[]> bytes, string error, Action before = null, int pages = 0, int common = 0)
         {
             int r = ++m_LastRef;
             int lognr = m_Remote.m_LogNr;
@@ -213,7 +214,7 @@ namespace Wrapper
             {
                 if (before != null) before();
                 m_Event = ev; m_Ref = r; m_UserRef = uref; m_LocalDb = local; m_Tran = tran; m_Bytes = bytes; m_Error = error;
-                m_CommonInt = 0; m_LastPage = 0; m_NumPages = 1; m_LastLogNr = lognr; m_Guid = m_DbGuid;
+                m_CommonInt = common; m_LastPage = 0; m_NumPages = pages; m_LastLogNr = lognr; m_Guid = m_DbGuid;
             });
             return r;
         }
@@ -391,6 +392,9 @@ namespace Wrapper
             }
             Db db = local ? m_Local : m_Remote;
             db.m_LogNr++;
+            if (!local)
+                foreach (Op op in ops)
+                    m_PageLogNr[op.m_Table.m_Def.Id] = db.m_LogNr;
             foreach (Op op in ops.Where(o => db.m_Subscribed.Contains(o.m_Table.m_Def.Id)))
             {
                 byte[] rec = op.m_Kind == 'U' ? (byte[])op.m_Rec.Clone() : op.m_Rec;
@@ -405,25 +409,108 @@ namespace Wrapper
             return null;
         }
 
-        // --- database synchronisation with a stored file: not offered by this device ------------------
+        // --- synchronisation with a stored database file -----------------------------------------------
+        // A page of the device's storage is one table (page number = table id); a page's log number is that
+        // of its last change. Backup and GetChanges send whole pages; Restore replaces the tables and sends
+        // back the keys of each page; PutChanges applies the sent changes like a transaction.
 
-        static int SyncUnsupported(int uref, int tran)
+        class Sync { public EDbSyncType m_Type; public List<Op> m_Ops = new List<Op>(); public Dictionary<int, List<byte[]>> m_Records = new Dictionary<int, List<byte[]>>(); }
+
+        static Dictionary<int, Sync> m_Syncs = new Dictionary<int, Sync>();
+        static HashSet<int> m_Committed = new HashSet<int>();
+        static Dictionary<int, int> m_PageLogNr = new Dictionary<int, int>();
+        static int m_ReqTran, m_ReqTable;
+
+        static int SyncAnswer(int uref, int tran, string error, int pages = 0, int common = 0)
         {
-            return Answer(EDbEvent.Command, false, uref, tran, null, "SYNC_NOT_SUPPORTED");
+            return Answer(EDbEvent.Command, false, uref, tran, null, error, null, pages, common);
         }
 
-        public static int SyncBegin(int uref, EDbSyncType type, bool wait, byte[] guid, int logNr) { return SyncUnsupported(uref, -1); }
-        public static int SyncCommit(int uref, int tran, bool commit) { return SyncUnsupported(uref, tran); }
-        public static int SyncEnd(int uref, int tran) { return SyncUnsupported(uref, tran); }
-        public static int SyncLock(int uref, int tran) { return SyncUnsupported(uref, tran); }
-        public static int SyncTranState(int uref, int tran) { return SyncUnsupported(uref, tran); }
-        public static int SyncDataResp(int tran) { return SyncUnsupported(0, tran); }
-        public static int SyncDataReqSend(int uref) { return SyncUnsupported(uref, -1); }
-        public static void SyncDataReqInit(int tran, int table) { }
-        public static void SyncDataReqAddRec(byte[] rec) { }
-        public static void SyncDataReqAddInsert(byte[] rec) { }
-        public static void SyncDataReqAddDelete(byte[] pk, int tc) { }
-        public static void SyncDataReqAddUpdate(int tc, byte[] pk, int[] orders, byte[] rec) { }
+        // posts the pages one by one as the events of the synchronisation
+        static int SendPages(int uref, int tran, EDbEvent ev, IEnumerable<Table> tables)
+        {
+            List<Table> pages = tables.ToList();
+            int r = SyncAnswer(uref, tran, null, pages.Count);
+            foreach (Table t in pages)
+            {
+                List<byte[]> bytes = t.m_Rows.Select(rec => ev == EDbEvent.SyncIndKeys ? t.Key(rec) : (byte[])rec.Clone()).ToList();
+                int id = t.m_Def.Id;
+                WrapperExternal.Post(() =>
+                {
+                    m_Event = ev; m_Ref = id; m_UserRef = 0; m_LocalDb = false; m_Tran = tran; m_Bytes = bytes; m_Error = null;
+                    m_LastPage = id; m_LastLogNr = m_Remote.m_LogNr; m_Guid = m_DbGuid;
+                });
+            }
+            return r;
+        }
+
+        public static int SyncBegin(int uref, EDbSyncType type, bool wait, byte[] guid, int logNr)
+        {
+            int tran = ++m_LastTran;
+            m_Syncs.Add(tran, new Sync { m_Type = type });
+            if ((type == EDbSyncType.GetChanges || type == EDbSyncType.PutChanges) && new Guid(guid) != m_DbGuid)
+                return SyncAnswer(uref, tran, "DATABASE_NOT_EQUAL");
+            if (type == EDbSyncType.Backup)
+                return SendPages(uref, tran, EDbEvent.SyncIndRecords, m_Remote.m_Tables.Values);
+            if (type == EDbSyncType.GetChanges)
+                return SendPages(uref, tran, EDbEvent.SyncIndRecords, m_Remote.m_Tables.Values.Where(t => m_PageLogNr.ContainsKey(t.m_Def.Id) && m_PageLogNr[t.m_Def.Id] > logNr));
+            return SyncAnswer(uref, tran, null);
+        }
+
+        public static void SyncDataReqInit(int tran, int table) { m_ReqTran = tran; m_ReqTable = table; }
+
+        static Sync ReqSync() { Sync s; m_Syncs.TryGetValue(m_ReqTran, out s); return s; }
+
+        public static void SyncDataReqAddRec(byte[] rec)
+        {
+            Sync s = ReqSync();
+            if (!s.m_Records.ContainsKey(m_ReqTable)) s.m_Records.Add(m_ReqTable, new List<byte[]>());
+            s.m_Records[m_ReqTable].Add(rec);
+        }
+
+        public static void SyncDataReqAddInsert(byte[] rec) { ReqSync().m_Ops.Add(new Op { m_Table = GetTable(false, m_ReqTable), m_Kind = 'I', m_Rec = rec }); }
+        public static void SyncDataReqAddDelete(byte[] pk, int tc) { ReqSync().m_Ops.Add(new Op { m_Table = GetTable(false, m_ReqTable), m_Kind = 'D', m_Key = pk }); }
+        public static void SyncDataReqAddUpdate(int tc, byte[] pk, int[] orders, byte[] rec) { ReqSync().m_Ops.Add(new Op { m_Table = GetTable(false, m_ReqTable), m_Kind = 'U', m_Key = pk, m_Orders = orders, m_Rec = rec }); }
+
+        public static int SyncDataReqSend(int uref)
+        {
+            Sync s = ReqSync();
+            if (s == null) return SyncAnswer(uref, m_ReqTran, "NO_SUCH_TRAN");
+            if (GetTable(false, m_ReqTable) == null) return SyncAnswer(uref, m_ReqTran, "NO_SUCH_TABLE");
+            return SyncAnswer(uref, m_ReqTran, s.m_Ops.Any(op => op.m_Table.m_Def.ReadOnly) ? "READ_ONLY" : null);
+        }
+
+        public static void SyncDataResp(int tran) { }
+
+        public static int SyncLock(int uref, int tran) { return SyncAnswer(uref, tran, m_Syncs.ContainsKey(tran) ? null : "NO_SUCH_TRAN"); }
+
+        public static int SyncTranState(int uref, int tran) { return SyncAnswer(uref, tran, null, 0, m_Committed.Contains(tran) ? 1 : 0); }
+
+        public static int SyncCommit(int uref, int tran, bool put_changes)
+        {
+            Sync s;
+            if (!m_Syncs.TryGetValue(tran, out s)) return SyncAnswer(uref, tran, "NO_SUCH_TRAN");
+            if (s.m_Type == EDbSyncType.PutChanges)
+            {
+                string error = s.m_Ops.Count == 0 ? null : Apply(false, s.m_Ops);
+                if (error == null) m_Committed.Add(tran);
+                return SyncAnswer(uref, tran, error);
+            }
+            foreach (Table t in m_Remote.m_Tables.Values.Where(t => !t.m_Def.ReadOnly))
+            {
+                List<byte[]> recs;
+                t.m_Rows = s.m_Records.TryGetValue(t.m_Def.Id, out recs) ? recs.Select(r => r.Take(t.m_Def.RecordSize).ToArray()).ToList() : new List<byte[]>();
+                m_PageLogNr[t.m_Def.Id] = ++m_Remote.m_LogNr;
+            }
+            m_Committed.Add(tran);
+            return SendPages(uref, tran, EDbEvent.SyncIndKeys, m_Remote.m_Tables.Values.Where(t => !t.m_Def.ReadOnly && t.m_Rows.Count > 0));
+        }
+
+        public static int SyncEnd(int uref, int tran)
+        {
+            m_Syncs.Remove(tran);
+            return SyncAnswer(uref, tran, null);
+        }
 
         // --- secured columns: header R(4), UseSharedKey(1), value length(4), hash length(4); then value, hash
 

@@ -18,7 +18,7 @@ namespace Tests
         /// <summary>Logs in with the database, online (device) or offline (db.xml in the device's storage folder).</summary>
         DbMode LogIn(string user, string password, bool online, string storage = "Office")
         {
-            DevicePref dev = new DevicePref { m_Name = storage, m_Storage = Path.Combine(f.Dir, storage) };
+            DevicePref dev = new DevicePref { m_Name = storage, m_Storage = Path.Combine(f.Dir, storage), m_AutoSync = true };
             DeviceConnection con = new DeviceConnection { m_Name = "LAN", m_UseDb = true, m_UsePassw = true, m_Username = user };
             dev.m_Connections.Add(con);
             Directory.CreateDirectory(dev.m_Storage);
@@ -124,6 +124,25 @@ namespace Tests
 
             Assert.Equal(DbMode.Offline, LogIn("admin", "admin123", false, storage));
             Assert.Equal(new[] { "guest" }, Column("ELLELIX_SRVT_USERS", "pName"));
+            f.LogOut();
+        }
+
+        [Fact]
+        public void Offline_database_is_backed_up_from_the_device_and_its_changes_sent_back()
+        {
+            string storage = "Sync" + Guid.NewGuid().ToString("N");
+            Assert.Equal(DbMode.Offline, LogIn("admin", "admin123", false, storage));
+            f.Do(() => WrapperMain.Connect());
+            Assert.True(WrapperFixture.WaitFor(() => WrapperMain.Mode == DbMode.OfflineConnected));
+            Assert.Equal(new[] { "Entrance", "Lobby" }, Column("ELLELIX_SRVT_SPEAKERS", "pName"));
+            f.Do(() => DbMain.GetTable("ELLELIX_SRVT_SPEAKERS").Select("SpeakerId=1")[0]["Volume"] = 33m);
+            Assert.True(Save());
+            Assert.Contains("Entrance", File.ReadAllText(Path.Combine(f.Dir, storage, "db.xml")));
+            f.LogOut();
+
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Access(a => a.ReadRows("ELLELIX_SRVT_SPEAKERS", "1"));
+            Assert.Equal(new[] { "33" }, Column("ELLELIX_SRVT_SPEAKERS", "Volume"));
             f.LogOut();
         }
 
