@@ -87,27 +87,27 @@ namespace Tests
             Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
             Access(a => { a.ReadRows("ELLELIX_SRVT_GROUPS", ""); a.ReadRows("ELLELIX_SRVT_GROUPS_RECS", ""); });
             DbDataTable groups = DbMain.GetTable("ELLELIX_SRVT_GROUPS");
-            DataRow inserted = Access(a => a.Insert("ELLELIX_SRVT_GROUPS", "", new DbColFill("pName", "Garden"))).m_LastInserted;
-            Assert.Equal(4m, inserted["GroupId"]);
-            f.Do(() => groups.Select("pName='Hall'")[0]["Volume"] = 65m);
-            Access(a => a.Delete(groups.Select("pName='Offices'")[0]));
-            Access(a => a.CloneRow(groups.Select("pName='Stage'")[0], "GroupId"));
-            Assert.DoesNotContain("2", Column("ELLELIX_SRVT_GROUPS_RECS", "GroupId"));
-            Assert.True(DbMain.HasChanges(false));
+            decimal garden = (decimal)Access(a => a.Insert("ELLELIX_SRVT_GROUPS", "", new DbColFill("pName", "Garden"))).m_LastInserted["GroupId"];
+            Access(a => a.Insert("ELLELIX_SRVT_GROUPS_RECS", "", new DbColFill("GroupId", garden), new DbColFill("Id", 9m)));
+            DataRow clone = Access(a => a.CloneRow(groups.Select("pName='Stage'")[0], "GroupId")).m_LastInserted;
+            f.Do(() => clone["Volume"] = 65m);
             Assert.True(Save());
             Assert.False(DbMain.HasChanges(false));
 
-            f.Do(() => groups.Select("pName='Hall'")[0]["Volume"] = 10m);
-            f.Do(() => DbMain.Undo(false));
-            Assert.Equal(65m, groups.Select("pName='Hall'")[0]["Volume"]);
-            Assert.False(DbMain.HasChanges(false));
-
+            f.Do(() => { clone["Volume"] = 10m; DbMain.Undo(false); });
+            Assert.Equal(65m, clone["Volume"]);
+            Access(a => a.Delete(groups.Select("pName='Garden'")[0]));
+            Assert.DoesNotContain(garden.ToString(), Column("ELLELIX_SRVT_GROUPS_RECS", "GroupId"));
+            Assert.True(Save());
             f.LogOut();
+
             Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
             Access(a => { a.ReadRows("ELLELIX_SRVT_GROUPS", ""); a.ReadRows("ELLELIX_SRVT_GROUPS_RECS", ""); });
-            Assert.Equal(new[] { "Hall:65", "Stage:80", "Garden:50", "Stage:80" },
-                DbMain.GetTable("ELLELIX_SRVT_GROUPS").Select("", "GroupId").Select(r => r["pName"] + ":" + r["Volume"]).ToArray());
-            Assert.Equal(new[] { "1", "1" }, Column("ELLELIX_SRVT_GROUPS_RECS", "GroupId"));
+            groups = DbMain.GetTable("ELLELIX_SRVT_GROUPS");
+            Assert.Equal(new[] { "Stage:80", "Stage:65" }, groups.Select("pName IN ('Stage','Garden')", "GroupId").Select(r => r["pName"] + ":" + r["Volume"]).ToArray());
+            Assert.DoesNotContain(garden.ToString(), Column("ELLELIX_SRVT_GROUPS_RECS", "GroupId"));
+            Access(a => a.Delete(groups.Select("Volume=65")[0]));
+            Assert.True(Save());
             f.LogOut();
         }
 
@@ -143,6 +143,8 @@ namespace Tests
             Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
             Access(a => a.ReadRows("ELLELIX_SRVT_SPEAKERS", "1"));
             Assert.Equal(new[] { "33" }, Column("ELLELIX_SRVT_SPEAKERS", "Volume"));
+            f.Do(() => DbMain.GetTable("ELLELIX_SRVT_SPEAKERS").Rows[0]["Volume"] = 70m);
+            Assert.True(Save());
             f.LogOut();
         }
 
@@ -156,18 +158,17 @@ namespace Tests
                 "<select Table=\"'loc_ELLELIX_SEST_SESSIONS'\" Var=\"all\"/>" +
                 "<insert Table=\"'loc_ELLELIX_SEST_SESSIONS'\" Var=\"s\"><col pName=\"name\"/></insert>" +
                 "<clone_row Var=\"c\" Src=\"s\" OmitCollumns=\"SessionId\"/>" +
-                "<select Table=\"'loc_ELLELIX_SEST_SESSIONS'\" Var=\"def\" Where=\"pName='Default'\"/>" +
-                "<delete Var=\"def\"/>" +
                 "<select Table=\"'loc_ELLELIX_SEST_SESSIONS'\" Var=\"sel\" Where=\"pName=Exp(name)\"/>" +
                 "<set Var=\"count\" Exp=\"0\"/>" +
                 "<foreach Var=\"r\" In=\"sel\"><inc Var=\"count\"/></foreach>" +
                 "<exporttables2xml File=\"'" + export + "'\" OverWrite=\"true\"><t Rows=\"sel\" Name=\"'session'\" Columns=\"SessionId,pName\"/></exporttables2xml>" +
+                "<delete Var=\"sel\"/>" +
                 "</func></root>");
             object count = null;
             f.Do(() => DbXmlExecutor.Execute("NewSession", task => count = task == null ? "failed" : task.GetVar("count", false), "Quiz"));
             Assert.True(WrapperFixture.WaitFor(() => count != null));
             Assert.Equal(2m, count);
-            Assert.Equal(new[] { "Quiz", "Quiz" }, Column("loc_ELLELIX_SEST_SESSIONS", "pName"));
+            Assert.DoesNotContain("Quiz", Column("loc_ELLELIX_SEST_SESSIONS", "pName"));
             Assert.Contains("Quiz", File.ReadAllText(export));
             Assert.True(Save(true));
             Assert.False(DbMain.HasChanges(true));
