@@ -379,7 +379,7 @@ namespace Wrapper
                     return error;
                 }
                 if (op.m_Kind == 'I')
-                    t.m_Rows.Add(op.m_Rec.Take(t.m_Def.RecordSize).ToArray());
+                    t.m_Rows.Add((byte[])op.m_Rec.Clone());
                 else if (op.m_Kind == 'D')
                     op.m_Rec = t.m_Rows[i];
                 else
@@ -499,7 +499,7 @@ namespace Wrapper
             foreach (Table t in m_Remote.m_Tables.Values.Where(t => !t.m_Def.ReadOnly))
             {
                 List<byte[]> recs;
-                t.m_Rows = s.m_Records.TryGetValue(t.m_Def.Id, out recs) ? recs.Select(r => r.Take(t.m_Def.RecordSize).ToArray()).ToList() : new List<byte[]>();
+                t.m_Rows = s.m_Records.TryGetValue(t.m_Def.Id, out recs) ? recs.Select(r => (byte[])r.Clone()).ToList() : new List<byte[]>();
                 m_PageLogNr[t.m_Def.Id] = ++m_Remote.m_LogNr;
             }
             m_Committed.Add(tran);
