@@ -10,10 +10,19 @@ namespace Tests
 {
     /// <summary>The database layer as WrapperMain joins it, on the stand-in device's database.</summary>
     [Collection("Wrapper")]
-    public class DatabaseTests
+    public class DatabaseTests : IDisposable
     {
         private readonly WrapperFixture f;
-        public DatabaseTests(WrapperFixture fixture) { f = fixture; }
+        private IProgress m_OldProgress;
+
+        /// <summary>Each test gets a progress form made on the wrapper's thread, as a host sets one (save and sync dialogs are modal).</summary>
+        public DatabaseTests(WrapperFixture fixture)
+        {
+            f = fixture;
+            f.Do(() => { m_OldProgress = WrapperMain.Progress; WrapperMain.Progress = new Progress(); });
+        }
+
+        public void Dispose() { f.Do(() => WrapperMain.Progress = m_OldProgress); }
 
         /// <summary>Logs in with the database, online (device) or offline (db.xml in the device's storage folder).</summary>
         DbMode LogIn(string user, string password, bool online, string storage = "Office")
@@ -220,10 +229,12 @@ namespace Tests
             Access(a => a.ReadRows("ELLELIX_SRVT_SPEAKERS_INFO", ""));
             f.Do(() => DbMain.GetTable("ELLELIX_SRVT_SPEAKERS_INFO").Rows[0]["PowerSupply"] = "Battery");
             f.Do(() => DbMain.Save(false, false, null));
-            Assert.True(WrapperFixture.WaitFor(() => WrapperMain.m_Progress.Visible));
+            bool shown = false;
+            WrapperFixture.WaitFor(() => { f.Do(() => { if (((Form)WrapperMain.m_Progress).Modal) { WrapperMain.m_Progress.Result = DialogResult.OK; shown = true; } }); return shown; });
+            Assert.True(shown);
             Assert.Equal("Command failed: READ_ONLY", DbMain.m_Save.m_Error);
             Assert.True(DbMain.HasChanges(false));
-            f.Do(() => { WrapperMain.m_Progress.Result = DialogResult.OK; DbMain.Undo(false); });
+            f.Do(() => DbMain.Undo(false));
             f.LogOut();
         }
 
