@@ -3,7 +3,6 @@ using NorlaLia.DatabaseModel;
 using NorlaLia.DatabaseModel.Entities;
 using ZenvoFen.VirtualSoundCard.Destinations;
 using ZenvoFen.VirtualSoundCard.Settings;
-using ZenvoFen.VirtualSoundCard.Xml.Structure;
 using ZenvoFenUtils;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -2,7 +2,6 @@ using System.Windows;
 using Wrapper;
 using WinUtils;
 using System.Security.Cryptography;
-using Wrapper.Tracker;
 
 namespace ZenvoFen.VirtualSoundCard
 {

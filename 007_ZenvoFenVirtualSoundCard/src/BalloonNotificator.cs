@@ -1,5 +1,6 @@
 using CommonUtils;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
+using H.NotifyIcon.Core;
 
 namespace ZenvoFen.VirtualSoundCard
 {
@@ -52,7 +53,7 @@ namespace ZenvoFen.VirtualSoundCard
         /// 
         /// </summary>
         /// <param name="taskbarIcon"></param>
-        public void Initialize(Hardcodet.Wpf.TaskbarNotification.TaskbarIcon taskbarIcon)
+        public void Initialize(TaskbarIcon taskbarIcon)
         {
             this.m_taskbarIcon = taskbarIcon;
         }
@@ -64,7 +65,7 @@ namespace ZenvoFen.VirtualSoundCard
         /// <param name="message"></param>
         public void ShowError(string title,string message)
         {
-            m_taskbarIcon.ShowBalloonTip(title, message, BalloonIcon.Error);
+            m_taskbarIcon.ShowNotification(title, message, NotificationIcon.Error);
         }
 
 
@@ -75,7 +76,7 @@ namespace ZenvoFen.VirtualSoundCard
         /// <param name="message"></param>
         public void ShowInfo(string title,string message)
         {
-            m_taskbarIcon.ShowBalloonTip(title, message, BalloonIcon.Info);
+            m_taskbarIcon.ShowNotification(title, message, NotificationIcon.Info);
         }
         #endregion Public methods
 

@@ -74,7 +74,7 @@ namespace ZenvoFen.VirtualSoundCard
                                join control in hwSourceControlList
                                on source.HwSourceId equals control.HwSourceId
                                where ((source.Playback) && (source.Record))
-                               where ((control.CdriType == TracePrintGenerated.CDRI_E_TYPE.CDRI_E_TYPE_WAVE_OUT) && (control.Type == TracePrintGenerated.CDRI_E_AUDIO_CONTROL_TYPE.CDRI_E_AUDIO_CONTROL_VOLUME))
+                               where ((control.CdriType == TracePrintGenerated.CDRI_E_TYPE.MEDIA_AUDIO_RENDER) && (control.Type == TracePrintGenerated.CDRI_E_AUDIO_CONTROL_TYPE.DEFAULT_VOLUME))
                                select new
                                {
                                    HwSourceId = source.HwSourceId,
@@ -104,7 +104,7 @@ namespace ZenvoFen.VirtualSoundCard
             var hwSourcesControlsList   = DatabaseManager.Instance.CreateEntities<ELLELIX_SEST_HW_SOURCES_CONTROL_Entity>(hwSourcesControls.Rows);
             
             var defaultPlayback = from sourceDefault in hwSourcesDefaultsList
-                         where (sourceDefault.CdriType == TracePrintGenerated.CDRI_E_TYPE.CDRI_E_TYPE_WAVE_OUT) && (sourceDefault.CdriRole == TracePrintGenerated.CDRI_E_MEDIA_ROLE.CDRI_E_MEDIA_ROLE_CONSOLE)
+                         where (sourceDefault.CdriType == TracePrintGenerated.CDRI_E_TYPE.MEDIA_AUDIO_RENDER) && (sourceDefault.CdriRole == TracePrintGenerated.CDRI_E_MEDIA_ROLE.CONSOLE)
                          join source in hwSourceList on sourceDefault.HwSourceId equals source.HwSourceId
                          select source;
 
@@ -160,7 +160,7 @@ namespace ZenvoFen.VirtualSoundCard
         {
             if(_destsSource == null)
             {
-                int groupsDelegateIndex = AddNeededPar("ELLELIX_SRVT_GROUPS", "", "", string.Format("{0}='{1}'", Tables.ELLELIX_SRVT_GROUPS.Type.ColumnName, TracePrintGenerated.ELLELIX_SRV_E_GROUP_TYPE.ELLELIX_SRV_E_GROUP_TYPE_NORMAL));
+                int groupsDelegateIndex = AddNeededPar("ELLELIX_SRVT_GROUPS", "", "", string.Format("{0}='{1}'", Tables.ELLELIX_SRVT_GROUPS.Type.ColumnName, TracePrintGenerated.ELLELIX_SRV_E_GROUP_TYPE.ZONE));
                 int spksDelegateIndex = AddNeededPar("ELLELIX_SRVT_SPEAKERS", "", "");
                 int spksInfoDelegateIndex = AddNeededPar("ELLELIX_SRVT_SPEAKERS_INFO", "", "");
                 int dstsDelegateIndex = AddNeededPar("ELLELIX_SRVT_COMMON_DSTS", "", "");

@@ -1,36 +1,27 @@
 using System;
 using Wrapper;
-using WrpCS;
 using System.Windows;
 using CommonUtils;
-using Wrapper.CaptionFile;
-using WrpCS.Async;
 using System.Windows.Threading;
 using Microsoft.Win32;
 using System.Windows.Shell;
 using System.Security.Cryptography;
-using Wrapper.Tracker;
 using System.Xml.Serialization;
 using ZenvoFen.VirtualSoundCard.Xml;
 using System.Windows.Controls;
-using ZenvoFen.VirtualSoundCard.Dialogs;
-using CommonUtils.WPF.Dialogs;
-using WinUtils.Api.McAfee;
 using CommonAppAPI.WPF;
 using ZenvoFenUtils.Storage;
-using ZenvoFen.VirtualSoundCard.Thread;
 using System.Windows.Media.Animation;
 using ZenvoFen.VirtualSoundCard.Settings;
 using ZenvoFen.VirtualSoundCard.Login;
 using ZenvoFen.VirtualSoundCard.User;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using ZenvoFen.VirtualSoundCard.Destinations;
 using ZenvoFen.VirtualSoundCard.Properties;
 using Wrapper.TracePrint;
 using CommonAppAPI;
 using ZenvoFenUtils;
 using ZenvoFen.VirtualSoundCard.Tables;
-using CommonUtils.WPF;
 
 namespace ZenvoFen.VirtualSoundCard {
     /// <summary>
@@ -185,12 +176,12 @@ namespace ZenvoFen.VirtualSoundCard {
             m_AppMainWindow.LangFileName = String.Format(AppStorage.LangsFileMask, ZenvoFenProgram.ApplicationName);
 
             m_AppMainWindow.ModeChanged += new AppMainWindow.ModeChangedDel(m_AppMainWindow_ModeChanged);
-            m_AppMainWindow.WrapperComponents = WrapperComponent.WRP_DB_CLIENT
-                | WrapperComponent.WRP_DB_APPMODEPROXY
-                | WrapperComponent.WRP_DB_LOCAL_DATABASE
-                | WrapperComponent.WRP_TRACKER
-                | WrapperComponent.WRP_DEBUG_OUTPUT
-                | WrapperComponent.WRP_AUTHORIZATION;
+            m_AppMainWindow.WrapperComponents = WrapperComponent.Db
+                | WrapperComponent.Db
+                | WrapperComponent.Db
+                | WrapperComponent.Trace
+                | WrapperComponent.None
+                | WrapperComponent.None;
             m_AppMainWindow.ShowAuthenticationDialog = false;
 
             WrapperMain.DebugOutput = new DebugOutput();
@@ -214,13 +205,13 @@ namespace ZenvoFen.VirtualSoundCard {
         /// </summary>
         void m_AppMainWindow_ModeChanged(DbMode mode)
         {
-            if (mode == DbMode.MODE_ONLINE)
+            if (mode == DbMode.Online)
             {
                 m_apiMain.PrepareCache();
                 return;
             }
 
-            if (mode == DbMode.MODE_OFFLINE)
+            if (mode == DbMode.Offline)
             {                
                 Clear();
                 return;

@@ -94,7 +94,7 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
             #region Status Groups
 
             // Object data changed
-            if (e != null && e.m_Type == SetDataEventType.DataChanged && e.m_Row.Table.TableName == "loc_ELLELIX_SEST_SESSIONS_DESTS")
+            if (e != null && e.m_Type == SetDataEventType.Changed && e.m_Row.Table.TableName == "loc_ELLELIX_SEST_SESSIONS_DESTS")
             {
                 UpdateActiveFlag(e);
                 return;
@@ -106,7 +106,7 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
 
             // Speaker data changed
 
-            if (e != null && e.m_Type == SetDataEventType.DataChanged && e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_SPEAKERS.TableName)
+            if (e != null && e.m_Type == SetDataEventType.Changed && e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_SPEAKERS.TableName)
             {
                 var groupsRecords = AEntity.CreateEntities<ELLELIX_SRVT_GROUPS_RECS_Entity>(GetPar(_recsPar));
                 UpdateSpeaker(new ELLELIX_SRVT_SPEAKERS_Entity(e.m_Row), groupsRecords);
@@ -150,7 +150,7 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
 
         private void UpdateActiveFlag(SetDataEvent e)
         {
-            if (e != null && e.m_Type == SetDataEventType.DataChanged && e.m_Row.Table.TableName == "loc_ELLELIX_SEST_SESSIONS_DESTS")
+            if (e != null && e.m_Type == SetDataEventType.Changed && e.m_Row.Table.TableName == "loc_ELLELIX_SEST_SESSIONS_DESTS")
             {
                 var items = FindItem(e.m_Row["Type"].ToString(), (decimal)e.m_Row["Id"]);
 
@@ -342,14 +342,14 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
 
         private void AssemblyStates(SetDataEvent e)
         {
-            if (e != null && (e.m_Type == SetDataEventType.DataChanged || e.m_Type == SetDataEventType.DataAdded) && e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_SPEAKERS_INFO.TableName)
+            if (e != null && (e.m_Type == SetDataEventType.Changed || e.m_Type == SetDataEventType.Inserted) && e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_SPEAKERS_INFO.TableName)
             {
                 var speakerInfo = new ELLELIX_SRVT_SPEAKERS_INFO_Entity(e.m_Row);
                 UpdateDestinationState(_dests, true, speakerInfo.SpeakerId, speakerInfo.State.ToString());
                 return;
             }
 
-            if (e != null && (e.m_Type == SetDataEventType.DataChanged || e.m_Type == SetDataEventType.DataAdded) && e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_COMMON_DSTS_INFO.TableName)
+            if (e != null && (e.m_Type == SetDataEventType.Changed || e.m_Type == SetDataEventType.Inserted) && e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_COMMON_DSTS_INFO.TableName)
             {
                 var commonInfo = new ELLELIX_SRVT_COMMON_DSTS_INFO_Entity(e.m_Row);
                 UpdateDestinationState(_dests, false, commonInfo.Id, commonInfo.State.ToString());

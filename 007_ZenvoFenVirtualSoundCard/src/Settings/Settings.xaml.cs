@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using ZenvoFen.VirtualSoundCard.Settings;
 using ZenvoFenUtils.LocalHw;
 using CommonUtils;
-using WrapperCS;
 
 namespace ZenvoFen.VirtualSoundCard.Settings
 {

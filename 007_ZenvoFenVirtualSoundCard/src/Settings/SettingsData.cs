@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using CommonUtils;
 using ZenvoFen.VirtualSoundCard.Tables;
 
-using WrapperCS;
 
 namespace ZenvoFen.VirtualSoundCard.Settings
 {

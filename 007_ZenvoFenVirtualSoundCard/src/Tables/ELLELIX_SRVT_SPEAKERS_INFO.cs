@@ -1,9 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.CodeDom.Compiler;
-using Tools;
 using Wrapper;
-using DatabaseModel;
 
 namespace ZenvoFen.VirtualSoundCard.Tables {
     public class ELLELIX_SRVT_SPEAKERS_INFO {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ZenvoFenUtils.LocalHw;
 
-using WrapperCS;
 
 namespace ZenvoFen.VirtualSoundCard.Tables
 {

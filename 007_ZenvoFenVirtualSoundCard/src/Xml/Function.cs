@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-using Tools;
-using DatabaseModel;
 
 namespace ZenvoFen.VirtualSoundCard.Xml
 {
