@@ -51,7 +51,7 @@ namespace CommonAppAPI
             string path = Path.GetDirectoryName(assembly.Location);
 
             // Load and apply language settings
-            National.LoadLanguages(path + "\\" + m_LangFileName);
+            National.LoadLanguages(Path.Combine(path, m_LangFileName));
 
             // Configure TraceMain
             if (TraceMain != null)
@@ -70,7 +70,7 @@ namespace CommonAppAPI
             National.SwitchLanguage(m_AppPref.m_Language);
 
             // Load help file data
-            LoadHelpSettings(path + "\\" + m_HixFileName);
+            LoadHelpSettings(Path.Combine(path, m_HixFileName));
         }
 
         public static void InitWinForms(AppStorage appStorage, Wrapper.TracePrint.TraceMain TraceMain, string startParam)

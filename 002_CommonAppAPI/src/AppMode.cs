@@ -20,10 +20,10 @@ namespace CommonAppAPI
         {
             m_AppModeDefs = new Dictionary<DbMode, int>();
             m_AppModeDefs.Add(DbMode.Online, Online);
-            m_AppModeDefs.Add(DbMode.OfflineTrace, Offline);
+            m_AppModeDefs.Add(DbMode.Offline, Offline);
             m_AppModeDefs.Add(DbMode.OfflineConnected, OfflineConnected);
-            m_AppModeDefs.Add(DbMode.OfflineTraceConnected, OfflineTrace);
-            m_AppModeDefs.Add(DbMode.SettingMode, Login);
+            m_AppModeDefs.Add(DbMode.OfflineTrace, OfflineTrace);
+            m_AppModeDefs.Add(DbMode.Login, Login);
         }
         public static int GetMode(Wrapper.DbMode mode)
         {

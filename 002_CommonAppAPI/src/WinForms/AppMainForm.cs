@@ -4,11 +4,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Wrapper;
-using WinFormApp;
 
-using WinFormAppNet20;
 using CommonUtils;
-using Wrapper.CredentialInfo;
 using Wrapper.TracePrint;
 using Form = System.Windows.Forms.Form;
 
