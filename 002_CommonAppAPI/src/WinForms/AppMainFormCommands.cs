@@ -67,6 +67,23 @@ namespace CommonAppAPI.WinForms
         {
             AppMain.m_AppPref.m_Language = lang_id;
             National.SetTexts(m_Params.mainForm);
+            foreach (Control control in (m_Params.parent ?? m_Params.mainForm).Controls)
+                if (control is ToolStrip)
+                    SetTexts(((ToolStrip)control).Items);
+        }
+
+        /// <summary>
+        /// Translates the strips' items: their tags are the language keys.
+        /// </summary>
+        static void SetTexts(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items)
+            {
+                if (item.Tag is string)
+                    item.Text = National.GetText((string)item.Tag);
+                if (item is ToolStripDropDownItem)
+                    SetTexts(((ToolStripDropDownItem)item).DropDownItems);
+            }
         }
 
         void WrapperMain_InfoEvent(WrapperInfoEvent ev, params object[] pars)
