@@ -137,7 +137,7 @@ namespace ZenvoFenUtils.Destinations
                 DbXmlExecutor.Execute("DeleteObsoleteLocalCommonDestinations", null);
             }
 
-            if (e != null && e.m_Type == SetDataEventType.InsertedOrUpdated &&
+            if (e != null && (e.m_Type == SetDataEventType.Inserted || e.m_Type == SetDataEventType.Changed) &&
                 e.m_Row.Table.TableName == "loc_ELLELIX_SEST_SESSIONS_DESTS")
             {
                 // Update only changed destination state
@@ -551,7 +551,7 @@ namespace ZenvoFenUtils.Destinations
             DataView speakersLocalDests = GetDataView("LOC_DESTS");
             DataView speakersLocalDestsInfo = GetDataView("LOC_DESTS_INFO");
 
-            if (e != null && e.m_Type == SetDataEventType.InsertedOrUpdated &&
+            if (e != null && (e.m_Type == SetDataEventType.Inserted || e.m_Type == SetDataEventType.Changed) &&
                 e.m_Row.Table.TableName == "loc_ELLELIX_SEST_SESSIONS_DESTS")
             {
                 List<DestinationItem> changedItems = FindItem(e.m_Row["Type"].ToString(), (decimal)e.m_Row["Id"]);

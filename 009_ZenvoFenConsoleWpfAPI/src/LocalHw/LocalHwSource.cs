@@ -6,6 +6,7 @@ using System.Linq;
 using NetSpeaker.DatabaseModel;
 using NetSpeaker.DatabaseModel.Entities;
 using NetSpeaker.DatabaseModel.Tables;
+using Tables = NetSpeaker.DatabaseModel.Tables;
 using ZenvoFenConsoleWpfAPI.Main;
 using Wrapper;
 using TracePrintGenerated;
@@ -63,13 +64,13 @@ namespace ZenvoFenConsoleWpfAPI.LocalHw
 			var controlsOfMicrophones = from source in microphones
 										join control in listControlsHardwareSources on source.HwSourceId equals control.HwSourceId
 										select new { source, control } into ci
-										where ci.control.CdriType == CDRI_E_TYPE.CDRIT_HAUDIO_SRC && ci.control.Type == MEDIA_E_AUDIO_CONTROL_TYPE.MAT_VOL_CONTROL
+										where ci.control.CdriType == CDRI_E_TYPE.MEDIA_AUDIO_CAPTURE && ci.control.Type == MEDIA_E_AUDIO_CONTROL_TYPE.DEFAULT_VOLUME
 										select new { ci.source, ci.control };
 
 			var controlsOfListeningIn = from source in listeningIn
 										join control in listControlsHardwareSources on source.HwSourceId equals control.HwSourceId
 										select new { source, control } into ci
-										where ci.control.CdriType == CDRI_E_TYPE.CDRIT_HSPEAKER_LINE_OUT && ci.control.Type == MEDIA_E_AUDIO_CONTROL_TYPE.MAT_MASTER_VOL
+										where ci.control.CdriType == CDRI_E_TYPE.MEDIA_AUDIO_RENDER && ci.control.Type == MEDIA_E_AUDIO_CONTROL_TYPE.ENDPOINT_VOLUME
 										select new { ci.source, ci.control };
 
 			m_controlsOfHardwareSources.Clear();

@@ -42,7 +42,7 @@ namespace ZenvoFenConsoleWpfAPI.Roles
             ConsoleMain.m_RolesSource.SetDataContext(this.chbAutoSelectRole);
             ConsoleMain.m_RolesSource.SetDataContext(this.tbRolesError);
 
-            this.lvRoles.ItemsSource = ConsoleMain.m_RolesSource.Data;
+            this.lvRoles.ItemsSource = (System.Collections.IEnumerable)ConsoleMain.m_RolesSource.Data;
 
             AddSource(ConsoleMain.m_RolesSource);
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Wrapper;
 using NetSpeaker.DatabaseModel.Entities;
 using NetSpeaker.DatabaseModel;
+using Tables = NetSpeaker.DatabaseModel.Tables;
 
 using ZenvoFenConsoleWpfAPI.Main;
 using ZenvoFenUtils;
@@ -126,13 +127,13 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
                 return;
 
             if (e != null &&
-                e.m_Type == SetDataEventType.AFTERROWUPDATE &&
+                e.m_Type == SetDataEventType.Changed &&
                 e.m_Row.Table.TableName == Tables.ELLELIX_SEST_SESSIONS_SOURCES_INFO.LocalTableName)
             {
                 var session = DatabaseManager.Instance.GetSessions(GetDataView("AllSessions")).FirstOrDefault();
                 var sessionSourceInfo = new ELLELIX_SEST_SESSIONS_SOURCES_INFO_Entity(e.m_Row);
                 if (sessionSourceInfo.SessionId == session.SessionId &&
-                    sessionSourceInfo.PlayState == TracePrintGenerated.ELLELIX_E_SES_PLAY_STATE.INITIAL &&
+                    sessionSourceInfo.PlayState == TracePrintGenerated.ELLELIX_E_SES_PLAY_STATE.STOPPED &&
                     sessionSourceInfo.ActFileId == -1)
                 {
                     DbDataTable sessionsSourcesTable = m_View.Accessor.GetTable(Tables.ELLELIX_SEST_SESSIONS_SOURCES.LocalTableName);
@@ -161,7 +162,7 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
                             var allPlayed = sessionPlayList.Where(ch =>
                                 ch.source.SessionId == session.SessionId &&
                                 ch.source.Type == Tables.ELLELIX_SEST_SESSIONS_SOURCES.Type.ValueType.EDITOR_PLAYER_CONTROL &&
-                                ch.sourceInfo.PlayState != TracePrintGenerated.ELLELIX_E_SES_PLAY_STATE.INITIAL
+                                ch.sourceInfo.PlayState != TracePrintGenerated.ELLELIX_E_SES_PLAY_STATE.STOPPED
                             ).Select(source => source.source);
 
                             if (session.Active && allPlayed.FirstOrDefault() == null)

@@ -161,7 +161,7 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
             parDef.m_AllHwSources);
 
          lvEffects.ItemsSource
-            = ConsoleMain.m_EffestListSource.Data;
+            = (System.Collections.IEnumerable)ConsoleMain.m_EffestListSource.Data;
          AddSource(ConsoleMain.m_EffestListSource);
          if (panelMode != null && panelMode.ToString() == "FREE_RIDE")
          {
@@ -184,7 +184,7 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
                parDef.m_AllServerVirtualInputs, parDef.m_AllServerVirtualInputsUsers, panelMode,
                (int)ConsoleMain.m_ActUserId, (int)ConsoleMain.m_ActVirtInputId);
             lvSessions.ItemsSource
-               = ConsoleMain.m_SessionsListSource.Data;
+               = (System.Collections.IEnumerable)ConsoleMain.m_SessionsListSource.Data;
 
             AddSource(ConsoleMain.m_SessionsListSource);
 
