@@ -54,13 +54,13 @@ namespace NorlaLia.DatabaseModel.Tables
         public class HwSourceId
         {
             public static readonly string ColumnName = typeof(HwSourceId).Name;
-            public static readonly Type ColumnType = typeof(Decimal);
+            public static readonly System.Type ColumnType = typeof(Decimal);
         }
 
         public class CdriType
         {
             public static readonly string ColumnName = typeof(CdriType).Name;
-            public static readonly Type ColumnType = typeof(String);
+            public static readonly System.Type ColumnType = typeof(String);
         }
 
         public class Type
