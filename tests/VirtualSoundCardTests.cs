@@ -43,7 +43,7 @@ namespace Tests
                 WrapperMain.m_ActOnline = true;
                 WrapperMain.Init(ZenvoFenProgram.AppStorage, WrapperComponent.Db, null, "0,CONSOLE");
                 ZenvoFenUtils.Main.Init();
-                s_login = new LoginHandler(ZenvoFenProgram.AppStorage);
+                s_login = LoginHandler.CreateWithoutControls(ZenvoFenProgram.AppStorage);
                 s_login.LoginInfoEventChanged += s => s_states.Add(s);
                 WrapperMain.ILogin = s_login;
                 ready.Set();

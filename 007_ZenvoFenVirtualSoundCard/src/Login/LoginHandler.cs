@@ -79,7 +79,15 @@ namespace ZenvoFen.VirtualSoundCard.Login
             };
         }
 
-        internal LoginHandler(AppStorage appStorage)
+        /// <summary>
+        /// A handler without the login control (its overload-free name keeps the WPF types out of reach)
+        /// </summary>
+        internal static LoginHandler CreateWithoutControls(AppStorage appStorage)
+        {
+            return new LoginHandler(appStorage);
+        }
+
+        private LoginHandler(AppStorage appStorage)
         {
             m_appStorage = appStorage;
             Data = new LoginData();
