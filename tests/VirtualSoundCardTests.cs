@@ -29,23 +29,15 @@ namespace Tests
         static LoginHandler s_login;
         static List<ZenvoFen.VirtualSoundCard.LoginState> s_states = new List<ZenvoFen.VirtualSoundCard.LoginState>();
 
-        static VirtualSoundCardTests()
+        static void EnsureWrapper()
         {
+            if (s_ui != null) return;
             ManualResetEvent ready = new ManualResetEvent(false);
+            Exception failed = null;
             Thread thread = new Thread(() =>
             {
-                s_ui = new Control();
-                s_ui.CreateControl();
-                ApiMain api = ApiMain.Instance;
-                WrapperMain.ConnectionAutoCancel = true;
-                WrapperMain.ShowAuthenticationDialog = false;
-                WrapperMain.ShowAuthenticationErrorDialog = false;
-                WrapperMain.m_ActOnline = true;
-                WrapperMain.Init(ZenvoFenProgram.AppStorage, WrapperComponent.Db, null, "0,CONSOLE");
-                ZenvoFenUtils.Main.Init();
-                s_login = LoginHandler.CreateWithoutControls(ZenvoFenProgram.AppStorage);
-                s_login.LoginInfoEventChanged += s => s_states.Add(s);
-                WrapperMain.ILogin = s_login;
+                try { Start(); }
+                catch (Exception e) { failed = e; s_ui = null; ready.Set(); return; }
                 ready.Set();
                 Application.Run();
             });
@@ -53,15 +45,35 @@ namespace Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             ready.WaitOne();
+            if (failed != null) throw failed;
+        }
+
+        static void Start()
+        {
+            s_ui = new Control();
+            s_ui.CreateControl();
+            ApiMain api = ApiMain.Instance;
+            WrapperMain.ConnectionAutoCancel = true;
+            WrapperMain.ShowAuthenticationDialog = false;
+            WrapperMain.ShowAuthenticationErrorDialog = false;
+            WrapperMain.m_ActOnline = true;
+            WrapperMain.DebugOutput = new DebugOutput();
+            WrapperMain.Init(ZenvoFenProgram.AppStorage, WrapperComponent.Db, null, "0,CONSOLE");
+            ZenvoFenUtils.Main.Init();
+            s_login = LoginHandler.CreateWithoutControls(ZenvoFenProgram.AppStorage);
+            s_login.LoginInfoEventChanged += s => s_states.Add(s);
+            WrapperMain.ILogin = s_login;
         }
 
         static T Ui<T>(Func<T> f)
         {
+            EnsureWrapper();
             return (T)s_ui.Invoke(f);
         }
 
         static void Ui(Action a)
         {
+            EnsureWrapper();
             s_ui.Invoke(a);
         }
 
@@ -133,6 +145,7 @@ namespace Tests
             Assert.True(WaitFor(() => id != -1));
             userId = id;
             check = Execute("CheckIfFreerideIsEnabled", userId);
+            Rows("loc_ELLELIX_SEST_HW_SOURCES", "");
             Rows("loc_ELLELIX_SEST_HW_SOURCES_DEFAULT", "");
             Rows("loc_ELLELIX_SEST_HW_SOURCES_CONTROL", "");
             Rows("loc_ELLELIX_SEST_SESSIONS_SOURCES", "");
