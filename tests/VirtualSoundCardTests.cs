@@ -58,7 +58,8 @@ namespace Tests
             WrapperMain.ShowAuthenticationErrorDialog = false;
             WrapperMain.m_ActOnline = true;
             WrapperMain.DebugOutput = new DebugOutput();
-            WrapperMain.Init(ZenvoFenProgram.AppStorage, WrapperComponent.Db, null, "0,CONSOLE");
+            if (!WrapperMain.Inited)
+                WrapperMain.Init(ZenvoFenProgram.AppStorage, WrapperComponent.Db, null, "0,CONSOLE");
             ZenvoFenUtils.Main.Init();
             s_login = LoginHandler.CreateWithoutControls(ZenvoFenProgram.AppStorage);
             s_login.LoginInfoEventChanged += s => s_states.Add(s);
