@@ -15,13 +15,18 @@ namespace CommonUtils
     }
 
     /// <summary>
-    /// Opens help pages, given relative to the program's folder, in the system's viewer.
+    /// Opens help pages, given relative to the program's folder, in the system's viewer
+    /// (on Unix through xdg-open: Mono's shell execution does not hand documents to it).
     /// </summary>
     public static class HelpService
     {
         public static void ShowHelp(string helpFile)
         {
-            Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, helpFile));
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, helpFile);
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + path + "\"");
+            else
+                Process.Start(path);
         }
 
         public static void ActHelp(List<HelpConfig> helps, string sender, string lang)
