@@ -5,6 +5,8 @@ using CommonUtils;
 using Wrapper;
 using Wrapper.TracePrint;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace CommonAppAPIExample
 {
     /// <summary>

@@ -8,6 +8,8 @@ using CommonUtils;
 using CommonUtils.Proxies;
 using Wrapper;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
+
 namespace CommonAppAPI.WinForms
 {
     [Flags]
