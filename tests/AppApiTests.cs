@@ -51,15 +51,33 @@ namespace Tests
             return All(m_Form.m_MenuStrip.Items).Concat(All(m_Form.m_ToolStrip.Items)).First(i => (string)i.Tag == tag);
         }
 
-        /// <summary>Clicks a command; a modal dialog it opens gets edited and accepted.</summary>
+        /// <summary>Clicks a command and waits till it is done; a modal dialog it opens gets edited and accepted.</summary>
         public void Click(string tag, Action<Form> edit = null)
         {
-            m_Form.BeginInvoke((Action)Item(tag).PerformClick);
-            if (edit == null)
-                return;
-            Form dialog = null;
-            Wait(() => (dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal)) != null);
-            Ui(() => { edit(dialog); dialog.AcceptButton.PerformClick(); return 0; });
+            Do(Item(tag).PerformClick, edit);
+        }
+
+        void Do(Action action, Action<Form> edit)
+        {
+            bool accepted = edit == null;
+            if (edit != null)
+                Ui(() =>
+                {
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100, Enabled = true };
+                    timer.Tick += delegate
+                    {
+                        Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                        if (dialog == null)
+                            return;
+                        timer.Dispose();
+                        edit(dialog);
+                        accepted = true;
+                        dialog.AcceptButton.PerformClick();
+                    };
+                    return 0;
+                });
+            m_Form.BeginInvoke(action);
+            Wait(() => accepted && !Application.OpenForms.Cast<Form>().Any(f => f.Modal));
         }
 
         public string[] Window()
@@ -108,8 +126,60 @@ namespace Tests
                 Control label = panel.Controls.Cast<Control>().First(c => c.Text == "m_ShowVisiblePar");
                 panel.Controls[panel.Controls.GetChildIndex(label) + 1].Text = "True";
             });
-            Wait(() => Application.OpenForms.Count == 2);
             return Ui(() => AppMain.m_AppPref.m_ShowVisiblePar);
+        }
+
+        public string Status()
+        {
+            return Ui(() => WrapperMain.Mode + " " + string.Join("|", m_Form.m_StatusStrip.Items.Cast<ToolStripItem>().Select(i => i.Text)));
+        }
+
+        public string Login(bool online)
+        {
+            Ui(() => { m_Form.m_LoginForm.m_Online.Checked = online; m_Form.m_LoginForm.Login(); return 0; });
+            Wait(() => WrapperMain.Mode != DbMode.Login);
+            return Status();
+        }
+
+        public string ViewsCount(int count)
+        {
+            Ui(() => { WrapperMain.ViewsCountChanged(count); return 0; });
+            return Status();
+        }
+
+        /// <summary>Clicks a command and waits for the mode it leads to.</summary>
+        public string Command(string tag, DbMode mode)
+        {
+            Click(tag);
+            Wait(() => WrapperMain.Mode == mode);
+            return Status();
+        }
+
+        /// <summary>Adds a user row to the database; then clicks Undo or Save (no dialog); rows and unsaved changes after.</summary>
+        public string ChangeThen(string tag, decimal id)
+        {
+            return Ui(() =>
+            {
+                System.Data.DataTable users = DbMain.m_ActDb.Tables["ELLELIX_SRVT_USERS"];
+                users.Rows.Add(id, "user " + id);
+                ((AppMenuStrip.Undo)Item("MAIN_MENU_UNDO_CHANGES")).UseDialog = false;
+                Item(tag).PerformClick();
+                return users.Rows.Cast<System.Data.DataRow>().Any(r => (decimal)r["UserId"] == id) + " " + DbMain.m_ActDb.HasChanges();
+            });
+        }
+
+        /// <summary>Loads or appends a trace file through its dialog (in a folder of its own: the dialog lists the folder); the mode and the records after.</summary>
+        public string TraceFromFile(string tag, string file)
+        {
+            Ui(() => m_Form.m_AppMainForm.m_OpenTraceDialog.FileName = file);
+            Click(tag, dialog => { });
+            return Ui(() => WrapperMain.Mode + " " + m_Form.m_TraceMain.Records.Count);
+        }
+
+        public void SaveTrace(string file)
+        {
+            Ui(() => m_Form.m_AppMainForm.m_SaveTraceDialog.FileName = file);
+            Do(m_Form.m_AppMainForm.SaveTraceToFile, dialog => { });
         }
 
         /// <summary>Clicks Help with a stand-in opener on the PATH; returns what it was asked to open.</summary>
@@ -192,6 +262,58 @@ namespace Tests
             m_Host.Start();
             Assert.True(m_Host.SetShowVisiblePar());
             Assert.True(SavedPref().m_ShowVisiblePar);
+        }
+
+        [Fact]
+        public void Status_strip_shows_the_device_the_mode_and_the_views_count()
+        {
+            m_Host.Start();
+            Assert.Equal("Login |Login|No device", m_Host.Status());
+            Assert.Equal("Login 3|Login|No device", m_Host.ViewsCount(3));
+            Assert.Equal("Online 3|Online|Device 'Stand-in device - Local' (127.0.0.1:6992)", m_Host.Login(true));
+        }
+
+        [Fact]
+        public void Logout_returns_to_the_login_from_online_and_offline()
+        {
+            m_Host.Start();
+            Assert.Equal("Offline |Offline|Device 'Stand-in device - Local' (127.0.0.1:6992)", m_Host.Login(false));
+            Assert.Equal("Login |Login|No device", m_Host.Command("MAIN_MENU_LOGOUT", DbMode.Login));
+            Assert.StartsWith("Online", m_Host.Login(true));
+            Assert.Equal("Login |Login|No device", m_Host.Command("MAIN_MENU_LOGOUT", DbMode.Login));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void Undo_drops_and_Save_keeps_the_database_changes(bool online)
+        {
+            m_Host.Start();
+            m_Host.Login(online);
+            int id = new Random().Next(1000, 100000);
+            Assert.Equal("False False", m_Host.ChangeThen("MAIN_MENU_UNDO_CHANGES", id));
+            Assert.Equal("True False", m_Host.ChangeThen("MAIN_MENU_SAVE", id + 1m));
+        }
+
+        static byte[] TraceRecord(string text)
+        {
+            byte[] body = System.Text.Encoding.ASCII.GetBytes(text + "\0");
+            byte[] head = new byte[12];
+            BitConverter.GetBytes((ushort)body.Length).CopyTo(head, 0);
+            BitConverter.GetBytes((short)TracePrintGenerated.KerDefinesTraceIds.STRING).CopyTo(head, 8);
+            return head.Concat(body).ToArray();
+        }
+
+        [Fact]
+        public void Trace_is_loaded_appended_and_saved_through_file_dialogs()
+        {
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "AppApiTrace" + Guid.NewGuid().ToString("N"))).FullName, "trace.bin");
+            File.WriteAllBytes(file, TraceRecord("first").Concat(TraceRecord("second")).ToArray());
+            m_Host.Start();
+            Assert.Equal("OfflineTrace 2", m_Host.TraceFromFile("MAIN_MENU_LOAD_TRACE", file));
+            Assert.Equal("OfflineTrace 4", m_Host.TraceFromFile("MAIN_MENU_APPEND_TRACE", file));
+            m_Host.SaveTrace(file + ".saved");
+            Assert.Equal("OfflineTrace 4", m_Host.TraceFromFile("MAIN_MENU_LOAD_TRACE", file + ".saved"));
         }
 
         [Fact]
