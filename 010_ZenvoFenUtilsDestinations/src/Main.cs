@@ -14,6 +14,7 @@ namespace ZenvoFenUtils
 
         private const string UsersTable = "ELLELIX_SRVT_USERS";
         private const string ScriptResource = "ZenvoFenUtils.Xml.ZenvoFenUtils.xml";
+        private const string ConsoleScriptResource = "ZenvoFenUtils.Xml.ZenvoFenUtilsConsole.xml";
 
         private static bool s_inited = false;
 
@@ -27,6 +28,11 @@ namespace ZenvoFenUtils
             using (StreamReader reader = new StreamReader(stream))
             {
                 s_inited = DbXmlExecutor.AddResource("ZenvoFenUtils.xml", reader.ReadToEnd()) != -1;
+            }
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(ConsoleScriptResource))
+            using (StreamReader reader = new StreamReader(stream))
+            {
+                DbXmlExecutor.AddResource("ZenvoFenUtilsConsole.xml", reader.ReadToEnd());
             }
         }
 
