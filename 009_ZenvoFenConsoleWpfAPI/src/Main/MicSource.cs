@@ -38,7 +38,7 @@ namespace ZenvoFenConsoleWpfAPI.Main
             DbDataTable sources = Accessor.GetTable("loc_ELLELIX_SEST_SESSIONS_SOURCES");
             if (session == null || sources == null)
                 return null;
-            DataRow[] rows = sources.Select(string.Format("SessionId={0} AND Type='HW' AND Id={1}", session["SessionId"], ConsoleMain.m_UserPref.m_SelectedMicId));
+            DataRow[] rows = sources.Select(string.Format("SessionId={0} AND Type='MIKE'", session["SessionId"]));
             return rows.Length > 0 ? rows[0] : null;
         }
 

@@ -118,11 +118,11 @@ namespace NetSpeaker.DatabaseModel.Tables
 
             public enum ValueType
             {
+                NONE,
                 HW,
                 PLAY_LIST,
                 EDITOR_PLAYER_CONTROL,
-                VIRTUAL_INPUT,
-                USER
+                MIKE
             }
         }
     }
