@@ -23,59 +23,52 @@ namespace Tests
     /// its own UI thread, set up as MainWindow.InitWrapper sets it (AppMainWindow itself is WPF).
     /// </summary>
     [Collection("Wrapper")]
-    public class VirtualSoundCardTests
+    public class VirtualSoundCardTests : IDisposable
     {
-        static Control s_ui;
+        static WrapperFixture s_wrapper;
         static LoginHandler s_login;
         static List<ZenvoFen.VirtualSoundCard.LoginState> s_states = new List<ZenvoFen.VirtualSoundCard.LoginState>();
 
-        static void EnsureWrapper()
+        /// <summary>
+        /// The Wrapper of the "Wrapper" collection, set up as MainWindow.InitWrapper sets it; the program's
+        /// LoginHandler is the Wrapper's ILogin during each test
+        /// </summary>
+        public VirtualSoundCardTests(WrapperFixture wrapper)
         {
-            if (s_ui != null) return;
-            ManualResetEvent ready = new ManualResetEvent(false);
-            Exception failed = null;
-            Thread thread = new Thread(() =>
+            s_wrapper = wrapper;
+            if (s_login == null)
             {
-                try { Start(); }
-                catch (Exception e) { failed = e; s_ui = null; ready.Set(); return; }
-                ready.Set();
-                Application.Run();
-            });
-            thread.IsBackground = true;
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            ready.WaitOne();
-            if (failed != null) throw failed;
+                Ui(() =>
+                {
+                    ApiMain api = ApiMain.Instance;
+                    ZenvoFenUtils.Main.Init();
+                    WrapperMain.ConnectionAutoCancel = true;
+                    s_login = LoginHandler.CreateWithoutControls(ZenvoFenProgram.AppStorage);
+                    s_login.LoginInfoEventChanged += s => s_states.Add(s);
+                });
+            }
+            Ui(() => WrapperMain.ILogin = s_login);
         }
 
-        static void Start()
+        public void Dispose()
         {
-            s_ui = new Control();
-            s_ui.CreateControl();
-            ApiMain api = ApiMain.Instance;
-            WrapperMain.ConnectionAutoCancel = true;
-            WrapperMain.ShowAuthenticationDialog = false;
-            WrapperMain.ShowAuthenticationErrorDialog = false;
-            WrapperMain.m_ActOnline = true;
-            WrapperMain.DebugOutput = new DebugOutput();
-            if (!WrapperMain.Inited)
-                WrapperMain.Init(ZenvoFenProgram.AppStorage, WrapperComponent.Db, null, "0,CONSOLE");
-            ZenvoFenUtils.Main.Init();
-            s_login = LoginHandler.CreateWithoutControls(ZenvoFenProgram.AppStorage);
-            s_login.LoginInfoEventChanged += s => s_states.Add(s);
-            WrapperMain.ILogin = s_login;
+            Ui(() =>
+            {
+                if (WrapperMain.Mode != DbMode.Login) WrapperMain.LogoutForced();
+                WrapperMain.ILogin = s_wrapper.Login;
+            });
         }
 
         static T Ui<T>(Func<T> f)
         {
-            EnsureWrapper();
-            return (T)s_ui.Invoke(f);
+            T result = default(T);
+            s_wrapper.Do(() => result = f());
+            return result;
         }
 
         static void Ui(Action a)
         {
-            EnsureWrapper();
-            s_ui.Invoke(a);
+            s_wrapper.Do(a);
         }
 
         static bool WaitFor(Func<bool> done)
