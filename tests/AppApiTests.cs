@@ -72,7 +72,8 @@ namespace Tests
                         timer.Dispose();
                         edit(dialog);
                         accepted = true;
-                        dialog.AcceptButton.PerformClick();
+                        if (dialog.AcceptButton != null)
+                            dialog.AcceptButton.PerformClick();
                     };
                     return 0;
                 });
@@ -147,10 +148,10 @@ namespace Tests
             return Status();
         }
 
-        /// <summary>Clicks a command and waits for the mode it leads to.</summary>
+        /// <summary>Clicks a command (OK to a sync question it asks) and waits for the mode it leads to.</summary>
         public string Command(string tag, DbMode mode)
         {
-            Click(tag);
+            Click(tag, tag != "MAIN_MENU_CONNECT" ? null : (Action<Form>)(dialog => dialog.Controls[0].Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick()));
             Wait(() => WrapperMain.Mode == mode);
             return Status();
         }
@@ -281,6 +282,15 @@ namespace Tests
             Assert.Equal("Login |Login|No device", m_Host.Command("MAIN_MENU_LOGOUT", DbMode.Login));
             Assert.StartsWith("Online", m_Host.Login(true));
             Assert.Equal("Login |Login|No device", m_Host.Command("MAIN_MENU_LOGOUT", DbMode.Login));
+        }
+
+        [Fact]
+        public void Connect_and_Disconnect_join_and_leave_the_device_offline()
+        {
+            m_Host.Start();
+            m_Host.Login(false);
+            Assert.Equal("OfflineConnected |Offline connected|Device 'Stand-in device - Local' (127.0.0.1:6992)", m_Host.Command("MAIN_MENU_CONNECT", DbMode.OfflineConnected));
+            Assert.Equal("Offline |Offline|Device 'Stand-in device - Local' (127.0.0.1:6992)", m_Host.Command("MAIN_MENU_DISCONNECT", DbMode.Offline));
         }
 
         [Theory]
