@@ -22,6 +22,12 @@ namespace Tests
         private readonly WrapperFixture f;
         public ConsoleTests(WrapperFixture fixture) { f = fixture; }
 
+        static bool Wait(Func<bool> done)
+        {
+            for (int i = 0; i < 3000 && !done(); i++) System.Threading.Thread.Sleep(10);
+            return done();
+        }
+
         /// <summary>Online with the database, as the console's host logs in; the ZenvoFenUtils scripts registered.</summary>
         void GoOnline()
         {
@@ -39,7 +45,7 @@ namespace Tests
                 f.Login.ChosenIsOnline = true;
                 WrapperMain.Login();
             });
-            Assert.True(WrapperFixture.WaitFor(() => WrapperMain.Mode == DbMode.Online));
+            Assert.True(Wait(() => WrapperMain.Mode == DbMode.Online));
         }
 
         DbXmlTask Run(Action<DbXmlTaskDone> start)
@@ -48,10 +54,10 @@ namespace Tests
             bool done = false;
             f.Do(() => { if (WrapperMain.DebugOutput == null) WrapperMain.DebugOutput = new DebugOutput(); });
             f.Do(() => start(t => { result = t; done = true; }));
-            string dbg = ""; f.Do(() => { foreach (object o in WrapperMain.DebugOutput.Items) dbg += o + "\n"; });
-            Assert.True(result != null, dbg);
-            Assert.True(WrapperFixture.WaitFor(() => done));
-            Assert.NotNull(result);
+            Assert.True(Wait(() => done));
+            string errors = "";
+            f.Do(() => { foreach (object o in WrapperMain.DebugOutput.Items) errors += o + "\n"; });
+            Assert.True(result != null, errors);
             return result;
         }
 
@@ -59,7 +65,7 @@ namespace Tests
         {
             bool saved = false;
             f.Do(() => DbMain.CheckSaved(false, false, ok => saved = true));
-            Assert.True(WrapperFixture.WaitFor(() => saved));
+            Assert.True(Wait(() => saved));
         }
 
         DataRow[] Rows(string table, string filter)
@@ -67,7 +73,7 @@ namespace Tests
             bool read = false;
             DbAccessor accessor = null;
             f.Do(() => { accessor = new DbAccessor(); accessor.Begin(() => read = true); accessor.ReadRows(table, string.Empty); accessor.End(); });
-            Assert.True(WrapperFixture.WaitFor(() => read));
+            Assert.True(Wait(() => read));
             DataRow[] rows = null;
             f.Do(() => rows = accessor.GetTable(table).Select(filter));
             return rows;
@@ -79,7 +85,7 @@ namespace Tests
             GoOnline();
             decimal userId = -1;
             f.Do(() => ZenvoFenUtils.Main.GetActualAuthorizedUser(WrapperMain.ActualUser, (name, id) => userId = id));
-            Assert.True(WrapperFixture.WaitFor(() => userId != -1));
+            Assert.True(Wait(() => userId != -1));
             DbXmlTask task = Run(done => SessionUtils.PrepareSessionsDbData(done, mode, userId, virtInputId, "", -1m, "", -1m, 4096m, -1m, true));
             decimal sessionId = Convert.ToDecimal(task.GetVar("selectedSessionId", true));
             Run(done => DestinationsUtils.PrepareLocDestinations(sessionId, done));
@@ -142,11 +148,11 @@ namespace Tests
             string file = Path.Combine(f.Dir, "gong.mp3");
             bool? added = null;
             f.Do(() => PlaylistUtils.AddFileToPlayList(file, 1m, sessionId, true, ok => added = ok, true));
-            Assert.True(WrapperFixture.WaitFor(() => added != null));
+            Assert.True(Wait(() => added != null));
             Assert.True(added);
             added = null;
             f.Do(() => PlaylistUtils.AddFileToPlayList(file, 1m, sessionId, true, ok => added = ok, true));
-            Assert.True(WrapperFixture.WaitFor(() => added != null));
+            Assert.True(Wait(() => added != null));
             Assert.False(added);
             Save();
 
@@ -167,7 +173,7 @@ namespace Tests
                 accessor.Insert("loc_ELLELIX_SEST_SESSIONS_DESTS", sessionId.ToString(), new DbColFill("Type", "COMMON_DST"), new DbColFill("Id", 99m));
                 accessor.End();
             });
-            Assert.True(WrapperFixture.WaitFor(() => inserted));
+            Assert.True(Wait(() => inserted));
             Run(done => DbXmlExecutor.Execute("DeleteObsoleteLocalCommonDestinations", done));
             Save();
             Assert.Equal(new[] { "1" }, Rows("loc_ELLELIX_SEST_SESSIONS_DESTS", "SessionId=" + sessionId + " AND Type='COMMON_DST'").Select(r => r["Id"].ToString()).ToArray());
