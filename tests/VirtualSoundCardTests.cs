@@ -23,46 +23,52 @@ namespace Tests
     /// its own UI thread, set up as MainWindow.InitWrapper sets it (AppMainWindow itself is WPF).
     /// </summary>
     [Collection("Wrapper")]
-    public class VirtualSoundCardTests
+    public class VirtualSoundCardTests : IDisposable
     {
-        static Control s_ui;
+        static WrapperFixture s_wrapper;
         static LoginHandler s_login;
         static List<ZenvoFen.VirtualSoundCard.LoginState> s_states = new List<ZenvoFen.VirtualSoundCard.LoginState>();
 
-        static VirtualSoundCardTests()
+        /// <summary>
+        /// The Wrapper of the "Wrapper" collection, set up as MainWindow.InitWrapper sets it; the program's
+        /// LoginHandler is the Wrapper's ILogin during each test
+        /// </summary>
+        public VirtualSoundCardTests(WrapperFixture wrapper)
         {
-            ManualResetEvent ready = new ManualResetEvent(false);
-            Thread thread = new Thread(() =>
+            s_wrapper = wrapper;
+            if (s_login == null)
             {
-                s_ui = new Control();
-                s_ui.CreateControl();
-                ApiMain api = ApiMain.Instance;
-                WrapperMain.ConnectionAutoCancel = true;
-                WrapperMain.ShowAuthenticationDialog = false;
-                WrapperMain.ShowAuthenticationErrorDialog = false;
-                WrapperMain.m_ActOnline = true;
-                WrapperMain.Init(ZenvoFenProgram.AppStorage, WrapperComponent.Db, null, "0,CONSOLE");
-                ZenvoFenUtils.Main.Init();
-                s_login = new LoginHandler(ZenvoFenProgram.AppStorage);
-                s_login.LoginInfoEventChanged += s => s_states.Add(s);
-                WrapperMain.ILogin = s_login;
-                ready.Set();
-                Application.Run();
+                Ui(() =>
+                {
+                    ApiMain api = ApiMain.Instance;
+                    ZenvoFenUtils.Main.Init();
+                    WrapperMain.ConnectionAutoCancel = true;
+                    s_login = LoginHandler.CreateWithoutControls(ZenvoFenProgram.AppStorage);
+                    s_login.LoginInfoEventChanged += s => s_states.Add(s);
+                });
+            }
+            Ui(() => WrapperMain.ILogin = s_login);
+        }
+
+        public void Dispose()
+        {
+            Ui(() =>
+            {
+                if (WrapperMain.Mode != DbMode.Login) WrapperMain.LogoutForced();
+                WrapperMain.ILogin = s_wrapper.Login;
             });
-            thread.IsBackground = true;
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            ready.WaitOne();
         }
 
         static T Ui<T>(Func<T> f)
         {
-            return (T)s_ui.Invoke(f);
+            T result = default(T);
+            s_wrapper.Do(() => result = f());
+            return result;
         }
 
         static void Ui(Action a)
         {
-            s_ui.Invoke(a);
+            s_wrapper.Do(a);
         }
 
         static bool WaitFor(Func<bool> done)
@@ -133,6 +139,7 @@ namespace Tests
             Assert.True(WaitFor(() => id != -1));
             userId = id;
             check = Execute("CheckIfFreerideIsEnabled", userId);
+            Rows("loc_ELLELIX_SEST_HW_SOURCES", "");
             Rows("loc_ELLELIX_SEST_HW_SOURCES_DEFAULT", "");
             Rows("loc_ELLELIX_SEST_HW_SOURCES_CONTROL", "");
             Rows("loc_ELLELIX_SEST_SESSIONS_SOURCES", "");
