@@ -199,6 +199,11 @@ namespace Tests
         }
     }
 
+    /// <summary>Runs alone: WinForms of other tests on other threads of the process can stall the example's UI thread.</summary>
+    [CollectionDefinition("AppApi", DisableParallelization = true)]
+    public class AppApiCollection { }
+
+    [Collection("AppApi")]
     public class AppApiTests : IDisposable
     {
         static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
