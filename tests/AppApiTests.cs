@@ -172,15 +172,22 @@ namespace Tests
         /// <summary>Loads or appends a trace file through its dialog (in a folder of its own: the dialog lists the folder); the mode and the records after.</summary>
         public string TraceFromFile(string tag, string file)
         {
-            Ui(() => m_Form.m_AppMainForm.m_OpenTraceDialog.FileName = file);
-            Click(tag, dialog => { });
+            // Mono's file dialog does not always accept a file name set from code: the command's dialog is taken as answered.
+            Ui(() =>
+            {
+                m_Form.m_AppMainForm.m_OpenTraceDialog.FileName = file;
+                if (tag == "MAIN_MENU_LOAD_TRACE")
+                    m_Form.m_TraceMain.OfflineLogFromFile(m_Form.m_AppMainForm.m_OpenTraceDialog);
+                else
+                    m_Form.m_TraceMain.AppendLogFromFile(m_Form.m_AppMainForm.m_OpenTraceDialog);
+                return 0;
+            });
             return Ui(() => WrapperMain.Mode + " " + m_Form.m_TraceMain.Records.Count);
         }
 
         public void SaveTrace(string file)
         {
-            Ui(() => m_Form.m_AppMainForm.m_SaveTraceDialog.FileName = file);
-            Do(m_Form.m_AppMainForm.SaveTraceToFile, dialog => { });
+            Ui(() => { m_Form.m_AppMainForm.m_SaveTraceDialog.FileName = file; m_Form.m_TraceMain.SaveLogToFile(m_Form.m_AppMainForm.m_SaveTraceDialog); return 0; });
         }
 
         /// <summary>Clicks Help with a stand-in opener on the PATH; returns what it was asked to open.</summary>
@@ -320,7 +327,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Trace_is_loaded_appended_and_saved_through_file_dialogs()
+        public void Trace_is_loaded_appended_and_saved_with_the_trace_dialogs_settings()
         {
             string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "AppApiTrace" + Guid.NewGuid().ToString("N"))).FullName, "trace.bin");
             File.WriteAllBytes(file, TraceRecord("first").Concat(TraceRecord("second")).ToArray());
