@@ -183,6 +183,18 @@ namespace Tests
             Do(m_Form.m_AppMainForm.SaveTraceToFile, dialog => { });
         }
 
+        /// <summary>Runs the Trace analyzer command; the displays on its window's tabs and its progress over the records.</summary>
+        public string TraceAnalyzer()
+        {
+            Do(m_Form.m_AppMainForm.ShowTraceAnalyzer, null);
+            return Ui(() =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().Last();
+                ProgressBar progress = form.Controls.OfType<ProgressBar>().Single();
+                return string.Join(" ", form.Controls.OfType<TabControl>().Single().TabPages.Cast<TabPage>().Select(p => p.Controls[0].GetType().Name)) + " " + progress.Value + "/" + progress.Maximum;
+            });
+        }
+
         /// <summary>Clicks Help with a stand-in opener on the PATH; returns what it was asked to open.</summary>
         public string ShowHelp(string dir)
         {
@@ -329,6 +341,16 @@ namespace Tests
             Assert.Equal("OfflineTrace 4", m_Host.TraceFromFile("MAIN_MENU_APPEND_TRACE", file));
             m_Host.SaveTrace(file + ".saved");
             Assert.Equal("OfflineTrace 4", m_Host.TraceFromFile("MAIN_MENU_LOAD_TRACE", file + ".saved"));
+        }
+
+        [Fact]
+        public void Trace_analyzer_opens_on_the_loaded_records()
+        {
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "AppApiTrace" + Guid.NewGuid().ToString("N"))).FullName, "trace.bin");
+            File.WriteAllBytes(file, TraceRecord("first").Concat(TraceRecord("second")).ToArray());
+            m_Host.Start();
+            m_Host.TraceFromFile("MAIN_MENU_LOAD_TRACE", file);
+            Assert.Equal("RoutingDisplay 2/2", m_Host.TraceAnalyzer());
         }
 
         [Fact]

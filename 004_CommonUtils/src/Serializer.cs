@@ -38,9 +38,12 @@ namespace CommonUtils
             return Deserialize<T>(path, ref obj);
         }
 
+        /// <summary>
+        /// Reads an object of type from path; a missing or unreadable file gives a new object.
+        /// </summary>
         public static bool Deserialize(Type type, string path, out object obj)
         {
-            obj = null;
+            obj = Activator.CreateInstance(type);
             if (!File.Exists(path)) return false;
             try
             {

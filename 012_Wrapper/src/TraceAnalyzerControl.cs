@@ -7,7 +7,7 @@ namespace Wrapper
     /// Base of the analyzers' settings and display controls; the manager creates the
     /// subclasses by their (TraceAnalyzerManager) constructor and puts each on a tab page.
     /// </summary>
-    public class TraceAnalyzerControl : UserControl
+    public class TraceAnalyzerControl : UserControl, ITraceAnalyzerSettings
     {
         /// <summary>Tab page holding the control (its text is the control's Tag, translated).</summary>
         public Control m_Parent;
@@ -34,6 +34,10 @@ namespace Wrapper
         }
 
         public virtual void Display()
+        {
+        }
+
+        public virtual void SetTraceAnalyzerMode()
         {
         }
 

@@ -130,6 +130,8 @@ namespace Wrapper
     {
       m_PermittedModes = 0;
       m_AllAddress = new TraceAddressCollection(this);
+      m_Settings = m_AdvancedSettings = new TraceAnalyzerControl(this);
+      AddAnalyzerChild(typeof(RoutingAnalyzer));
      
       m_Running = false;
       m_Timer = new Timer();

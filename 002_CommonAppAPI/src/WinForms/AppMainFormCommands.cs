@@ -166,9 +166,13 @@ namespace CommonAppAPI.WinForms
             form.Controls.Add(displayTab);
             TraceAnalyzerManager manager = new TraceAnalyzerManager();
             manager.DisplayTab = displayTab;
+            manager.ProgressBar = new ProgressBar();
+            manager.ProgressBar.Dock = DockStyle.Bottom;
+            form.Controls.Add(manager.ProgressBar);
             manager.SettingsTab = new TabControl();
             manager.SettingsListView = new ListView();
             manager.InitFromForm(m_Params.TraceMain);
+            manager.SetAnalyzeMode(TraceAnalyzerMode.Once);
             manager.Start();
             form.Show(m_Params.mainForm);
         }
