@@ -1,7 +1,5 @@
 using System.IO;
 using System.Data;
-using System.Collections.Generic;
-using System.Text;
 
 namespace Wrapper
 {
@@ -9,14 +7,10 @@ namespace Wrapper
     /// Variable-length string: the record holds a 4-byte offset (0 = NULL) of the
     /// NUL-terminated UTF-8 text stored behind the fixed part of the record.
     /// </summary>
-    public class DbTypePChar : DbBasicType
+    public class DbTypePChar : DbTypeChar
     {
-        public DbTypePChar(DbDataTable table, DbColumn column) : base(column)
+        public DbTypePChar(DbDataTable table, DbColumn column) : base(table, column)
         {
-            m_StartIndex = table.Columns.Count;
-            m_EndIndex = m_StartIndex + 1;
-            table.Columns.Add(new DbDataColumn(this, typeof(string)));
-            Init(table);
         }
 
         public override void Deserialize(BinaryReader reader, DataRow row, int offset, bool map)
@@ -32,14 +26,7 @@ namespace Wrapper
                 }
                 reader.BaseStream.Position = r;
             }
-            List<byte> list = new List<byte>();
-            while (true)
-            {
-                byte b = reader.ReadByte();
-                if (b == 0) break;
-                list.Add(b);
-            }
-            row[m_StartIndex] = Encoding.UTF8.GetString(list.ToArray());
+            base.Deserialize(reader, row, offset, true);
         }
         public override void Serialize(BinaryWriter writer, DataRow row, int offset, bool map)
         {
@@ -50,15 +37,6 @@ namespace Wrapper
                 writer.BaseStream.Position = writer.BaseStream.Length;
             }
             SerializeString(writer, row[m_StartIndex], 0);
-        }
-        public override bool Parse(DataRow row, string s)
-        {
-            row[m_StartIndex] = StringDecode(s);
-            return true;
-        }
-        public override string ToString(DataRow row)
-        {
-            return StringEncode(row[m_StartIndex].ToString());
         }
         public override void SetDefault(DataRow row)
         {
