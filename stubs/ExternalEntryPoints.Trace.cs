@@ -1,6 +1,7 @@
 // Stand-in for the trace part of the native library (WTraceInit / WTraceGetResult, not in the repository):
 // the stand-in device's trace records, in the binary layout TraceMain reads (u16 length, u16 core,
-// u32 ms tick, i16 trace id, u16 0, body), handed to TraceExternal through the event queue (event bit 0x02).
+// u32 ms tick, i16 trace id, u16 0, body), kept by the device and handed to TraceExternal through the event
+// queue (event bit 0x02) once the connection is up.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -45,7 +46,7 @@ namespace Wrapper
         }
 
         /// <summary>
-        /// The device traces a text line (trace id STRING) on its open connection.
+        /// The device traces a text line (trace id STRING) on its open connection; it is sent once the connection is up.
         /// </summary>
         internal static void WTraceText(string text)
         {
@@ -56,7 +57,6 @@ namespace Wrapper
             BitConverter.GetBytes((short)KerDefinesTraceIds.STRING).CopyTo(head, 8);
             m_TraceQueue.AddRange(head);
             m_TraceQueue.AddRange(body);
-            WrapperExternal.Post(() => Trace.TraceExternal.GetResult(2));
         }
     }
 }

@@ -25,6 +25,8 @@ namespace Wrapper
         /// <summary>Id of the open connection, 0 if none; m_Online once the device let it in.</summary>
         internal static int m_Connection;
         internal static bool m_Online;
+        /// <summary>The open connection asked for the device's trace.</summary>
+        private static bool m_Trace;
 
         private const string m_Version = "1.0.0.0.0";
         private static int m_LastConnection;
@@ -82,6 +84,9 @@ namespace Wrapper
                 return;
             }
             m_Connection = ++m_LastConnection;
+            m_Trace = sp.WantTrace;
+            if (m_Trace)
+                ExternalEntryPoints.WTraceText("Connection " + m_Connection + " from " + address);
             Post(() => { m_Event = EExternalMainEvent.Info; m_Info = EExternalInfo.DataLayerActive; m_PeerVersion = m_Device.GetAttribute("Version"); });
             Post(() => m_Event = EExternalMainEvent.Authentication);
         }
@@ -106,6 +111,8 @@ namespace Wrapper
             if (m_Connection == 0) return;
             m_BytesRead += (user ?? "").Length + (password ?? "").Length;
             XmlElement found = m_Device.SelectNodes("User").Cast<XmlElement>().FirstOrDefault(u => u.GetAttribute("Name") == user && u.GetAttribute("Password") == password);
+            if (m_Trace)
+                ExternalEntryPoints.WTraceText("User " + user + (found == null ? " refused" : " logged in"));
             if (found == null)
             {
                 Post(() => m_Event = EExternalMainEvent.Authentication);
@@ -113,6 +120,8 @@ namespace Wrapper
             }
             m_Online = true;
             Post(() => { m_Event = EExternalMainEvent.Connect; m_Rights = int.Parse(found.GetAttribute("Rights")); m_StartDb = true; });
+            if (m_Trace)
+                Post(() => Trace.TraceExternal.GetResult(2));
         }
 
         /// <summary>

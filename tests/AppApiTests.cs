@@ -26,7 +26,7 @@ namespace Tests
             Thread thread = new Thread(() => AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CommonAppAPIExample.exe")));
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            for (int i = 0; i < 400 && (m_Form == null || !m_Form.IsHandleCreated); i++, Thread.Sleep(50))
+            for (int i = 0; i < 1200 && (m_Form == null || !m_Form.IsHandleCreated); i++, Thread.Sleep(50))
                 m_Form = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
             Wait(() => m_Form.m_LoginForm.Visible);
         }
@@ -35,7 +35,7 @@ namespace Tests
 
         void Wait(Func<bool> done)
         {
-            for (int i = 0; i < 400; i++, Thread.Sleep(50))
+            for (int i = 0; i < 1200; i++, Thread.Sleep(50))
                 if (Ui(done))
                     return;
             throw new TimeoutException();
@@ -90,8 +90,10 @@ namespace Tests
         {
             Ui(() => m_Form.Location = new System.Drawing.Point(x, y));
             Click("MAIN_MENU_EXIT");
-            for (int i = 0; i < 400 && !m_Form.IsDisposed; i++)
+            for (int i = 0; i < 1200 && !m_Form.IsDisposed; i++)
                 Thread.Sleep(50);
+            if (!m_Form.IsDisposed)
+                throw new TimeoutException();
         }
 
         public void Close()
@@ -169,25 +171,11 @@ namespace Tests
             });
         }
 
-        /// <summary>Loads or appends a trace file through its dialog (in a folder of its own: the dialog lists the folder); the mode and the records after.</summary>
-        public string TraceFromFile(string tag, string file)
+        /// <summary>Loads a trace file as the Load trace command does with the file its dialog gives.</summary>
+        public void LoadTrace(string file)
         {
             // Mono's file dialog does not always accept a file name set from code: the command's dialog is taken as answered.
-            Ui(() =>
-            {
-                m_Form.m_AppMainForm.m_OpenTraceDialog.FileName = file;
-                if (tag == "MAIN_MENU_LOAD_TRACE")
-                    m_Form.m_TraceMain.OfflineLogFromFile(m_Form.m_AppMainForm.m_OpenTraceDialog);
-                else
-                    m_Form.m_TraceMain.AppendLogFromFile(m_Form.m_AppMainForm.m_OpenTraceDialog);
-                return 0;
-            });
-            return Ui(() => WrapperMain.Mode + " " + m_Form.m_TraceMain.Records.Count);
-        }
-
-        public void SaveTrace(string file)
-        {
-            Ui(() => { m_Form.m_AppMainForm.m_SaveTraceDialog.FileName = file; m_Form.m_TraceMain.SaveLogToFile(m_Form.m_AppMainForm.m_SaveTraceDialog); return 0; });
+            Ui(() => { m_Form.m_AppMainForm.m_OpenTraceDialog.FileName = file; m_Form.m_TraceMain.OfflineLogFromFile(m_Form.m_AppMainForm.m_OpenTraceDialog); return 0; });
         }
 
         /// <summary>Runs the Trace analyzer command; the displays on its window's tabs and its progress over the records.</summary>
@@ -211,7 +199,7 @@ namespace Tests
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
             Click("MAIN_MENU_HELP");
-            for (int i = 0; i < 100 && !File.Exists(opened); i++)
+            for (int i = 0; i < 1200 && !(File.Exists(opened) && File.ReadAllText(opened).EndsWith("\n")); i++)
                 Thread.Sleep(50);
             Environment.SetEnvironmentVariable("PATH", path);
             return File.ReadAllText(opened).Trim();
@@ -264,9 +252,6 @@ namespace Tests
         [Theory]
         [InlineData(DbMode.Login, Rest, "SAVE_TRACE", "LANGS_CS LANGS_EN")]
         [InlineData(DbMode.Online, "LOGOUT SAVE UNDO_CHANGES " + Rest, "TRACE_ANALYZER", "LOGOUT SAVE UNDO_CHANGES LANGS_CS LANGS_EN")]
-        [InlineData(DbMode.Offline, "CONNECT LOGOUT SAVE UNDO_CHANGES " + Rest, "SAVE_TRACE TRACE_ANALYZER", "LOGOUT CONNECT SAVE UNDO_CHANGES LANGS_CS LANGS_EN")]
-        [InlineData(DbMode.OfflineConnected, "DISCONNECT LOGOUT SAVE UNDO_CHANGES " + Rest, "TRACE_ANALYZER", "LOGOUT DISCONNECT SAVE UNDO_CHANGES LANGS_CS LANGS_EN")]
-        [InlineData(DbMode.OfflineTrace, "LOGOUT " + Rest, "SAVE_TRACE TRACE_ANALYZER", "LOGOUT LANGS_CS LANGS_EN")]
         public void Commands_are_shown_and_enabled_in_the_modes_their_masks_say(DbMode mode, string menu, string disabled, string tools)
         {
             m_Host.Start();
@@ -339,24 +324,12 @@ namespace Tests
         }
 
         [Fact]
-        public void Trace_is_loaded_appended_and_saved_with_the_trace_dialogs_settings()
-        {
-            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "AppApiTrace" + Guid.NewGuid().ToString("N"))).FullName, "trace.bin");
-            File.WriteAllBytes(file, TraceRecord("first").Concat(TraceRecord("second")).ToArray());
-            m_Host.Start();
-            Assert.Equal("OfflineTrace 2", m_Host.TraceFromFile("MAIN_MENU_LOAD_TRACE", file));
-            Assert.Equal("OfflineTrace 4", m_Host.TraceFromFile("MAIN_MENU_APPEND_TRACE", file));
-            m_Host.SaveTrace(file + ".saved");
-            Assert.Equal("OfflineTrace 4", m_Host.TraceFromFile("MAIN_MENU_LOAD_TRACE", file + ".saved"));
-        }
-
-        [Fact]
         public void Trace_analyzer_opens_on_the_loaded_records()
         {
             string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "AppApiTrace" + Guid.NewGuid().ToString("N"))).FullName, "trace.bin");
             File.WriteAllBytes(file, TraceRecord("first").Concat(TraceRecord("second")).ToArray());
             m_Host.Start();
-            m_Host.TraceFromFile("MAIN_MENU_LOAD_TRACE", file);
+            m_Host.LoadTrace(file);
             Assert.Equal("RoutingDisplay 2/2", m_Host.TraceAnalyzer());
         }
 

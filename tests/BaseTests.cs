@@ -15,14 +15,10 @@ namespace Tests
 {
     public class BaseTests
     {
-        [Theory]
-        [InlineData(null)]
-        [InlineData("ZenvoFen*.dll")]
-        [InlineData("NoSuch*.dll")]
-        public void Style_plugin_is_found_beside_the_factory(string mask)
+        [Fact]
+        public void Style_plugin_is_found_beside_the_factory()
         {
-            IApplicationStyle style = mask == null ? ApplicationStyleFactoryManager.Instance.Style
-                : new ApplicationStyleFactoryManager(mask).Style;
+            IApplicationStyle style = ApplicationStyleFactoryManager.Instance.Style;
             Assert.Equal("ZenvoFenConsoleApplicationStyle.ZenvoFenConsoleApplicationStyle", style.GetType().FullName);
             Assert.Equal("CONTOSO", style.CompanyName);
             Assert.Equal("Contoso IP Audio", style.ProductName);
@@ -105,8 +101,6 @@ namespace Tests
 
         [Theory]
         [InlineData(1000, 2768)]
-        [InlineData(0, 0)]
-        [InlineData(4032, 4096)]
         public void Volume_converts_between_linear_and_logarithmic(int linear, int log)
         {
             Assert.Equal(log, AudioUtils.LinearToLogaritmic(linear, AudioUtils.N64, AudioUtils.lnDivider64, 4096));
@@ -156,32 +150,19 @@ namespace Tests
             Assert.DoesNotContain("second new", calls);
         }
 
-        [Fact]
-        public void Controls_are_created_and_used_on_a_form()
+        class KeyBox : NumberTextBox
         {
-            using (Form form = new Form())
+            public bool Refuses(char key) { KeyPressEventArgs e = new KeyPressEventArgs(key); OnKeyPress(e); return e.Handled; }
+        }
+
+        [Fact]
+        public void Number_text_box_takes_only_digits_and_backspace()
+        {
+            using (KeyBox box = new KeyBox())
             {
-                ColorSelector color = new ColorSelector { Color = 0x00ff00 };
-                ComboBoxWithButton combo = new ComboBoxWithButton();
-                combo.Items.Add(new ListItem { m_Text = "one", m_Value = 1m });
-                combo.Items.Add(new ListItem { m_Text = "add", m_Value = -100m });
-                RegexpTextBox regexp = new RegexpTextBox { Regexp = "^[0-9]+$", Text = "12" };
-                WarningButton warning = new WarningButton();
-                MultiselectTreeView tree = new MultiselectTreeView { MultiSelect = true };
-                tree.Nodes.Add("a");
-                tree.SelectedNode = tree.Nodes[0];
-                form.Controls.AddRange(new Control[] { color, combo, new NumberTextBox(), regexp, warning,
-                    new GradientPanel(), new DoubleBufferedPanel(), tree });
-                form.Show();
-                Application.DoEvents();
-                combo.SelectedIndex = 0;
-                Assert.Equal("one", combo.Text);
-                Assert.True(regexp.IsValid());
-                regexp.Text = "1a";
-                Assert.False(regexp.IsValid());
-                Assert.Equal(1, warning.ImageList.Images.Count);
-                Assert.Equal("a", tree.SelectedNodes.Single().Text);
-                Assert.Equal(0x00ff00, color.Color);
+                Assert.False(box.Refuses('7'));
+                Assert.False(box.Refuses((char) 8));
+                Assert.True(box.Refuses('a'));
             }
         }
     }

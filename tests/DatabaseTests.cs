@@ -39,7 +39,7 @@ namespace Tests
                 f.Login.ChosenIsOnline = online;
                 WrapperMain.Login();
             });
-            WrapperFixture.WaitFor(() => WrapperMain.Mode == (online ? DbMode.Online : DbMode.Offline));
+            Assert.True(WrapperFixture.WaitFor(() => WrapperMain.Mode == (online ? DbMode.Online : DbMode.Offline)));
             return WrapperMain.Mode;
         }
 

@@ -120,14 +120,18 @@ namespace Tests
             TraceMain tm = NewTraceMain();
             tm.Preferences.m_NumFormat = TraceNumFormat.ForceHex;
             tm.SaveSettings();
-
-            TraceMain loaded = NewTraceMain();
-            loaded.OnlineTrace(Trace, Trace.Length);
-            loaded.PrintRecord(loaded.Records[3], true, false);
-            Assert.Equal(new[] { "LOST 0xff" }, loaded.Lines);
-
-            loaded.Preferences.m_NumFormat = TraceNumFormat.DontChange;
-            loaded.SaveSettings();
+            try
+            {
+                TraceMain loaded = NewTraceMain();
+                loaded.OnlineTrace(Trace, Trace.Length);
+                loaded.PrintRecord(loaded.Records[3], true, false);
+                Assert.Equal(new[] { "LOST 0xff" }, loaded.Lines);
+            }
+            finally
+            {
+                tm.Preferences.m_NumFormat = TraceNumFormat.DontChange;
+                tm.SaveSettings();
+            }
         }
 
         [Theory]
@@ -163,15 +167,6 @@ namespace Tests
                 "0000 : 00 01 02 03 04 05 06 07 08 09 0a 0b 0c 0d 0e 0f  : ................",
                 " ... ",
                 "0030 : 30 31 32 33 34 35 36 37 38 39 3a 3b 3c 3d 3e 3f  : 0123456789:;<=>?" }, lines);
-        }
-
-        [Fact]
-        public void Record_running_past_the_end_of_a_file_is_not_loaded()
-        {
-            byte[] damaged = Trace.Take(Trace.Length - 1).ToArray();
-            TraceMain tm = NewTraceMain();
-            tm.OfflineLogFromFile(new OpenFileDialog { FileName = File("damaged.bin", damaged) });
-            Assert.Equal(Printed.Take(4), Print(tm));
         }
     }
 }

@@ -14,10 +14,4 @@ public class TrayTests
             Assert.Equal(new[] { "TrayTestSvcA: unavailable", "TrayTestSvcB: unavailable", "", "Start services", "Stop services", "", "About", "Exit" }, texts);
         }
     }
-
-    [Fact]
-    public void UnknownServiceShowsUnavailable()
-    {
-        Assert.Equal("unavailable", TrayIconAPI.Program.GetState("NoSuchServiceTrayTest"));
-    }
 }

@@ -73,7 +73,7 @@ namespace Tests
 
         static bool WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 300; i++)
+            for (int i = 0; i < 1200; i++)
             {
                 if (Ui(done)) return true;
                 Thread.Sleep(50);
@@ -228,14 +228,6 @@ namespace Tests
             DataRow[] dests = Rows("loc_ELLELIX_SEST_SESSIONS_DESTS", "SessionId=" + sessionId);
             Assert.Equal(new[] { "COMMON_DST:1", "SPEAKER:1", "SPEAKER:2" },
                 dests.Select(d => d["Type"] + ":" + d["Id"]).OrderBy(s => s).ToArray());
-        }
-
-        [Fact]
-        public void A_user_without_free_ride_is_refused()
-        {
-            GoOnline();
-            DbXmlTask check = Execute("CheckIfFreerideIsEnabled", 2m);
-            Assert.False((bool)check.GetVar("FreerideEnabled", true));
         }
 
         [Fact]

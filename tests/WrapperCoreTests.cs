@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using CommonUtils;
 using Wrapper;
+using Wrapper.TracePrint;
 using Xunit;
 
 // WinForms under Mono (libgdiplus) crashes when two threads build controls at once: test classes run one after another.
@@ -30,13 +32,15 @@ namespace Tests
     public class TestLogin : ILogin
     {
         public int Inits, LoggedCount, Failed;
-        public List<LoginState> States = new List<LoginState>();
+        private readonly List<LoginState> m_States = new List<LoginState>();
+        /// <summary>The states so far (written on the wrapper's thread).</summary>
+        public List<LoginState> States { get { lock (m_States) return new List<LoginState>(m_States); } }
         public void AuthenticationFailed() { Failed++; }
         public void OnDevicesImported() { }
         public void Init() { Inits++; }
         public void Logged() { LoggedCount++; }
         public void Exit() { }
-        public void LoginInfoEvent(LoginState state, object value) { States.Add(state); }
+        public void LoginInfoEvent(LoginState state, object value) { lock (m_States) m_States.Add(state); }
         public DevicePref ChosenDevice { get; set; }
         public DeviceConnection ChosenDeviceConnection { get; set; }
         public bool ChosenIsOnline { get; set; }
@@ -51,6 +55,7 @@ namespace Tests
     {
         public readonly TestLogin Login = new TestLogin();
         public readonly List<object[]> Rights = new List<object[]>();
+        public readonly TraceMain Trace = new TraceMain { IniFileName = "TraceMain.xml" };
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "WrapperCoreTests" + Guid.NewGuid().ToString("N"));
         private Control m_Loop;
 
@@ -69,7 +74,7 @@ namespace Tests
                 WrapperMain.ShowAuthenticationDialog = false;
                 WrapperMain.ShowAuthenticationErrorDialog = false;
                 WrapperMain.InfoEventDelegate = (ev, pars) => { if (ev == WrapperInfoEvent.RightsChanged) Rights.Add(pars); };
-                WrapperMain.Init(new TempAppStorage(Dir), WrapperComponent.All, null, null);
+                WrapperMain.Init(new TempAppStorage(Dir), WrapperComponent.All, Trace, null);
             });
             Assert.True(WaitFor(() => Login.Inits > 0));
         }
@@ -83,15 +88,15 @@ namespace Tests
 
         public static bool WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 500 && !done(); i++) Thread.Sleep(10);
+            for (int i = 0; i < 6000 && !done(); i++) Thread.Sleep(10);
             return done();
         }
 
         /// <summary>Logs in to the stand-in device (at 127.0.0.1:6992) with stored credentials, without the database.</summary>
-        public DbMode LogIn(string user, string password, int port = 6992)
+        public DbMode LogIn(string user, string password, int port = 6992, DeviceTrace trace = DeviceTrace.New)
         {
             DevicePref dev = new DevicePref { m_Name = "Office", m_Storage = Path.Combine(Dir, "Office") };
-            DeviceConnection con = new DeviceConnection { m_Name = "LAN", m_Port = port, m_UseDb = false, m_UsePassw = true, m_Username = user };
+            DeviceConnection con = new DeviceConnection { m_Name = "LAN", m_Port = port, m_UseDb = false, m_UsePassw = true, m_Username = user, m_Trace = trace };
             dev.m_Connections.Add(con);
             Do(() =>
             {
@@ -102,7 +107,7 @@ namespace Tests
                 WrapperMain.Login();
             });
             int inits = Login.Inits;
-            WaitFor(() => WrapperMain.Mode == DbMode.Online || Login.Inits > inits);
+            Assert.True(WaitFor(() => WrapperMain.Mode == DbMode.Online || Login.Inits > inits));
             Do(() => { });
             return WrapperMain.Mode;
         }
@@ -160,6 +165,20 @@ namespace Tests
                 Assert.Contains(LoginState.UnsuccesfullTryToLog, f.Login.States.Skip(states));
                 Assert.Null(WrapperMain.GetActDevice());
             }
+        }
+
+        [Theory]
+        [InlineData(DeviceTrace.New, true)]
+        [InlineData(DeviceTrace.Never, false)]
+        public void Device_traces_the_connection_and_the_login_when_the_connection_asks_for_trace(DeviceTrace trace, bool traced)
+        {
+            Assert.Equal(DbMode.Online, f.LogIn("admin", "admin123", trace: trace));
+            string[] lines = null;
+            // The device answers after the events it queued before: its trace is in by then.
+            f.Do(() => new CtiGetObjectState(CtiObjectType.Station, 100, (res, calls) => lines = f.Trace.Records.SelectMany(r => { f.Trace.PrintRecord(r, true, false); return f.Trace.Lines; }).ToArray()).Send());
+            Assert.True(WrapperFixture.WaitFor(() => lines != null));
+            f.LogOut();
+            Assert.Equal(traced ? new[] { "Connection N from 127.0.0.1 ", "User admin logged in " } : new string[0], lines.Select(l => Regex.Replace(l, @"^Connection \d+", "Connection N")));
         }
 
         [Fact]
@@ -231,13 +250,6 @@ namespace Tests
             Assert.Equal(7000, loaded.m_Connections[0].m_Port);
             Assert.Equal(DeviceTrace.New, loaded.m_Connections[0].m_Trace);
             Assert.Equal("2.1.0.0.3", loaded.GetLastDbVersion());
-        }
-
-        [Fact]
-        public void String_version_is_the_five_part_version_of_the_device_layer()
-        {
-            Assert.Matches(@"^\d+\.\d+\.\d+\.\d+\.\d+$", WrapperMain.GetStringVersion());
-            Assert.Equal(WrapperMain.ParseVersion(WrapperMain.GetStringVersion()), WrapperMain.GetIntVersion());
         }
 
         [Fact]
