@@ -215,9 +215,9 @@ namespace Tests
             Assert.Equal(new[] { "Lobby B:False" }, DbMain.GetTable("ELLELIX_SRVT_SPEAKERS").Select("", "SpeakerId").Select(r => r["pName"] + ":" + r["Flags_MUTE"]).ToArray());
             f.Do(() => { DbMain.Undo(false); shown = text.Text + ":" + check.Checked; });
             Assert.Equal("Lobby:True", shown);
-            Assert.Contains("ELLELIX_SRVT_SPEAKERS", viewer.Tables.Cast<string>());
-            f.Do(() => viewer.ShowTable("loc_ELLELIX_SEST_SESSIONS"));
-            Assert.True(WrapperFixture.WaitFor(() => viewer.Grid.DataSource == DbMain.GetTable("loc_ELLELIX_SEST_SESSIONS")));
+            Assert.Contains("ELLELIX_SRVT_SPEAKERS", viewer.Controls.OfType<ListBox>().Single().Items.Cast<string>());
+            f.Do(() => viewer.Controls.OfType<ListBox>().Single().SelectedItem = "loc_ELLELIX_SEST_SESSIONS");
+            Assert.True(WrapperFixture.WaitFor(() => viewer.Controls.OfType<DataGridView>().Single().DataSource == DbMain.GetTable("loc_ELLELIX_SEST_SESSIONS")));
             f.Do(() => form.Close());
             f.LogOut();
         }

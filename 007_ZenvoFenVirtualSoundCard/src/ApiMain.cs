@@ -1,6 +1,6 @@
 using CommonUtils;
-using NorlaLia.DatabaseModel;
-using NorlaLia.DatabaseModel.Entities;
+using NetSpeaker.DatabaseModel;
+using NetSpeaker.DatabaseModel.Entities;
 using ZenvoFen.VirtualSoundCard.Destinations;
 using ZenvoFen.VirtualSoundCard.Settings;
 using ZenvoFenUtils;
@@ -155,9 +155,9 @@ namespace ZenvoFen.VirtualSoundCard
             accessor.Begin(OnPrepareCacheDone);
             accessor.ReadRows("loc_ELLELIX_SEST_SESSIONS", string.Empty);
             accessor.ReadRows("loc_ELLELIX_SEST_SESSIONS_SOURCES", string.Empty);
-            accessor.ReadRows(NorlaLia.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES.LocalTableName, string.Empty);
-            accessor.ReadRows(NorlaLia.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_CONTROL.LocalTableName, string.Empty);
-            accessor.ReadRows(NorlaLia.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_DEFAULT.LocalTableName, string.Empty);
+            accessor.ReadRows(NetSpeaker.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES.LocalTableName, string.Empty);
+            accessor.ReadRows(NetSpeaker.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_CONTROL.LocalTableName, string.Empty);
+            accessor.ReadRows(NetSpeaker.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_DEFAULT.LocalTableName, string.Empty);
             accessor.End();
         }
 

@@ -1,8 +1,9 @@
 using CommonUtils;
-using NorlaLia.DatabaseModel;
-using NorlaLia.DatabaseModel.Entities;
+using NetSpeaker.DatabaseModel;
+using NetSpeaker.DatabaseModel.Entities;
 using ZenvoFen.VirtualSoundCard.Destinations;
 using ZenvoFen.VirtualSoundCard.Entities;
+using ELLELIX_SEST_SESSIONS_Entity = ZenvoFen.VirtualSoundCard.Entities.ELLELIX_SEST_SESSIONS_Entity;
 using ZenvoFen.VirtualSoundCard.Settings;
 using System;
 using System.Collections.Generic;
@@ -65,7 +66,7 @@ namespace ZenvoFen.VirtualSoundCard
         {
             List<PlaybackDevice> playbackDevices = new List<PlaybackDevice>();
             DataTable hwSources = Accessor.GetTable(TableHwSources);
-            DataTable sourcesControl = Accessor.GetTable(NorlaLia.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_CONTROL.LocalTableName);
+            DataTable sourcesControl = Accessor.GetTable(NetSpeaker.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_CONTROL.LocalTableName);
             if (hwSources != null && sourcesControl != null)
             {
                 List<ELLELIX_SEST_HW_SOURCES_Entity> hwSourceList = DatabaseManager.Instance.CreateEntities<ELLELIX_SEST_HW_SOURCES_Entity>(hwSources.Rows);
@@ -74,7 +75,7 @@ namespace ZenvoFen.VirtualSoundCard
                                join control in hwSourceControlList
                                on source.HwSourceId equals control.HwSourceId
                                where ((source.Playback) && (source.Record))
-                               where ((control.CdriType == TracePrintGenerated.CDRI_E_TYPE.MEDIA_AUDIO_RENDER) && (control.Type == TracePrintGenerated.CDRI_E_AUDIO_CONTROL_TYPE.DEFAULT_VOLUME))
+                               where ((control.CdriType == TracePrintGenerated.CDRI_E_TYPE.MEDIA_AUDIO_RENDER) && (control.Type == TracePrintGenerated.MEDIA_E_AUDIO_CONTROL_TYPE.DEFAULT_VOLUME))
                                select new
                                {
                                    HwSourceId = source.HwSourceId,
@@ -96,9 +97,9 @@ namespace ZenvoFen.VirtualSoundCard
         /// <returns></returns>
         public ELLELIX_SEST_HW_SOURCES_Entity GetDefaultPlaybackDevice()
         {
-            DataTable hwSources = Accessor.GetTable(NorlaLia.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES.LocalTableName);
-            DataTable hwSourcesDefaults = Accessor.GetTable(NorlaLia.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_DEFAULT.LocalTableName);
-            DataTable hwSourcesControls = Accessor.GetTable(NorlaLia.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_CONTROL.LocalTableName);
+            DataTable hwSources = Accessor.GetTable(NetSpeaker.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES.LocalTableName);
+            DataTable hwSourcesDefaults = Accessor.GetTable(NetSpeaker.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_DEFAULT.LocalTableName);
+            DataTable hwSourcesControls = Accessor.GetTable(NetSpeaker.DatabaseModel.Tables.ELLELIX_SEST_HW_SOURCES_CONTROL.LocalTableName);
             var hwSourceList            = DatabaseManager.Instance.CreateEntities<ELLELIX_SEST_HW_SOURCES_Entity>(hwSources.Rows);
             var hwSourcesDefaultsList   = DatabaseManager.Instance.CreateEntities<ELLELIX_SEST_HW_SOURCES_DEFAULT_Entity>(hwSourcesDefaults.Rows);
             var hwSourcesControlsList   = DatabaseManager.Instance.CreateEntities<ELLELIX_SEST_HW_SOURCES_CONTROL_Entity>(hwSourcesControls.Rows);

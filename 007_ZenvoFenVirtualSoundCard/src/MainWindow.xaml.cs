@@ -176,12 +176,12 @@ namespace ZenvoFen.VirtualSoundCard {
             m_AppMainWindow.LangFileName = String.Format(AppStorage.LangsFileMask, ZenvoFenProgram.ApplicationName);
 
             m_AppMainWindow.ModeChanged += new AppMainWindow.ModeChangedDel(m_AppMainWindow_ModeChanged);
-            m_AppMainWindow.WrapperComponents = WrapperComponent.Db
-                | WrapperComponent.Db
-                | WrapperComponent.Db
-                | WrapperComponent.Trace
-                | WrapperComponent.None
-                | WrapperComponent.None;
+            m_AppMainWindow.WrapperComponents = WrapperComponent.WRP_DB_CLIENT
+                | WrapperComponent.WRP_DB_APPMODEPROXY
+                | WrapperComponent.WRP_DB_LOCAL_DATABASE
+                | WrapperComponent.WRP_TRACKER
+                | WrapperComponent.WRP_DEBUG_OUTPUT
+                | WrapperComponent.WRP_AUTHORIZATION;
             m_AppMainWindow.ShowAuthenticationDialog = false;
 
             WrapperMain.DebugOutput = new DebugOutput();

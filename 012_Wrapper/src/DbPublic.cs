@@ -173,7 +173,7 @@ namespace Wrapper
         WRP_DB_CLIENT = Db,
         WRP_DB_APPMODEPROXY = Db,
         WRP_DB_LOCAL_DATABASE = Db,
-        WRP_TRACKER = None,
+        WRP_TRACKER = Trace,
         WRP_DEBUG_OUTPUT = None,
         WRP_AUTHORIZATION = None
     }

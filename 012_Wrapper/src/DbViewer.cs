@@ -38,10 +38,6 @@ namespace Wrapper
             Controls.Add(m_Tables);
         }
 
-        public DataGridView Grid { get { return m_Grid; } }
-
-        public ListBox.ObjectCollection Tables { get { return m_Tables.Items; } }
-
         string PrefFile()
         {
             return WrapperMain.m_AppStorage.GetConfigFilePath("DbViewer.xml");
@@ -51,11 +47,6 @@ namespace Wrapper
         {
             if (File.Exists(PrefFile()))
                 Serializer.Deserialize<DbViewerPref>(PrefFile(), ref m_Pref);
-        }
-
-        public void SaveSettings()
-        {
-            Serializer.Serialize<DbViewerPref>(PrefFile(), m_Pref);
         }
 
         public void RightsChanged()
@@ -75,12 +66,6 @@ namespace Wrapper
                     if (m_Pref.GetTableVisibility(table.TableName))
                         m_Tables.Items.Add(table.TableName);
             }
-        }
-
-        public void ShowTable(string name)
-        {
-            m_Tables.SelectedItem = name;
-            LoadTable();
         }
 
         void LoadTable()

@@ -21,9 +21,7 @@ namespace ZenvoFenConsoleWpfAPI.Main
             base.Init();
             AddDataView(allSessions, "Session", true, new DbAssignColumn("SessionId", typeof(decimal)),
                 new DbAssignColumn("Flags_ACTIVE", typeof(bool)));
-            AddDataView(allHwSources, "HwSources", true, "pName", typeof(string));
             AddDataView(allSessionsSourcesVol, "SourcesVol", true, "Level", typeof(decimal));
-            AddDataView(dests, "Dests", true, "Flags_ACTIVE", typeof(bool));
             m_MicData = new MicData();
             m_MicData.AutoMute = ConsoleMain.m_UserPref.m_AutoMute;
             AddDataProperty(m_MicData);

@@ -37,7 +37,6 @@ namespace ZenvoFenConsoleWpfAPI.Roles
             AddDataView(virtInputsUsers, "VirtInputsUsers", true, "UserId", typeof(decimal));
             AddDataView(srvUser, "User", true, new DbAssignColumn("Flags_FREE_RIDE_PERMITTED", typeof(bool)),
                 new DbAssignColumn("Flags_USER_INPUT_PERMITTED", typeof(bool)));
-            AddDataView(srvUsersInfo, "UsersInfo", true, "FreerideState", typeof(string));
             m_Items.Clear();
             Data = m_Items;
             UserRolePref pref = RolesStorage.m_ActRolesPref.GetStoredRole(ConsoleMain.m_ActServerHost, ConsoleMain.m_ActUserId);

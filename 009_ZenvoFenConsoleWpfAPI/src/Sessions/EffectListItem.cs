@@ -19,30 +19,23 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
         public delegate void StateChangedEventHandler(EffectListItem sender, State status);
         public event StateChangedEventHandler StateChanged;
 
-        private DataRow m_SessionRow;
         private DataRow m_SourceRow;
-        private DataRow m_SourceInfoRow;
-        private DataRow m_CmdRow;
-        private DataRow m_SourceVolRow;
-        private DbAccessor m_Accessor;
 
         public State EffectState { get; private set; }
         public string Name { get; private set; }
         public decimal SessionId { get; private set; }
         public decimal SourceId { get; private set; }
 
-        public EffectListItem(DbWpfCommonSource source, DataRow fileRow, decimal sessionId, DataView sessionSources, DbAccessor accessor)
+        public EffectListItem(DbWpfCommonSource source, DataRow fileRow, decimal sessionId)
             : base(source, Path.GetFileName(fileRow["pFileName"].ToString()), (decimal)fileRow["FileId"], null)
         {
             Name = fileRow["pFileName"].ToString();
             SessionId = sessionId;
             SourceId = -1;
-            m_Accessor = accessor;
         }
 
         public void RefillSessionRow(DataRow row)
         {
-            m_SessionRow = row;
         }
 
         public void RefillSessionSourceRow(DataRow row)
@@ -54,7 +47,6 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
 
         public void RefillSessionSourceInfoRow(DataRow row)
         {
-            m_SourceInfoRow = row;
             if (row != null)
                 SetState(row["PlayState"].ToString() == "PLAYING" ? State.Playing : State.Stopped);
         }
@@ -67,12 +59,10 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
 
         public void RefillCmdRow(DataRow row)
         {
-            m_CmdRow = row;
         }
 
         public void RefillSessionSourceVolRow(DataRow row)
         {
-            m_SourceVolRow = row;
         }
 
         /// <summary>

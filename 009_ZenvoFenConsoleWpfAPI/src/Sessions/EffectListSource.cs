@@ -276,7 +276,7 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
                     item = null;
                     if ((item = GetFileListItem(fileRow["pFileName"].ToString())) == null)
                     {
-                        item = new EffectListItem(this, fileRow.Row, m_SessionId, effectSessionSources, this.Accessor);
+                        item = new EffectListItem(this, fileRow.Row, m_SessionId);
                         item.StateChanged += new EffectListItem.StateChangedEventHandler(item_StatusChanged);
                         m_EffectsList.Add(item);
 

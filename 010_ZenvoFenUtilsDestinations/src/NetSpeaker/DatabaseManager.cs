@@ -42,10 +42,15 @@ namespace NetSpeaker.DatabaseModel
 
         public List<T> CreateEntities<T>(DataTable table) where T : AEntity
         {
+            return CreateEntities<T>(table != null ? table.Rows : null);
+        }
+
+        public List<T> CreateEntities<T>(DataRowCollection tableRows) where T : AEntity
+        {
             List<DataRow> rows = new List<DataRow>();
-            if (table != null)
+            if (tableRows != null)
             {
-                foreach (DataRow row in table.Rows)
+                foreach (DataRow row in tableRows)
                 {
                     if (row.RowState != DataRowState.Deleted && row.RowState != DataRowState.Detached)
                         rows.Add(row);

@@ -23,9 +23,19 @@ namespace NetSpeaker.DatabaseModel.Tables
             public static readonly string ColumnName = typeof(HwSourceId).Name;
         }
 
+        public class pName
+        {
+            public static readonly string ColumnName = typeof(pName).Name;
+        }
+
         public class Flags_PLAYBACK
         {
             public static readonly string ColumnName = typeof(Flags_PLAYBACK).Name;
+        }
+
+        public class Flags_RECORD
+        {
+            public static readonly string ColumnName = typeof(Flags_RECORD).Name;
         }
     }
 
@@ -55,6 +65,30 @@ namespace NetSpeaker.DatabaseModel.Tables
         public class Value
         {
             public static readonly string ColumnName = typeof(Value).Name;
+        }
+    }
+
+    /// <summary>
+    /// Default audio endpoints of the PC by type and role
+    /// </summary>
+    public class ELLELIX_SEST_HW_SOURCES_DEFAULT : BasicTable
+    {
+        public static readonly string TableName = typeof(ELLELIX_SEST_HW_SOURCES_DEFAULT).Name;
+        public static readonly string LocalTableName = CreateLocalTableName(TableName);
+
+        public class HwSourceId
+        {
+            public static readonly string ColumnName = typeof(HwSourceId).Name;
+        }
+
+        public class CdriType
+        {
+            public static readonly string ColumnName = typeof(CdriType).Name;
+        }
+
+        public class CdriRole
+        {
+            public static readonly string ColumnName = typeof(CdriRole).Name;
         }
     }
 

@@ -12,9 +12,19 @@ namespace NetSpeaker.DatabaseModel.Entities
             get { return GetDecimal(ELLELIX_SEST_HW_SOURCES.HwSourceId.ColumnName); }
         }
 
+        public string Name
+        {
+            get { return GetString(ELLELIX_SEST_HW_SOURCES.pName.ColumnName); }
+        }
+
         public bool Playback
         {
             get { return GetBool(ELLELIX_SEST_HW_SOURCES.Flags_PLAYBACK.ColumnName); }
+        }
+
+        public bool Record
+        {
+            get { return GetBool(ELLELIX_SEST_HW_SOURCES.Flags_RECORD.ColumnName); }
         }
     }
 }

@@ -1,8 +1,8 @@
 using System.Data;
-using NorlaLia.DatabaseModel.Tables;
+using NetSpeaker.DatabaseModel.Tables;
 using TracePrintGenerated;
 
-namespace NorlaLia.DatabaseModel.Entities
+namespace NetSpeaker.DatabaseModel.Entities
 {
     public class ELLELIX_SEST_HW_SOURCES_DEFAULT_Entity : AEntity
     {
