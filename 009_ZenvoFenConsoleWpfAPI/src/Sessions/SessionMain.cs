@@ -170,6 +170,7 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
 
             AddChildView(destinationsTree1);
             AddProvidedParFromColumn("SessionId", parDef.m_AllSessions, "SessionId");
+            destinationsTree1.ExitView();
             InitView(destinationsTree1, null);
 
             lvSessions.Visibility = Visibility.Hidden;
