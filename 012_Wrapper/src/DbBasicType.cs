@@ -55,6 +55,33 @@ namespace Wrapper
 			table.m_Types.Add(this);
 		}
 
+		/// <summary>
+		/// A variable-length value: the record holds its 4-byte offset (0 = NULL), the value stands behind the
+		/// fixed part of the record. Places the reader at the value (in a map it is there); false if it is NULL.
+		/// </summary>
+		protected bool SeekVariable(BinaryReader reader, int offset, bool map)
+		{
+			if (map)
+				return true;
+			reader.BaseStream.Position = m_DbColumn.Offset + offset;
+			uint r = reader.ReadUInt32();
+			if (r != 0)
+				reader.BaseStream.Position = r;
+			return r != 0;
+		}
+
+		/// <summary>
+		/// Writes the offset of a variable-length value into the record and places the writer at the end, where the value goes.
+		/// </summary>
+		protected void SeekVariable(BinaryWriter writer, int offset, bool map)
+		{
+			if (map)
+				return;
+			writer.BaseStream.Position = m_DbColumn.Offset + offset;
+			writer.Write((int)writer.BaseStream.Length);
+			writer.BaseStream.Position = writer.BaseStream.Length;
+		}
+
 		public virtual void Deserialize(BinaryReader reader, DataRow row, int offset, bool map)
 		{
 			if (map)

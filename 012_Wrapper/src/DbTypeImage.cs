@@ -20,16 +20,10 @@ namespace Wrapper
 
         public override void Deserialize(BinaryReader reader, DataRow row, int offset, bool map)
         {
-            if (!map)
+            if (!SeekVariable(reader, offset, map))
             {
-                reader.BaseStream.Position = m_DbColumn.Offset + offset;
-                uint r = reader.ReadUInt32();
-                if (r == 0)
-                {
-                    SetDefault(row);
-                    return;
-                }
-                reader.BaseStream.Position = r;
+                SetDefault(row);
+                return;
             }
             int len = reader.ReadInt32();
             row[m_StartIndex] = reader.ReadBytes(len);
@@ -37,12 +31,7 @@ namespace Wrapper
         public override void Serialize(BinaryWriter writer, DataRow row, int offset, bool map)
         {
             byte[] data = row[m_StartIndex] as byte[] ?? new byte[0];
-            if (!map)
-            {
-                writer.BaseStream.Position = m_DbColumn.Offset + offset;
-                writer.Write((int)writer.BaseStream.Length);
-                writer.BaseStream.Position = writer.BaseStream.Length;
-            }
+            SeekVariable(writer, offset, map);
             writer.Write(data.Length);
             writer.Write(data);
         }

@@ -15,27 +15,16 @@ namespace Wrapper
 
         public override void Deserialize(BinaryReader reader, DataRow row, int offset, bool map)
         {
-            if (!map)
+            if (!SeekVariable(reader, offset, map))
             {
-                reader.BaseStream.Position = m_DbColumn.Offset + offset;
-                uint r = reader.ReadUInt32();
-                if (r == 0)
-                {
-                    SetDefault(row);
-                    return;
-                }
-                reader.BaseStream.Position = r;
+                SetDefault(row);
+                return;
             }
             base.Deserialize(reader, row, offset, true);
         }
         public override void Serialize(BinaryWriter writer, DataRow row, int offset, bool map)
         {
-            if (!map)
-            {
-                writer.BaseStream.Position = m_DbColumn.Offset + offset;
-                writer.Write((int)writer.BaseStream.Length);
-                writer.BaseStream.Position = writer.BaseStream.Length;
-            }
+            SeekVariable(writer, offset, map);
             SerializeString(writer, row[m_StartIndex], 0);
         }
         public override void SetDefault(DataRow row)
