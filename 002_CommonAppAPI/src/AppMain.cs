@@ -107,10 +107,11 @@ namespace CommonAppAPI
             var ser = new XmlSerializer(typeof(AppPref));
             try
             {
-                Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-
-                m_AppPref = (AppPref)ser.Deserialize(stream);
-                stream.Close();
+                using (Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                {
+                    m_AppPref = (AppPref)ser.Deserialize(stream);
+                    stream.Close();
+                }
             }
             catch
             {
@@ -157,10 +158,11 @@ namespace CommonAppAPI
             var ser = new XmlSerializer(typeof(HelpPref));
             try
             {
-                Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-
-                m_HelpPref = (HelpPref)ser.Deserialize(stream);
-                stream.Close();
+                using (Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                {
+                    m_HelpPref = (HelpPref)ser.Deserialize(stream);
+                    stream.Close();
+                }
             }
             catch
             {
