@@ -224,6 +224,9 @@ namespace CommonAppAPI.WinForms
                 catch (FormatException)
                 {
                 }
+                catch (OverflowException)
+                {
+                }
             }
             AppMain.SaveAll(false);
         }
