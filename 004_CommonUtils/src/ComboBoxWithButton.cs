@@ -117,14 +117,15 @@ namespace CommonUtils
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Up && SelectedIndex == m_AddItemIndex + 1)
+            if (e.KeyCode == Keys.Up && m_AddItemIndex >= 0 && SelectedIndex == m_AddItemIndex + 1)
             {
                 SelectedIndex = m_AddItemIndex - 1;
                 e.Handled = true;
             }
             if (e.KeyCode == Keys.Down && SelectedIndex == m_AddItemIndex - 1)
             {
-                SelectedIndex = m_AddItemIndex + 1;
+                if (m_AddItemIndex + 1 < Items.Count)
+                    SelectedIndex = m_AddItemIndex + 1;
                 e.Handled = true;
             }
             base.OnKeyDown(e);
