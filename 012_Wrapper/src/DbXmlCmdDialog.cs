@@ -38,7 +38,7 @@ namespace Wrapper
             }
             public void KeyPress(object sender, KeyPressEventArgs e)
             {
-                if (m_Chars.IndexOf(e.KeyChar)==-1)
+                if (m_Chars.IndexOf(e.KeyChar)==-1 && e.KeyChar != (char) 3 && e.KeyChar != (char) 24 && e.KeyChar != (char) 1) // Ctrl+C, Ctrl+X, Ctrl+A
                     e.Handled = true;
             }
 

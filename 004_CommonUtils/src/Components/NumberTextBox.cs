@@ -43,7 +43,7 @@ namespace CommonUtils.Components
                     SelectionStart = iSelStart + pasteText.Length;
                 }
             }
-            else if (!Char.IsDigit(e.KeyChar) && e.KeyChar != (char) 8)
+            else if (!Char.IsDigit(e.KeyChar) && e.KeyChar != (char) 8 && e.KeyChar != (char) 3 && e.KeyChar != (char) 24 && e.KeyChar != (char) 1) // Backspace, Ctrl+C, Ctrl+X, Ctrl+A
                 e.Handled = true;
             base.OnKeyPress(e);
         }
