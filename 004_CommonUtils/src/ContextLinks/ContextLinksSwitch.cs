@@ -158,11 +158,11 @@ namespace CommonUtils.ContextLinks {
             }
 
             if (m_ToolStripDelegates.ContainsKey(view)) {
-                m_ToolStripDelegates.Clear();
+                m_ToolStripDelegates.Remove(view);
             }
 
             if (m_ActToolStripMenuItems.ContainsKey(view)) {
-                m_ActToolStripMenuItems.Clear();
+                m_ActToolStripMenuItems.Remove(view);
             }
 
             base.ClearLinks(view);
@@ -365,9 +365,8 @@ namespace CommonUtils.ContextLinks {
                     // check if there is already a link with equal text in the context menu, do not add one more
                     if (!m_ContextMenu.Contains(linkDef.m_Text, linkDef.m_ClickDelegate)) {
                         link = m_ContextMenu.Add(linkDef);
-
-                        conditionCollection.Add(null);
                     }
+                    conditionCollection.Add(null);
                 }
 
                 if (link != null) {
