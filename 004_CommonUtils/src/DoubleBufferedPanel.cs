@@ -51,8 +51,11 @@ namespace CommonUtils
 
         private void SetBuffer()
         {
+            if (m_BufPanel != null)
+                m_BufPanel.Dispose();
             m_Context = BufferedGraphicsManager.Current;
-            m_BufPanel = m_Context.Allocate(CreateGraphics(), DisplayRectangle);
+            using (Graphics target = CreateGraphics())
+                m_BufPanel = m_Context.Allocate(target, DisplayRectangle);
         }
 
         private void SetHandlers()
@@ -69,7 +72,8 @@ namespace CommonUtils
         private void Render()
         {            
             PaintPanel();
-            m_BufPanel.Render(CreateGraphics());
+            using (Graphics target = CreateGraphics())
+                m_BufPanel.Render(target);
         }
 
         private void SetStyle()
@@ -80,7 +84,8 @@ namespace CommonUtils
         private void DoubleBufferedPanel_Paint(object sender, PaintEventArgs e)
         {
             PaintPanel();
-            m_BufPanel.Render(CreateGraphics());
+            using (Graphics target = CreateGraphics())
+                m_BufPanel.Render(target);
         }
 
         private void PaintPanel()
@@ -98,6 +103,11 @@ namespace CommonUtils
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && m_BufPanel != null)
+            {
+                m_BufPanel.Dispose();
+                m_BufPanel = null;
             }
             base.Dispose(disposing);
         }
