@@ -136,6 +136,8 @@ namespace CommonUtils
         private void control_DragDrop(object sender, DragEventArgs e)
         {            
             DragDropArg data = (DragDropArg)e.Data.GetData(typeof(DragArg));
+            if (data == null)
+                return;
             System.Drawing.Point relativePoint = m_control.PointToClient(new Point(e.X, e.Y));
             MouseEventArgs newMouseArgs = new MouseEventArgs(System.Windows.Forms.Control.MouseButtons, data.mouseArgs.Clicks,
                 relativePoint.X, relativePoint.Y, data.mouseArgs.Delta);
