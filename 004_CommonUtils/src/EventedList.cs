@@ -26,7 +26,7 @@ namespace CommonUtils
 		public new bool Remove(T item)
 		{
 			EventedListItemHandler evRemove = ItemRemoved;
-			if (evRemove != null)
+			if (evRemove != null && Contains(item))
 			{
 				evRemove(item);
 			}
