@@ -36,7 +36,7 @@ namespace CommonUtils.Expressions
         public int CompareTo(IPv4Address address)
         {
             if (MaskUsed && address.MaskUsed)
-                return 0;
+                return Value.CompareTo(address.Value) < 0 ? -1 : Value == address.Value ? 0 : 1;
             if (MaskUsed)
                 return -address.CompareTo(this);
             if (!address.MaskUsed)
@@ -55,7 +55,9 @@ namespace CommonUtils.Expressions
 
         public override int GetHashCode()
         {
-            return (int)Value;
+            // Every address lies inside 0.0.0.0/0 and so equals it,
+            // so only a constant hash stays consistent with Equals
+            return 0;
         }
 
         public override string ToString()
