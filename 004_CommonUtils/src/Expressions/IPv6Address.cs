@@ -262,7 +262,7 @@ namespace CommonUtils.Expressions
 				return 0;
 			}
 
-			return Equal;
+			return this.CompareNumbers(address);
 		}
 
 		// Summary:
@@ -284,10 +284,9 @@ namespace CommonUtils.Expressions
 		//	GetHashCode
 		public override int GetHashCode()
 		{
-			return ((Number8 & 0xff) << 24) |
-					((Number6 & 0xff) << 16) |
-					((Number4 & 0xff) << 8) |
-					 (Number2 & 0xff);
+			// Every address lies inside ::/0 and so equals it,
+			// so only a constant hash stays consistent with Equals
+			return 0;
 		}
 
 		// Summary:
