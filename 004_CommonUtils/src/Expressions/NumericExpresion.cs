@@ -64,7 +64,11 @@ namespace CommonUtils.Expressions {
             try {
                 IType myValue = null;
                 this.EvaluateInt(ref myValue);
-                Value = (myValue as LongType).Value;
+                LongType longValue = myValue as LongType;
+                if (longValue == null) {
+                    NumericExpresionException.Throw(NumericExpresionError.TypeError);
+                }
+                Value = longValue.Value;
             }
             catch (NumericExpresionException ex) {
                 Console.WriteLine("NumericExpresion exception: " + ex.ToString());
@@ -286,7 +290,7 @@ namespace CommonUtils.Expressions {
                                 found = true;
                                 continue;
                             } else {
-                                NumericExpresionException.Throw(NumericExpresionError.UnexpectedCharacter, CurrentChar);
+                                NumericExpresionException.Throw(NumericExpresionError.UnexpectedCharacter, EOF ? ':' : CurrentChar);
                             }
                         } else {
                             NumericExpresionException.Throw(NumericExpresionError.UnexpectedCharacter, CurrentChar);
@@ -390,7 +394,10 @@ namespace CommonUtils.Expressions {
 									}
 									ret = NumericExpesionOperator.Numeric;
 									found = true;
-									int hexaVal = int.Parse(hexaString.ToString(), System.Globalization.NumberStyles.AllowHexSpecifier);
+									long hexaVal;
+									if (!long.TryParse(hexaString.ToString(), System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out hexaVal)) {
+										NumericExpresionException.Throw(NumericExpresionError.InvalidHexNumberFormat, hexaString.ToString());
+									}
 									obj = new NumericExpresionObj();
 									obj.m_Val = hexaVal;
 									obj.m_Oper = NumericExpesionOperator.Numeric;
