@@ -67,12 +67,15 @@ namespace CommonUtils
             IpAddress ipAddressControl = Grid.GetIpAddress();
 
             byte[] ip = new byte[4];
-            byte[] ipAddress = (byte[])row[ColumnPos];
+            byte[] ipAddress = row[ColumnPos] as byte[];
 
-            ip[0] = ipAddress[7];
-            ip[1] = ipAddress[6];
-            ip[2] = ipAddress[5];
-            ip[3] = ipAddress[4];
+            if (ipAddress != null && ipAddress.Length >= 8)
+            {
+                ip[0] = ipAddress[7];
+                ip[1] = ipAddress[6];
+                ip[2] = ipAddress[5];
+                ip[3] = ipAddress[4];
+            }
 
             ipAddressControl.SetAddressBytes(ip);
 
