@@ -91,7 +91,8 @@ namespace CommonUtils
             Rectangle rect = new Rectangle(0, 0, m_bitmap.Width, m_bitmap.Height);
             BitmapData bitmapData = m_bitmap.LockBits(rect,
                 ImageLockMode.ReadOnly, m_bitmap.PixelFormat);
-
+            try
+            {
             int bPP = bitmapData.Stride / bitmapData.Width;
 
             CopyBytesDelegate copyBytes = null;
@@ -139,7 +140,11 @@ namespace CommonUtils
                 incHeight++;
             }
 
-            m_bitmap.UnlockBits(bitmapData);
+            }
+            finally
+            {
+                m_bitmap.UnlockBits(bitmapData);
+            }
             byte[] arrayHash = sha.ComputeHash(c.byteArray);
             c.byteArray = null;
 
