@@ -92,8 +92,9 @@ namespace CommonUtils
 
 		private void CompileSuccessful()
 		{
-			m_FoundElement = SyntaxType.EndOfFile;
 			m_CompileResult = MibCompilerResult.Ok;
+			m_FoundElement = SyntaxType.Unknown;
+			SyntaxUnitType();
 			m_Compiled = true;
 		}
 		private void LogCompileSyntax()
@@ -175,7 +176,7 @@ namespace CommonUtils
 			m_FoundBuildinType = MibObjectType.__;
 			m_Found = false;
 
-			while (!m_StreamReader.EndOfStream)
+			while ((m_ParseLine != null) || (!m_StreamReader.EndOfStream))
 			{
 				if (m_ParseLine == null)
 				{
