@@ -44,10 +44,10 @@ namespace CommonUtils
                 while (reader.BaseStream.Position < i)
                 {
                     byte first = reader.ReadByte();
-                    if (first == 0xff)
+                    if (first == 0xff && reader.BaseStream.Position + 3 <= i)
                     {
                         byte second = reader.ReadByte();
-                        if ((second & 0xE0) > 0)
+                        if ((second & 0xE0) == 0xE0)
                         {
                             byte third = reader.ReadByte();
                             byte fourth = reader.ReadByte();
