@@ -333,7 +333,7 @@ namespace CommonUtils
 					this.Refresh();
 				}
 			}
-			else if (m_MultiSelect && (e.Button == MouseButtons.Left) && (m_SelectedNodes != null) && (m_SelectedNodes.Count > 1))
+			else if (m_MultiSelect && (Control.ModifierKeys != Keys.Shift) && (e.Button == MouseButtons.Left) && (m_SelectedNodes != null) && (m_SelectedNodes.Count > 1))
 			{
 				TreeNode[] nodes = { node };
 				this.SelectedNodes = new List<TreeNode>(nodes);
