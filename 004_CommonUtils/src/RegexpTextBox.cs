@@ -57,9 +57,9 @@ namespace CommonUtils
         /// <param name="e"></param>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            if ((CheckOnKeyPress) && (e.KeyChar != (char) 8)) // ignore Backspace
+            if ((CheckOnKeyPress) && (e.KeyChar != (char) 8) && (e.KeyChar != (char) 3) && (e.KeyChar != (char) 24) && (e.KeyChar != (char) 1)) // ignore Backspace, Ctrl+C, Ctrl+X, Ctrl+A
             {
-                if (!_regularExpression.IsMatch(this.Text + e.KeyChar))
+                if (!_regularExpression.IsMatch(this.Text.Remove(this.SelectionStart, this.SelectionLength).Insert(this.SelectionStart, e.KeyChar.ToString())))
                 {
                     e.Handled = true;
                     return;
