@@ -143,6 +143,7 @@ namespace CommonUtils
 			set 
 			{
 				Pop(this.GetHashCode());
+				m_oldHash = 0;
 				m_sourceImage = value;
 				m_imageHash.Bitmap = m_sourceImage;
 				ForceRefresh();
@@ -192,7 +193,6 @@ namespace CommonUtils
 
 		~SkinnedBackground()
 		{
-			UnleaseControl();
 		}
 
 		#endregion
@@ -265,6 +265,7 @@ namespace CommonUtils
 				m_control.Layout -= new System.Windows.Forms.LayoutEventHandler(m_control_Layout);
 
 				Pop(this.GetHashCode());
+				m_oldHash = 0;
 			}
 		}
 
@@ -279,7 +280,11 @@ namespace CommonUtils
 
 			if (m_generatedImagesStore.TryGetValue(hash, out holder))
 			{
-				holder.m_referenceCounter++;
+				if (hash != oldHash)
+				{
+					holder.m_referenceCounter++;
+					Pop(oldHash);
+				}
 				return holder.m_bitmap;
 			}
 			if (m_control != null && m_control.Width > 0 && m_control.Height > 0)
@@ -600,6 +605,10 @@ namespace CommonUtils
 
 		protected override void Dispose( bool disposing )
 		{
+			if (disposing)
+			{
+				UnleaseControl();
+			}
 			if (disposing && (components != null))
 			{
 				components.Dispose();
