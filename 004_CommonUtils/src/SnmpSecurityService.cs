@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Security.Cryptography;
 
@@ -14,6 +15,7 @@ namespace CommonUtils
 		private SHA1 Sha1;
 		private byte[] PasswordBuffer;
 		private bool PasswordComputed;
+		private Dictionary<HashAlgorithm, byte[]> PasswordHashes;
 
 		public SnmpSecurityService()
 		{
@@ -21,6 +23,7 @@ namespace CommonUtils
 			Sha1 = new SHA1CryptoServiceProvider();
 			PasswordBuffer = new byte[72];
 			PasswordComputed = false;
+			PasswordHashes = new Dictionary<HashAlgorithm, byte[]>();
 		}
 
 		private void EncryptPassword(HashAlgorithm algorithm, string Password)
@@ -56,6 +59,7 @@ namespace CommonUtils
 				algorithm.TransformBlock(PasswordBuffer, 0, 64, null, 0);
 			}
 			algorithm.TransformFinalBlock(PasswordBuffer, 0, 0);
+			PasswordHashes[algorithm] = algorithm.Hash;
 			PasswordComputed = true;
 		}
 
@@ -66,11 +70,12 @@ namespace CommonUtils
 			if (engineSize > 32)
 				engineSize = 32;
 			
-			if (!PasswordComputed)
+			byte[] PasswordHash;
+			if (!PasswordComputed || !PasswordHashes.TryGetValue(algorithm, out PasswordHash))
 				throw new System.SystemException("Encrypt password first");
-			Array.Copy(algorithm.Hash, PasswordBuffer, hashSize);
+			Array.Copy(PasswordHash, PasswordBuffer, hashSize);
 			Array.Copy(EngineId, 0, PasswordBuffer, hashSize, engineSize);
-			Array.Copy(algorithm.Hash, 0, PasswordBuffer, hashSize+engineSize, hashSize);
+			Array.Copy(PasswordHash, 0, PasswordBuffer, hashSize+engineSize, hashSize);
 			
 			algorithm.Initialize();
 			algorithm.ComputeHash(PasswordBuffer, 0, 2*hashSize + engineSize);
