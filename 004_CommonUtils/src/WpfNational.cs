@@ -10,6 +10,18 @@ namespace CommonUtils
     public static class WpfNational
     {
         private static ConditionalWeakTable<object, string> m_Keys = new ConditionalWeakTable<object, string>();
+        private static ConditionalWeakTable<object, string> m_HeaderKeys = new ConditionalWeakTable<object, string>();
+
+        private static string TranslateHeader(object owner, string text)
+        {
+            string key;
+            if (!m_HeaderKeys.TryGetValue(owner, out key))
+            {
+                key = text;
+                m_HeaderKeys.Add(owner, key);
+            }
+            return National.TextExists(key) ? National.GetText(key) : text;
+        }
 
         private static string Translate(object owner, string text)
         {
@@ -30,7 +42,7 @@ namespace CommonUtils
             if (element is HeaderedItemsControl && ((HeaderedItemsControl)element).Header is string)
                 ((HeaderedItemsControl)element).Header = Translate(element, (string)((HeaderedItemsControl)element).Header);
             else if (element is HeaderedContentControl && ((HeaderedContentControl)element).Header is string)
-                ((HeaderedContentControl)element).Header = Translate(element, (string)((HeaderedContentControl)element).Header);
+                ((HeaderedContentControl)element).Header = TranslateHeader(element, (string)((HeaderedContentControl)element).Header);
             if (element is ContentControl && !(element is Window) && ((ContentControl)element).Content is string)
                 ((ContentControl)element).Content = Translate(element, (string)((ContentControl)element).Content);
             if (element is TextBlock)
