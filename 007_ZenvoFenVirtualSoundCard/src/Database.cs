@@ -74,7 +74,7 @@ namespace ZenvoFen.VirtualSoundCard
                 var playback = from source in hwSourceList
                                join control in hwSourceControlList
                                on source.HwSourceId equals control.HwSourceId
-                               where ((source.Playback) && (source.Record))
+                               where (source.Playback)
                                where ((control.CdriType == TracePrintGenerated.CDRI_E_TYPE.MEDIA_AUDIO_RENDER) && (control.Type == TracePrintGenerated.MEDIA_E_AUDIO_CONTROL_TYPE.DEFAULT_VOLUME))
                                select new
                                {
