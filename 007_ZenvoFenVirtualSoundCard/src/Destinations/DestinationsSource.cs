@@ -385,7 +385,7 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
                         SetDestState(dst, true, state);
                         continue;
                     }
-                    SetSpeakerState(dst, state);
+                    SetCommonState(dst, state);
                     continue;
                 }
                 if (dst.DestType == DestinationType.GROUP)
@@ -799,7 +799,7 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
 
                     if (obsolete.ParentGroupId == -1)
                         _dests.Remove(obsolete);
-                    else
+                    else if (_groups.ContainsKey(obsolete.ParentGroupId))
                         _groups[obsolete.ParentGroupId].Items.Remove(obsolete);
                 }
             }
@@ -959,7 +959,7 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
 
                     if (obsolete.ParentGroupId == -1)
                         _dests.Remove(obsolete);
-                    else
+                    else if (_groups.ContainsKey(obsolete.ParentGroupId))
                         _groups[obsolete.ParentGroupId].Items.Remove(obsolete);
                 }
             }
