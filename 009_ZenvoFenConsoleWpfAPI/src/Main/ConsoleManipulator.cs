@@ -188,7 +188,7 @@ namespace ZenvoFenConsoleWpfAPI.Main
                             {
                                 foreach (System.Data.DataRow row in vitInputs1)
                                 {
-                                    if ((decimal)row["VirtualInputId"] == ConsoleMain.m_ActVirtInputId)
+                                    if ((decimal)row["VirtualInputId"] == pref.m_SelectedVirtInputId)
                                     {
                                         foundVitInput = true;
                                         break;
@@ -198,7 +198,7 @@ namespace ZenvoFenConsoleWpfAPI.Main
                                 {
                                     DbDataTable virtInps = m_Accessor.GetTable("ELLELIX_SRVT_VIRTUAL_INPUTS");
                                     List<NetSpeaker.DatabaseModel.Entities.ELLELIX_SRVT_VIRTUAL_INPUTS_Entity> inputs1 = NetSpeaker.DatabaseModel.DatabaseManager.Instance.CreateEntities<NetSpeaker.DatabaseModel.Entities.ELLELIX_SRVT_VIRTUAL_INPUTS_Entity>(virtInps);
-                                    NetSpeaker.DatabaseModel.Entities.ELLELIX_SRVT_VIRTUAL_INPUTS_Entity act2 = inputs1.FirstOrDefault(vi => vi.VirtualInputId == ConsoleMain.m_ActVirtInputId);
+                                    NetSpeaker.DatabaseModel.Entities.ELLELIX_SRVT_VIRTUAL_INPUTS_Entity act2 = inputs1.FirstOrDefault(vi => vi.VirtualInputId == pref.m_SelectedVirtInputId);
                                     {
                                         ConsoleMain.m_ActVirtInputId = pref.m_SelectedVirtInputId;
                                         ConsoleMain.m_ActVirtualInputName = act2 != null ? act2.Name : string.Empty;
