@@ -317,6 +317,9 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
 
         private DataRow GetFileListRow(DataView effectPlayListFiles, string pFileName)
         {
+            if (effectPlayListFiles == null)
+                return null;
+
             foreach (DataRowView rowView in effectPlayListFiles)
                 if ((string)rowView["pFileName"] == pFileName)
                     return rowView.Row;
