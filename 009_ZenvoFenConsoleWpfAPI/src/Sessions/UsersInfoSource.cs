@@ -31,8 +31,10 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
 			if (UsersInfo != null && UsersInfo.Count > 0 && 
 				LocSession != null && LocSession.Count > 0 &&
 				!ZenvoFenConsoleWpfAPI.Main.ConsoleMain.m_ActIsPlaying &&
-				e != null && e.m_Row != null && e.m_Row.Table.TableName == "ELLELIX_SRVT_USERS_INFO")
-				locVisible = !(bool)LocSession[0]["Flags_ACTIVE"] && UsersInfo[0]["FreerideState"].ToString() == "ACTIVE";
+				e != null && e.m_Row != null)
+				locVisible = e.m_Row.Table.TableName == "ELLELIX_SRVT_USERS_INFO" || e.m_Row.Table.TableName == "loc_ELLELIX_SEST_SESSIONS"
+					? !(bool)LocSession[0]["Flags_ACTIVE"] && UsersInfo[0]["FreerideState"].ToString() == "ACTIVE"
+					: oldVisible;
 
 			ZenvoFenConsoleWpfAPI.Main.ConsoleMain.OnConsoleModeSetHeaderChanged(
 				locVisible ? CommonUtils.National.GetText("PLAYER_USER_STREAMS_FROM_ANOTHER_CLIENT") : "",
