@@ -397,7 +397,7 @@ namespace ZenvoFenUtils.Destinations
             DestinationItem item = new DestinationItem(this, DestinationItem.Type.SPEAKER, (decimal)speakerRow["SpeakerId"], (string)speakerRow["pName"],
                 hash, Convert.ToInt16((decimal)speakerRow["Volume"]), (bool)speakerRow["Flags_MUTE"], group == null ? -1 : (decimal)group.Value, DestinationItemChanged);
 
-            if (group != null) group.AddChild(item);
+            if (group == null) m_Items.Add(item); else group.AddChild(item);
 
             return item;
         }
@@ -459,7 +459,7 @@ namespace ZenvoFenUtils.Destinations
                     if (item.ParentGroupId == -1)
                         m_Items.Remove(item);
                     else
-                        m_Groups[item.ParentGroupId].Items.Remove(item);
+                        RemoveFromOld(item, item.ParentGroupId);
                 }
             }
         }
@@ -483,7 +483,7 @@ namespace ZenvoFenUtils.Destinations
                     if (item.ParentGroupId == -1)
                         m_Items.Remove(item);
                     else
-                        m_Groups[item.ParentGroupId].Items.Remove(item);
+                        RemoveFromOld(item, item.ParentGroupId);
                 }
             }
         }
@@ -518,7 +518,7 @@ namespace ZenvoFenUtils.Destinations
 
             if (enumRows.Count() == 0) return false; //if speaker is deleted
 
-            if (parentId == -1) return true;
+            if (parentId == -1) return GetCommonRecs(commonRecs, commonId).Length == 0;
 
             commonTable = commonRecs.ToTable();
             var enumRecsRows = from p in commonTable.AsEnumerable()
