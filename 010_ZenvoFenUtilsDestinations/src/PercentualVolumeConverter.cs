@@ -15,7 +15,7 @@ namespace ZenvoFenUtils.Destinations
                 {
                     int divider = -1;
                     if (int.TryParse((string)parameter, out divider))
-                        outVal = outVal / divider * 100;
+                        outVal = (int)Math.Round((double)outVal / divider * 100);
                 }
                 return outVal;
             }
@@ -60,7 +60,7 @@ namespace ZenvoFenUtils.Destinations
                 {
                     int divider = -1;
                     if (int.TryParse((string)parameter, out divider))
-                        res *= (int)(Math.Round(divider / 100f));
+                        res = (int)Math.Round(res * (double)divider / 100);
                 }
                 return (decimal)res;
             }
