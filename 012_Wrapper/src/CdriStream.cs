@@ -190,8 +190,11 @@ namespace Wrapper
         {
             FlushResource();
             
-            CleanResults(RxResults);
-            CleanResults(TxResults);
+            CdriAsyncResult[] Rx = CleanResults(RxResults);
+            CdriAsyncResult[] Tx = CleanResults(TxResults);
+
+            CompleteResults(Rx, CdriResult.Cancel);
+            CompleteResults(Tx, CdriResult.Cancel);
         }
 
         protected override void Dispose(bool disposing)
@@ -633,7 +636,9 @@ namespace Wrapper
         {
             if (m_State == CdriState.Active) return;
 
+            CdriAsyncBuffer[] PendingTx = TxCache.ToArray();
             FlushResource();
+            foreach (CdriAsyncBuffer b in PendingTx) TxCache.AddLast(b);
 
             foreach (CdriAsyncResult r in RxResults)
             {
@@ -812,7 +817,7 @@ namespace Wrapper
         {
             byte[] b = new byte[1];
             if (ReadCache(b, 0, 1) == 1) return (int)b[0]; 
-            return 0;
+            return -1;
         }
 
         #endregion Generic Read API implementation
@@ -1013,7 +1018,7 @@ namespace Wrapper
                     return FS_E_FILE_DISPOSITION.FS_E_FILE_DISPOSITION_OPEN;
 
                 case System.IO.FileMode.Create:
-                    return FS_E_FILE_DISPOSITION.FS_E_FILE_DISPOSITION_OPEN;
+                    return FS_E_FILE_DISPOSITION.FS_E_FILE_DISPOSITION_RECREATE;
 
                 case System.IO.FileMode.CreateNew:
                     return FS_E_FILE_DISPOSITION.FS_E_FILE_DISPOSITION_CREATE;
