@@ -527,7 +527,7 @@ namespace Wrapper
         {
             foreach (DbAssignEnumItem item in m_Collection)
             {
-                if (item.m_Value.Equals(m_SelectedValue))
+                if (item.m_Value != null && item.m_Value.Equals(m_SelectedValue))
                 {
                     m_SelectedValue = null;
                     return item;
