@@ -468,9 +468,9 @@ namespace Wrapper
 				{
 					string su = m_Prefix + i.Name;
 					if(National.TextExists(su))
-						collection.Add(new DbAssignEnumItem(i.Name, su, true, this, su));
+						collection.Add(new DbAssignEnumItem(i.Name, su, true, this, i.Name));
 					else
-						collection.Add(new DbAssignEnumItem(i.Name, i.Name, false, this, su));
+						collection.Add(new DbAssignEnumItem(i.Name, i.Name, false, this, i.Name));
 				}
 			}
 		}
