@@ -28,6 +28,7 @@ namespace Wrapper
 		string m_Order;
 		DataRow m_MoveRow;
 		bool m_Moving;
+		Cursor m_DragCursor;
 
 		public DbAssignFastDataGrid(DbBasicView view, FastDataGrid grid, Label caption, int par) : base(view)
 		{
@@ -98,7 +99,7 @@ namespace Wrapper
 
 			DataView def = GetNeededPar(m_Par);
 			DataRow[] rows = def.Table.Select();
-			if (m_ValCol == "") 	m_View.Accessor.Begin(null);
+			if (string.IsNullOrEmpty(m_ValCol)) 	m_View.Accessor.Begin(null);
 			else
 			{
 				foreach (DataRow row in rows)
@@ -123,7 +124,8 @@ namespace Wrapper
 					foreach (DbColFill def in m_Defs)
 						m_View.Accessor.m_LastInserted[def.m_Column] = def.m_Value;
 				}
-				m_View.Accessor.m_LastInserted[m_ValCol] = m_Val;
+				if (!string.IsNullOrEmpty(m_ValCol))
+					m_View.Accessor.m_LastInserted[m_ValCol] = m_Val;
 				m_View.Accessor.m_LastInserted.EndEdit();
 				m_Grid.SortBy(m_SortIdx,true);
 				if(m_Done != null)
@@ -524,10 +526,14 @@ namespace Wrapper
 
 			if (e.Button == System.Windows.Forms.MouseButtons.Left && m_MoveRow != null)
 			{
-				System.Drawing.Bitmap bitmap = global::Wrapper.Properties.Resources.drag.ToBitmap();
-				IntPtr ptr = bitmap.GetHicon();
-				Cursor c = new Cursor(ptr);
-				m_Grid.Cursor = c;				
+				if (m_DragCursor == null)
+				{
+					System.Drawing.Bitmap bitmap = global::Wrapper.Properties.Resources.drag.ToBitmap();
+					IntPtr ptr = bitmap.GetHicon();
+					bitmap.Dispose();
+					m_DragCursor = new Cursor(ptr);
+				}
+				m_Grid.Cursor = m_DragCursor;				
 				m_Moving = true;
 			}
 		}
