@@ -74,7 +74,9 @@ namespace Wrapper
             if (BeforeSetData != null) BeforeSetData(this, null);
             if (CreateControlFromRow == null) throw new NullReferenceException("delegate CreateControlFromRow should NOT be null!");
             m_flowLayoutPanel.SuspendLayout();
+            Control[] oldControls = m_flowLayoutPanel.Controls.Cast<Control>().ToArray();
             m_flowLayoutPanel.Controls.Clear();
+            foreach (Control oldControl in oldControls) oldControl.Dispose();
             m_flowLayoutPanel.Visible = false;
             foreach (DataRowView row in dataRow)
                 m_flowLayoutPanel.Controls.Add(CreateControlFromRow(this, row));
