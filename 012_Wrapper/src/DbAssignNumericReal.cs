@@ -47,7 +47,6 @@ namespace Wrapper
                 if(!FormatInput(m_Control.Text, out d)) {
                     InputErr();
                 } else {
-                    d = Math.Floor(d);
 
                     Value = CorrectValue = d;
                     if(m_ErrorLabel != null) {
@@ -74,6 +73,8 @@ namespace Wrapper
             } catch(OverflowException) {
                 ClearControl();
             } catch(FormatException) {
+                ClearControl();
+            } catch(InvalidCastException) {
                 ClearControl();
             }
         } // FillControl
