@@ -20,7 +20,7 @@ namespace Wrapper
 
 
         private void CheckedChanged(object sender, EventArgs e) {
-            if(!(Value is bool)) {
+            if(!(Value is bool) && !m_Button1.Checked && !m_Button2.Checked) {
                 return;
             }
             if(m_Button1.Checked) {
