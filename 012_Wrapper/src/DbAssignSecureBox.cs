@@ -46,6 +46,7 @@ namespace Wrapper {
 
         public override void SetData(SetDataEvent e) {
             m_TextBox.Text = m_PasswordMaskText;
+            m_TextBoxChange = false;
         }
 
 
@@ -59,7 +60,7 @@ namespace Wrapper {
                 m_TextBoxChange = false;
                 ConsumeText(m_TextBox.Text);
             } else if(e.KeyCode == Keys.Return) {
-                m_TextBoxChange = true;
+                m_TextBoxChange = m_TextBoxChange || m_TextBox.Text != m_PasswordMaskText;
                 ConsumeText(m_TextBox.Text);
             }
         }
