@@ -104,7 +104,10 @@ namespace Wrapper
 
         protected override void FillControl()
         {
-            m_BitEdit.Value = (long)(decimal)Value;
+            if (Value is decimal)
+                m_BitEdit.Value = (long)(decimal)Value;
+            else
+                m_BitEdit.Value = 0;
         }
     }
 
