@@ -27,7 +27,7 @@ namespace Wrapper {
 		}
 
 		protected override void FillMain() {
-			decimal val = (decimal)Value;
+			decimal val = (Value == null || Convert.IsDBNull(Value)) ? m_TrackBar.Minimum : (decimal)Value;
 			if (val < m_TrackBar.Minimum) {
 				val = m_TrackBar.Minimum;
 			}

@@ -21,7 +21,7 @@ namespace Wrapper {
         }
 
         protected override void FillControl() {
-            decimal d = (decimal)Value;
+            decimal d = (Value == null || Convert.IsDBNull(Value)) ? m_TrackBar.Minimum : (decimal)Value;
             if(d < m_TrackBar.Minimum) {
                 d = m_TrackBar.Minimum;
             }
