@@ -100,6 +100,7 @@ namespace Wrapper
             // on data sequence and can be called only when parent query is done!
             foreach (NodeDbRelation relation in relations.m_relations)
             {
+                if (relation == null) continue;
                 ratioList.AddRatio(relation.m_tableName4Nodes, relation);
 
                 if ((relation.forkType & NodeDbRelation.TableForkType.ParentTable) == NodeDbRelation.TableForkType.ParentTable)
@@ -183,7 +184,7 @@ namespace Wrapper
                 {
                     qe.MoveNext();
 
-                    if (node.m_associatedDataNode.m_relatedRelation.m_ppStart <= i && i < node.m_associatedDataNode.m_relatedRelation.m_ppEnd)
+                    if (node.m_associatedDataNode != null && node.m_associatedDataNode.m_relatedRelation.m_ppStart <= i && i < node.m_associatedDataNode.m_relatedRelation.m_ppEnd)
                     {
                         ((DbBasicView)m_View).SetProvidedPar(qe.Current.m_providedParName, node.m_associatedDataNode.m_rows[0][qe.Current.m_columnName]);
                     }
@@ -211,7 +212,10 @@ namespace Wrapper
         #region remember collapsed items
         private void defaultTreeView_AfterColapse(object sender, TreeViewEventArgs e)
         {
-            m_expanded[((DbAssignTreeNode)e.Node).m_associatedDataNode.m_hash] = false;
+            if (m_expanded != null && e.Node is DbAssignTreeNode && ((DbAssignTreeNode)e.Node).m_associatedDataNode != null)
+            {
+                m_expanded[((DbAssignTreeNode)e.Node).m_associatedDataNode.m_hash] = false;
+            }
         }
 
         private void defaultTreeView_AfterExpand(object sender, TreeViewEventArgs e)
@@ -326,7 +330,7 @@ namespace Wrapper
 
         private Int32 CastInt(object obj)
         {
-            return (Int32)obj;
+            return Convert.ToInt32(obj);
         }
 
         private Int32 CastDecimalToInt(object obj)
@@ -649,11 +653,11 @@ namespace Wrapper
                 {
                     if (m_treeView.Nodes[0].Nodes.Count > 0)
                     {
-                        Selected = ((DbAssignTreeNode)m_treeView.Nodes[0].Nodes[0]).m_associatedDataNode.m_hash;
+                        m_treeView.SelectedNode = m_treeView.Nodes[0].Nodes[0];
                     }
                     else
                     {
-                        Selected = ((DbAssignTreeNode)m_treeView.Nodes[0]).m_associatedDataNode.m_hash;
+                        m_treeView.SelectedNode = m_treeView.Nodes[0];
                     }
                 }
                 m_selectionMode = SelectionMode.None;
@@ -1422,6 +1426,7 @@ namespace Wrapper
                 int hash = 0;
                 foreach (var k in m_relations)
                 {
+                    if (k == null) continue;
                     hash ^= k.m_idColumn.m_Column.GetHashCode() ^
                             k.m_parentIdColumn.m_Column.GetHashCode() ^
                             k.m_tableName4Nodes.GetHashCode() ^
@@ -1446,7 +1451,10 @@ namespace Wrapper
                         if (ppt != null)
                         {
                             // form-concatenator
-                            m_relations[counter - 1].m_ppStart = providedParsCounter;
+                            if (m_relations[counter - 1].m_ppStart == -1)
+                            {
+                                m_relations[counter - 1].m_ppStart = providedParsCounter;
+                            }
                             m_providedParsTemplates.AddLast(ppt);
                             providedParsCounter++;
                             m_relations[counter - 1].m_ppEnd = providedParsCounter;
