@@ -273,6 +273,9 @@ namespace Wrapper {
 				}
 				m_ProvUpdating = false;
 			} else {
+				if (m_ProvidedSelf) {
+					m_ProvViews.Add(m_View);
+				}
 				foreach (IDbCommonView view in m_Childs) {
 					m_ProvViews.Add(view);
 				}
@@ -317,7 +320,7 @@ namespace Wrapper {
 		public Dictionary<string, object> GetProvidedPars() {
 			Dictionary<string, object> d=new Dictionary<string, object>();
 			foreach (string s in m_ProvidedPars.Keys) {
-				d.Add(s, m_ProvidedPars[s]);
+				d.Add(s, m_ProvidedPars[s].m_Value);
 			}
 			if (d.Count != 0) {
 				return d;
