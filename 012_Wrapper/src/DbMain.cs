@@ -960,7 +960,11 @@ namespace Wrapper
                     }
                     else
                     {
+                        if (m_CustomProgressBar != null)
+                            m_CustomProgressBar.Visible = false;
                         WrapperMain.ShowProgress(message, "COMMON_OK", 0);
+                        if (m_SaveDoneDel != null)
+                            m_SaveDoneDel(false);
                     }
                     return;
                 }
@@ -1138,7 +1142,7 @@ namespace Wrapper
                         {
                             m_CheckSavedDone = false;
                             m_CheckSavedDoneResult = false;
-                            Save(false, true, new WrapperBoolDel(CheckSavedDone));
+                            Save(true, true, new WrapperBoolDel(CheckSavedDone));
                             for (int i = 0; i < 30000; i++)
                             {
                                 Application.DoEvents();
