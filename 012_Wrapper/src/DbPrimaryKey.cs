@@ -158,6 +158,8 @@ namespace Wrapper {
                             if (r.RowState == DataRowState.Added) {
                                 if (want_deleted != false) {
                                     res = r;
+                                } else {
+                                    return r;
                                 }
                             } else {
                                 return r;
