@@ -447,14 +447,16 @@ namespace Wrapper
       {
         scheme.Enums.Add(e);
         scheme.EnumsIds.Add(e.Id, e);
-        scheme.EnumsNames.Add(e.Name, e);
+        if (e.Name != null && !scheme.EnumsNames.ContainsKey(e.Name))
+          scheme.EnumsNames.Add(e.Name, e);
       }
 
       foreach (var bf in BitFields)
       {
         scheme.BitFields.Add(bf);
         scheme.BitFieldsIds.Add(bf.Id, bf);
-        scheme.BitFieldsNames.Add(bf.Name, bf);
+        if (bf.Name != null && !scheme.BitFieldsNames.ContainsKey(bf.Name))
+          scheme.BitFieldsNames.Add(bf.Name, bf);
       }
 
       return scheme;
@@ -475,7 +477,7 @@ namespace Wrapper
       foreach (DbEnum e in scheme.Enums)
       {
         scheme.EnumsIds.Add(e.Id, e);
-        if (!scheme.EnumsNames.ContainsKey(e.Name))
+        if (e.Name != null && !scheme.EnumsNames.ContainsKey(e.Name))
           scheme.EnumsNames.Add(e.Name, e);
         
         foreach (DbEnumItem ei in e.Items)
@@ -487,7 +489,7 @@ namespace Wrapper
       foreach (DbBitField bf in scheme.BitFields)
       {
         scheme.BitFieldsIds.Add(bf.Id, bf);
-        if (!scheme.BitFieldsNames.ContainsKey(bf.Name))
+        if (bf.Name != null && !scheme.BitFieldsNames.ContainsKey(bf.Name))
           scheme.BitFieldsNames.Add(bf.Name, bf);
       }
     }
