@@ -58,7 +58,9 @@ namespace Wrapper
         }
         public override string ToString(DataRow row)
         {
-            byte[] val = (byte[])row[m_StartIndex];
+            byte[] val = row[m_StartIndex] as byte[];
+            if (val == null)
+                val = new byte[m_DbColumn.Size];
             return StringEncode(Convert.ToBase64String(val));
         }
         public override void SetDefault(DataRow row)
