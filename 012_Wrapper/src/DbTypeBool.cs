@@ -28,7 +28,7 @@ namespace Wrapper
 			bool val = false;
 			for (int i = 0; i < m_DbColumn.Size; i++)
 			{
-				val = val || reader.ReadByte()!=0;
+				val = (reader.ReadByte()!=0) || val;
 			}
 			row[m_StartIndex] = val;
 		}
