@@ -103,7 +103,7 @@ namespace Wrapper
 				if (m_IsString == false)
 				{
 					// save data-array size
-					writer.Write(col.Value.Length);
+					writer.Write(col.Value == null ? 0 : col.Value.Length);
 				}
 				// set position at the end of file
 				writer.BaseStream.Position = writer.BaseStream.Length;
