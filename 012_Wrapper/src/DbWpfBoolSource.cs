@@ -20,7 +20,7 @@ namespace Wrapper
 		{
 			try
 			{
-				SetDataProperty((row != null) ? (bool)row[m_Column] : false);
+				SetDataProperty((row != null && row[m_Column] != DBNull.Value) ? (bool)row[m_Column] : false);
 			}
 			catch
 			{
