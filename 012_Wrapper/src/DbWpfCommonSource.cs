@@ -176,7 +176,10 @@ namespace Wrapper
 		
 		public void ClearData()
 		{
+			bool from_db = m_ChangeFromDb;
+			m_ChangeFromDb = true;
 			SetValue(DataProperty, null);
+			m_ChangeFromDb = from_db;
 		}
 		protected void AddDataProperty(DbWpfCommonDataObject dataObject)
 		{
