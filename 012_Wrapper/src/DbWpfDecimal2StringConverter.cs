@@ -12,7 +12,7 @@ namespace Wrapper
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value == null ? "" : ((decimal)value).ToString(culture);
+            return value == null || value is DBNull ? "" : ((decimal)value).ToString(culture);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
