@@ -24,7 +24,7 @@ namespace Wrapper
 		{
 			try
 			{   
-				SetDataProperty((row != null) ? (decimal)row[m_Column] : DefaultValue);
+				SetDataProperty((row != null && !row.IsNull(m_Column)) ? Convert.ToDecimal(row[m_Column]) : DefaultValue);
 			}
 			catch
 			{
