@@ -62,7 +62,8 @@ namespace Wrapper
       IDbXmlArray src = m_Task.GetExpression(exp) as IDbXmlArray;
       if (src == null)
         DbXmlExc.Throw(m_Task, "'{0}' is not an array", exp);
-      for (decimal i = 0; i < src.Length; i++)
+      decimal count = src.Length;
+      for (decimal i = 0; i < count; i++)
         arr.Add(src.Get(i));
       if (m_Task.m_Debug)
         m_Task.OutputText(WrapperOutputType.Debug, string.Format("{0}.addrange({1})", m_Var, exp));
