@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Data;
+using System.Globalization;
 
 namespace Wrapper
 {
@@ -108,13 +109,13 @@ namespace Wrapper
                                 if (r.Table.Columns[col].DataType == typeof(decimal))
                                     rec = rec + "," + Convert.ToString(r[col]);
                                 else if (r.Table.Columns[col].DataType == typeof(String))
-                                    rec = rec + ",'" + Convert.ToString(r[col])+"'";
+                                    rec = rec + ",'" + Convert.ToString(r[col]).Replace("\\", "\\\\").Replace("'", "\\'")+"'";
                                 else if (r.Table.Columns[col].DataType == typeof(bool))
                                     rec = rec + "," + Convert.ToString(r[col]).ToLower();
 
                                 else if (r.Table.Columns[col].DataType == typeof(DateTime))
                                 {
-                                    rec = rec + ",#" + Convert.ToString(r[col])+"#";
+                                    rec = rec + ",#d" + string.Format(CultureInfo.InvariantCulture, "{0:d/M/yyyy H:mm:ss}", r[col])+"#";
                                 }
 
                                 else if (r.Table.Columns[col].DataType == typeof(byte []))
