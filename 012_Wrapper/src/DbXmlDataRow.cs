@@ -178,6 +178,8 @@ namespace Wrapper
                         sel_val = decimal.MaxValue;
                         foreach (DataRow row in m_DataRows)
                         {
+                            if (row.IsNull(i))
+                                continue;
                             decimal val = (decimal)row[i];
                             if (val < sel_val)
                                 sel_val = val;
@@ -189,6 +191,8 @@ namespace Wrapper
                         sel_val = decimal.MinValue;
                         foreach (DataRow row in m_DataRows)
                         {
+                            if (row.IsNull(i))
+                                continue;
                             decimal val = (decimal)row[i];
                             if (val > sel_val)
                                 sel_val = val;
