@@ -409,6 +409,7 @@ namespace Wrapper
                         func.m_Line = (nav as IXmlLineInfo).LineNumber;
                     }
                     func.m_Nodes = AddNodes(source, nav, load_id);
+                    if (func.m_Nodes == null && func.m_Profile) func.m_Nodes = new List<DbXmlNode>();
                     func.m_Name = name;
                     func.m_LoadId = load_id;
                     DbXmlFunction existfunc;
