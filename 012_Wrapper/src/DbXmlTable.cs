@@ -42,7 +42,7 @@ namespace Wrapper
     {
       if(index < 0 ||  index >= this.Rows.Count)
           DbXmlExc.Throw("Index out of bounds"); 
-      if(m_Cache ==  null)
+      if(m_Cache ==  null || m_Cache.Length != this.Rows.Count)
         m_Cache = new DbXmlDataRow[this.Rows.Count];
       int ind = (int)index;
       if(m_Cache[ind] == null)
