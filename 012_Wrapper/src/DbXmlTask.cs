@@ -36,6 +36,7 @@ namespace Wrapper
               (orig.IndexOf("Col(", i, 4) >= 0))
           {
             int level = 0;
+            bool col = orig.IndexOf("Col(", i, 4) >= 0;
 
             i += 4;
             ss.Length = 0;
@@ -51,8 +52,7 @@ namespace Wrapper
               }
               else if (orig[i] == '(')
                 level++;
-              else
-                ss.Append(orig[i]);
+              ss.Append(orig[i]);
             }
 
             if (i >= orig.Length)
@@ -60,7 +60,7 @@ namespace Wrapper
 
             object obj = GetExpression(ss.ToString(), escape);
 
-            if (ss.ToString() == "Col")
+            if (col)
               s.Append(obj);
             else
               s.Append(FormatObject(obj));
@@ -87,6 +87,8 @@ namespace Wrapper
           return 1;
 
         case EOperator.Equals:
+        case EOperator.NotEquals:
+        case EOperator.Has:
         case EOperator.Greater:
         case EOperator.Less:
         case EOperator.EGreater:
@@ -99,6 +101,7 @@ namespace Wrapper
 
         case EOperator.Mul:
         case EOperator.Div:
+        case EOperator.Mod:
           return 4;
 
         case EOperator.Len:
@@ -1259,8 +1262,11 @@ namespace Wrapper
         catch (DbXmlExc e)
         {
           WrapperMain.OutDebug(WrapperOutputType.Error, e.Message);
-          if (m_TaskDone != null)
-            m_TaskDone(this);
+          DbXmlTask p = this;
+          while (p.m_ParentTask != null)
+            p = p.m_ParentTask;
+          if (p.m_TaskDone != null)
+            p.m_TaskDone(null);
         }
 
       }
