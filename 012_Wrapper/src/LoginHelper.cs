@@ -296,12 +296,13 @@ namespace Wrapper
             }
             foreach (DeviceGroupPref grp in imported.m_DeviceGroups)
             {
+                bool grp_force_insert = force_insert;
                 if (!current.m_DeviceGroups.Contains(grp))
                 {
                     current.m_DeviceGroups.Add(grp);
-                    force_insert = true;
+                    grp_force_insert = true;
                 }
-                Merge(grp, current.m_DeviceGroups[current.m_DeviceGroups.IndexOf(grp)], directory, nameprefix + "_" + current.m_DeviceGroups[current.m_DeviceGroups.IndexOf(grp)].m_Name, ask_to_create, force_insert);
+                Merge(grp, current.m_DeviceGroups[current.m_DeviceGroups.IndexOf(grp)], directory, nameprefix + "_" + current.m_DeviceGroups[current.m_DeviceGroups.IndexOf(grp)].m_Name, ask_to_create, grp_force_insert);
             }
         }
         #endregion
