@@ -124,7 +124,8 @@ namespace Wrapper
                             if (tadr != null && tadr.Modified)
                             {
                                 stps = tadr.GetLinked(typeof(Stp));
-                                stpsInCr.AddRange(stps);
+                                if (stps != null)
+                                    stpsInCr.AddRange(stps);
                             }
                         }
                     }
@@ -141,7 +142,8 @@ namespace Wrapper
                             if (tadr != null && tadr.Modified)
                             {
                                 stps = tadr.GetLinked(typeof(Stp));
-                                stpsInCr.AddRange(stps);
+                                if (stps != null)
+                                    stpsInCr.AddRange(stps);
                             }
                         }
                     }
@@ -159,7 +161,8 @@ namespace Wrapper
                             if (tadr != null && tadr.Modified)
                             {
                                 stps = tadr.GetLinked(typeof(Stp));
-                                stpsInCr.AddRange(stps);
+                                if (stps != null)
+                                    stpsInCr.AddRange(stps);
                             }
                         }
                     }
@@ -581,7 +584,7 @@ namespace Wrapper
                                     {
                                         sid = GetAddress(typeof(CCRDest), Rec, st.GetValue(Rec.Time).Value, sw, "STATION", 0) as CCRDest;
                                         sid.SetEndTime(m_Tar.GetTime());
-                                        id.Link(sid);
+                                        ((last_id == -1) ? st : GetAddress(last_id)).Link(sid);
                                         last_id = sid.Id;
                                     }
                                 }
@@ -599,7 +602,7 @@ namespace Wrapper
                                     {
                                         rid = GetAddress(typeof(CCRDest), Rec, st.GetValue(Rec.Time).Value, sw, "USER", 0) as CCRDest;
                                         rid.SetEndTime(m_Tar.GetTime());
-                                        sid.Link(rid);
+                                        ((last_id == -1) ? st : GetAddress(last_id)).Link(rid);
                                         last_id = rid.Id;
                                     }
                                 }
@@ -642,9 +645,9 @@ namespace Wrapper
                                                 called = m_Tar.GetStrOfElement(' ', ')');
                                             string ext = "IN calling:" + calling + "~" + "IN called:" + called;
                                             if (m_LastStpRouterExtra.ContainsKey(st.GetValue(Rec.Time).Value))
-                                                m_LastStpRouterExtra[cr.Value] = ext;                                            
+                                                m_LastStpRouterExtra[st.GetValue(Rec.Time).Value] = ext;                                            
                                             else
-                                                m_LastStpRouterExtra.Add(cr.Value, ext);                                                                                           
+                                                m_LastStpRouterExtra.Add(st.GetValue(Rec.Time).Value, ext);                                                                                           
                                         }
                                     }
                                 }
@@ -908,6 +911,8 @@ namespace Wrapper
                 }
             }
             
+            if (user == null)
+                return;
             int user_val = (int)user.Value[1];
             string user_type = type;
 
@@ -985,7 +990,7 @@ namespace Wrapper
                 List<CCRForw> fw = m_Forwardings[tid.Value];
                 foreach (CCRForw frw in fw)
                 {
-                    if (frw.Equals(stype, sid.Value, type, id.Value))
+                    if (sid != null && id != null && frw.Equals(stype, sid.Value, type, id.Value))
                     {
                         break;
                     }
@@ -1040,8 +1045,8 @@ namespace Wrapper
                 {
                     for (int i = m_LastBinded[tid.Value].Count - 1; i > -1; i--)
                     {
-                        from = GetAddress(m_LastBinded[tid.Value][i]) as CCRDest;
-                        if (from.Value[2].Equals(last_type))
+                        CCRDest bound = GetAddress(m_LastBinded[tid.Value][i]) as CCRDest;
+                        if (bound.Value[2].Equals(last_type))
                         {
                             m_LastBinded[tid.Value].RemoveAt(i);
                         }
@@ -1188,10 +1193,10 @@ namespace Wrapper
                         string type = null;
                         m_Tar.ParseMessage(out type);
                         st.m_From = type;
-                        m_LastBinded.Add(cr.Value, new List<int>());
-                        m_Forwardings.Add(cr.Value, new List<CCRForw>());
+                        m_LastBinded[cr.Value] = new List<int>();
+                        m_Forwardings[cr.Value] = new List<CCRForw>();
                         m_LastTo[cr.Value] = 0;
-                        m_LastRouting.Add(cr.Value, 0);
+                        m_LastRouting[cr.Value] = 0;
 
                         if (m_Tar.SetElement("CP_IE_CALLED_ADDRESS") > 0)
                         {
