@@ -424,7 +424,7 @@ namespace Wrapper
 
                     m_TypeLinks.TryGetValue(AddressType, out l);
                     if (l != null)
-                        l.Clear();
+                        m_TypeLinks.Remove(AddressType);
 
                     for (int i = m_Links.Count - 1; i >= 0; i--)
                         if (m_Tm.m_AllAddress[m_Links[i]].GetType() == AddressType || m_Links[i] == Id)
@@ -575,7 +575,7 @@ namespace Wrapper
                             if (b == true)
                                 l.Add(m_Tm.m_AllAddress[i]);
 
-                            l = Linked(m_Tm.m_AllAddress[i], AddressType, l, Address.Id);
+                            l = Linked(m_Tm.m_AllAddress[i], AddressType, l, Address.Id, Values);
                         }
                     }
 
