@@ -126,6 +126,7 @@ namespace Wrapper
         public TraceAnalyzerTraceIds(TraceAnalyzer Owner)
         {
             this.m_Owner = Owner;
+            this.m_Ids = new List<int>();
             this.m_Callbacks = new Dictionary<int, Trace.OnTraceRecord>();
         }
         private int Add(string trace_id)
@@ -958,7 +959,7 @@ namespace Wrapper
         {
             string res = null;
             res = this.GetStr(Dest, 0, '[');
-            Id = this.GetStr(Dest, res.Length + 1, ']');
+            Id = res.Length < Dest.Length ? this.GetStr(Dest, res.Length + 1, ']') : "";
             return res;
         }
         /// <summary>
@@ -970,7 +971,7 @@ namespace Wrapper
         {
             string res = null;
             res = this.GetStr(Dest, 0, '[');
-            Id = this.GetStr(Dest, res.Length + 1, ']');
+            Id = res.Length < Dest.Length ? this.GetStr(Dest, res.Length + 1, ']') : "";
             Par = this.GetNum(Dest, Index, false);
             return res;
         }
