@@ -415,6 +415,8 @@ namespace Wrapper
 
     void ITraceChild.ClearRecords()
     {
+      m_TraceRecCount = 0;
+
       if (!m_Running || m_Preferences.m_Mode == TraceAnalyzerMode.FromFile)
         return;
 
@@ -506,7 +508,7 @@ namespace Wrapper
       foreach ( TraceAnalyzer analyzer in m_PlannedChilds )
       {
         if ( analyzer.m_TraceIds == null )
-          break;
+          continue;
 
         if ( analyzer.m_TraceIds.Count == 0 || analyzer.m_TraceIds.Filter(Rec.Id) == true)
         {
@@ -589,7 +591,7 @@ namespace Wrapper
           string[] tbl = def.m_Columns.Split(',');
           foreach ( string col in tbl )
           {
-            if ( !tbl_def.Contains(col) )
+            if ( Array.IndexOf(tbl_def.Split(','), col) < 0 )
             {
               tbl_def = tbl_def + "," + col;
             }
