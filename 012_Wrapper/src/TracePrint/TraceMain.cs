@@ -548,6 +548,9 @@ namespace Wrapper.TracePrint {
             if (Preferences.m_SaveToBin && CheckTraceStorage()) {
                 GetNewCirName();
                 OpenWriter();
+            } else {
+                m_CircName = null;
+                OpenWriter();
             }
             Reader.MaxUsedBytesCount = Preferences.m_MaxMemSize << 20;
             NumFormat = Preferences.m_NumFormat;
