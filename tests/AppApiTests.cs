@@ -121,13 +121,15 @@ namespace Tests
             return Ui(() => new[] { Item("MAIN_MENU_CONNECT").Text, AppMain.m_AppPref.m_Language });
         }
 
-        public bool SetShowVisiblePar()
+        public bool SetShowVisiblePar(string mainX)
         {
             Click("MAIN_MENU_SETTINGS", dialog =>
             {
                 TableLayoutPanel panel = (TableLayoutPanel)dialog.Controls[0];
                 Control label = panel.Controls.Cast<Control>().First(c => c.Text == "m_ShowVisiblePar");
                 panel.Controls[panel.Controls.GetChildIndex(label) + 1].Text = "True";
+                if (mainX != null)
+                    panel.Controls[panel.Controls.GetChildIndex(panel.Controls.Cast<Control>().First(c => c.Text == "m_MainX")) + 1].Text = mainX;
             });
             return Ui(() => AppMain.m_AppPref.m_ShowVisiblePar);
         }
@@ -266,11 +268,13 @@ namespace Tests
             Assert.Equal(new[] { "Connect", "En" }, m_Host.ClickLanguage("LANGS_EN"));
         }
 
-        [Fact]
-        public void Settings_shows_the_settings_and_keeps_the_edited_ones()
+        [Theory]
+        [InlineData(null)]
+        [InlineData("99999999999")]
+        public void Settings_shows_the_settings_and_keeps_the_edited_ones(string mainX)
         {
             m_Host.Start();
-            Assert.True(m_Host.SetShowVisiblePar());
+            Assert.True(m_Host.SetShowVisiblePar(mainX));
             Assert.True(SavedPref().m_ShowVisiblePar);
         }
 

@@ -48,6 +48,9 @@ namespace Tests
         [InlineData("10.1.2.3 != 10.0.0.0/8 || 3 >= 4", false)]
         [InlineData("fe80::1 == fe80:0:0:0:0:0:0:1", true)]
         [InlineData("::ffff:10.1.2.3 == ::ffff:10.0.0.0/104", true)]
+        [InlineData("0xFFFFFFFF + 0x100000000", 8589934591L)]
+        [InlineData("10.0.0.0/8 == 192.168.0.0/16", false)]
+        [InlineData("fe80::/16 == 2001::/16", false)]
         public void Expression_is_parsed_and_evaluated(string text, object expected)
         {
             Expr e = new Expr();
@@ -64,6 +67,8 @@ namespace Tests
         [InlineData("1 $ 2", NumericExpresionError.UnexpectedCharacter)]
         [InlineData("1 + true", NumericExpresionError.TypeError)]
         [InlineData("x * 2", NumericExpresionError.UnknownSymbol)]
+        [InlineData("1 + :", NumericExpresionError.UnexpectedCharacter)]
+        [InlineData("1 < 2", NumericExpresionError.TypeError)]
         public void Malformed_expression_reports_its_error(string text, NumericExpresionError error)
         {
             Expr e = new Expr();
@@ -97,6 +102,7 @@ namespace Tests
             Assert.Equal("9faf3283884e92834ebc9847d8edd963", Hex(s.EncryptPasswordMd5("maplesyrup")));
             Assert.Equal("526f5eed9fcce26f8964c2930787d82b", Hex(s.LocalizePasswordMd5(engine)));
             Assert.Equal("6695febc9288e36282235fc7151f128497b38f3f", Hex(s.EncryptLocalizePasswordSha1("maplesyrup", engine)));
+            Assert.Equal("526f5eed9fcce26f8964c2930787d82b", Hex(s.LocalizePasswordMd5(engine)));
         }
 
         [Theory]
@@ -127,6 +133,8 @@ namespace Tests
         [Theory]
         [InlineData(new byte[] { 0, 0xFF, 0xFB, 0x90, 0x64 }, true)]
         [InlineData(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0 }, false)]
+        [InlineData(new byte[] { 0xFF, 0x20, 0xFF, 0xFB, 0x90, 0x64 }, true)]
+        [InlineData(new byte[] { 0, 0, 0xFF }, false)]
         public void Mp3_header_is_found_and_checked(byte[] data, bool valid)
         {
             string file = Path.GetTempFileName();

@@ -184,6 +184,41 @@ namespace Tests
             f.LogOut();
         }
 
+        [Theory]
+        [InlineData("7 % 3 + 1", "2")]
+        [InlineData("1 <> 2 AND true", "True")]
+        [InlineData("1 = 1 AND 2 <> 2", "False")]
+        public void Xml_expression_operators_keep_their_priority(string exp, string value)
+        {
+            Assert.Equal(value, new DbXmlTask(null, null).GetExpression(exp).ToString());
+        }
+
+        [Fact]
+        public void Xml_table_export_is_read_back_with_quotes_and_dates()
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            string export = Path.Combine(f.Dir, "names.xml");
+            int load = DbXmlExecutor.AddResource("Names.xml",
+                "<root><table Name=\"Names\" Fields=\"n,d\" Default=\"'',#d1/1/1601 0:00:00#\">" +
+                "<rec Rec=\"'O\\'Brien C:\\\\x',#d31/1/2020 13:05:07#\"/></table>" +
+                "<func Name=\"ExportNames\" Pars=\"file\"><xml_select Table=\"'Names'\" Var=\"all\"/>" +
+                "<exporttables2xml File=\"file\" OverWrite=\"true\"><t Rows=\"all\" Name=\"'Names2'\" Columns=\"n,d\"/></exporttables2xml>" +
+                "</func></root>");
+            Assert.True(load >= 0);
+            object done = null;
+            f.Do(() => DbXmlExecutor.Execute("ExportNames", task => done = task == null ? "failed" : "ok", export));
+            Assert.True(WrapperFixture.WaitFor(() => done != null));
+            Assert.Equal("ok", done);
+            int back = DbXmlExecutor.AddResource("Names2.xml", File.ReadAllText(export));
+            Assert.True(back >= 0);
+            DataRow row = DbXmlExecutor.GetTable("Names2").Rows[0];
+            Assert.Equal("O'Brien C:\\x", row["n"]);
+            Assert.Equal(new DateTime(2020, 1, 31, 13, 5, 7), row["d"]);
+            DbXmlExecutor.DeleteItems(back);
+            DbXmlExecutor.DeleteItems(load);
+            f.LogOut();
+        }
+
         [Fact]
         public void View_binds_columns_to_controls_and_the_viewer_shows_tables()
         {
@@ -236,6 +271,86 @@ namespace Tests
             Assert.True(DbMain.HasChanges(false));
             f.Do(() => DbMain.Undo(false));
             f.LogOut();
+        }
+
+        [Fact]
+        public void Refused_save_without_dialog_reports_the_failure_to_its_caller()
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Access(a => a.ReadRows("ELLELIX_SRVT_SPEAKERS_INFO", ""));
+            f.Do(() => DbMain.GetTable("ELLELIX_SRVT_SPEAKERS_INFO").Rows[0]["PowerSupply"] = "Battery");
+            bool? saved = null;
+            f.Do(() => DbMain.Save(false, false, ok => saved = ok));
+            WrapperFixture.WaitFor(() => { f.Do(() => { if (((Form)WrapperMain.m_Progress).Modal) WrapperMain.m_Progress.Result = DialogResult.OK; }); return saved != null; });
+            f.Do(() => DbMain.Undo(false));
+            f.LogOut();
+            Assert.False(saved);
+        }
+
+        [Fact]
+        public void Check_saved_with_dialog_saves_changes_of_the_local_database_only()
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Access(a => a.Insert("loc_ELLELIX_SEST_SESSIONS", "", new DbColFill("pName", "Rehearsal")));
+            bool saved = false, pending = true;
+            f.Do(() => { saved = DbMain.CheckSaved(false); pending = DbMain.HasChanges(true); DbMain.Undo(true); });
+            f.LogOut();
+            Assert.True(saved);
+            Assert.False(pending);
+        }
+
+        [Theory]
+        [InlineData("TrackBar")]
+        [InlineData("BitEdit")]
+        [InlineData("NumericReal")]
+        public void Decimal_control_survives_an_empty_column_and_follows_the_next_value(string kind)
+        {
+            Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
+            Form form = null;
+            Func<string> shown = null;
+            f.Do(() =>
+            {
+                form = new Form();
+                DbBasicView view = new DbBasicView { Dock = DockStyle.Fill };
+                form.Controls.Add(view);
+                form.Show();
+                DbBasicView.InitView(view, null);
+                int par = view.AddNeededPar("ELLELIX_SRVT_SPEAKERS", "2", "");
+                if (kind == "TrackBar")
+                {
+                    TrackBar bar = new TrackBar { Maximum = 100 };
+                    view.Controls.Add(bar);
+                    view.AddAssign(new DbAssignTrackBar(view, bar, null, par, "Volume"));
+                    shown = () => bar.Value.ToString();
+                }
+                else if (kind == "BitEdit")
+                {
+                    CommonUtils.BitEdit bits = new CommonUtils.BitEdit();
+                    view.Controls.Add(bits);
+                    view.AddAssign(new DbAssignBitEdit(view, bits, null, par, "Volume"));
+                    shown = () => bits.Value.ToString();
+                }
+                else
+                {
+                    TextBox text = new TextBox();
+                    view.Controls.Add(text);
+                    view.AddAssign(new DbAssignNumericReal(view, text, null, null, par, "Volume", true));
+                    shown = () => text.Text;
+                }
+            });
+            string value = null;
+            Assert.True(WrapperFixture.WaitFor(() => { f.Do(() => value = shown()); return value == "55"; }));
+            f.Do(() =>
+            {
+                DataRow row = DbMain.GetTable("ELLELIX_SRVT_SPEAKERS").Select("SpeakerId=2")[0];
+                row["Volume"] = DBNull.Value;
+                row["Volume"] = 40m;
+                value = shown();
+                DbMain.Undo(false);
+                form.Close();
+            });
+            f.LogOut();
+            Assert.Equal("40", value);
         }
 
         [Theory]

@@ -134,6 +134,38 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void Online_records_are_saved_to_disk_only_while_saving_is_on()
+        {
+            string dir = Path.Combine(Dir, "online" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(dir, "trace0000.bin");
+            TraceMain tm = NewTraceMain();
+            string defaultDir = tm.Preferences.m_FileDirectory;
+            tm.Preferences.m_FileDirectory = dir;
+            tm.Preferences.m_SaveToBin = true;
+            tm.SaveSettings();
+            try
+            {
+                tm.OnlineTrace(Trace, Trace.Length);
+                tm.Preferences.m_SaveToBin = false;
+                tm.SaveSettings();
+                long saved = new FileInfo(file).Length;
+                tm.OnlineTrace(Trace, Trace.Length);
+                tm.Preferences.m_SaveToBin = true;
+                tm.SaveSettings();
+                Assert.True(new FileInfo(file).Length > saved);   // writing starts again
+            }
+            finally
+            {
+                tm.Preferences.m_SaveToBin = false;
+                tm.Preferences.m_FileDirectory = defaultDir;
+                tm.SaveSettings();
+            }
+            TraceMain back = NewTraceMain();
+            back.OfflineLogFromFile(new OpenFileDialog { FileName = file });
+            Assert.Equal(1, Print(back).Count(l => l[0] == "Hello {trace} "));
+        }
+
         [Theory]
         [InlineData(TracePrintTimeFormat.Counter, "[0038CEFC]", "0038CEFC")]
         [InlineData(TracePrintTimeFormat.TimeFromStart, "01:02:03.004", "01:02:03.004")]
