@@ -84,7 +84,7 @@ namespace Wrapper
 			{
 				if (table.m_LoadState == EDbLoadState.None && table.m_Con == null)
 				{
-					DbExternal.Subscribe(table.m_LocalDb, -2, table.GetDbId());
+					DbExternal.Subscribe(table.m_LocalDb, DbConst.Insert, table.GetDbId());
 					table.m_LoadState = EDbLoadState.Some;
 				}
 				if (table.m_AssignedAutoPkRemains > 0)

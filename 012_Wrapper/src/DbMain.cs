@@ -169,7 +169,7 @@ namespace Wrapper
             {
                 m_HashName = null;
                 SyncClearNotify(true);
-                DbExternal.SecGetActKey(false, -3);
+                DbExternal.SecGetActKey(false, DbConst.SecureKey);
                 m_State = DbState.SecureKey;
             }
         }
@@ -258,7 +258,7 @@ namespace Wrapper
 
         private static void GettingSecureKey()
         {
-            if ((DbExternal.m_Event != EDbEvent.Command) || (DbExternal.m_UserRef != -3))
+            if ((DbExternal.m_Event != EDbEvent.Command) || (DbExternal.m_UserRef != DbConst.SecureKey))
                 return;
             m_InfoRef = DbExternal.GetDbInfo(0);
             m_State = DbState.Info;
@@ -488,15 +488,15 @@ namespace Wrapper
                     case EDbEvent.Command:
                         switch (DbExternal.m_UserRef)
                         {
-                            case -14:
-                            case -12:
-                                DbExternal.SyncEnd(-13, DbExternal.m_Tran);
+                            case DbConst.PutBegin:
+                            case DbConst.GetBegin:
+                                DbExternal.SyncEnd(DbConst.GetEnd, DbExternal.m_Tran);
                                 break;
-                            case -13:
+                            case DbConst.GetEnd:
                                 ProcessCommandEvent();
                                 break;
                             default:
-                                if (DbExternal.m_UserRef == -1)
+                                if (DbExternal.m_UserRef == DbConst.Save)
                                 {
                                     if (m_Save != null)
                                     {
@@ -1896,7 +1896,7 @@ namespace Wrapper
             try
             {
                 if (show_progress)
-                    WrapperMain.ShowProgress("WRAPPER_SAVING_DB", null, 4);
+                    WrapperMain.ShowProgress("WRAPPER_SAVING_DB", null, SAVE_STEPS);
                 XmlWriterSettings set = new XmlWriterSettings();
                 set.Indent = true;
                 st = new FileStream(m_StoredFilename + ".tmp", FileMode.Create);
@@ -2074,7 +2074,7 @@ namespace Wrapper
             string directory = Path.GetFullPath(WrapperMain.m_ActDevice.m_Storage);
             string message = "";
             if (fileInfo.Exists)
-                WrapperMain.ShowProgress(text == null ? "WRAPPER_LOADING_DB" : text, null, 7);
+                WrapperMain.ShowProgress(text == null ? "WRAPPER_LOADING_DB" : text, null, LOAD_STEPS);
             else
             {
                 WrapperMain.ShowProgress(text == null ? "WRAPPER_CREATING_DB" : text, null, 5);
@@ -2160,7 +2160,7 @@ namespace Wrapper
                 {
                     if (SolveVersionDialog(ver_nr))
                     {
-                        WrapperMain.ShowProgress(text == null ? "WRAPPER_LOADING_DB" : text, null, 7);
+                        WrapperMain.ShowProgress(text == null ? "WRAPPER_LOADING_DB" : text, null, LOAD_STEPS);
                         WrapperMain.AddProgress(1);
                     }
                     else
@@ -2847,7 +2847,7 @@ namespace Wrapper
         {
             m_State = DbState.BackupBegin;
             m_SyncSaving = saving;
-            DbExternal.SyncBegin(-4,EDbSyncType.Backup,!saving,null,-1);
+            DbExternal.SyncBegin(DbConst.BackupBegin,EDbSyncType.Backup,!saving,null,-1);
             WrapperMain.ShowProgress("WRAPPER_SYNC_BACKUP", "COMMON_CANCEL", 0);
         }
 
@@ -2856,7 +2856,7 @@ namespace Wrapper
             switch (m_State)
             {
                 case DbState.BackupBegin:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -4))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.BackupBegin))
                     {
                         if (HandleError(false))
                             break;
@@ -2876,7 +2876,7 @@ namespace Wrapper
                         else
                         {
                             m_State = DbState.BackupEnd;
-                            DbExternal.SyncEnd(-5, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.BackupEnd, m_SyncTran);
                         }
                     }
                     break;
@@ -2902,12 +2902,12 @@ namespace Wrapper
                         if (m_SyncPages <= 0)
                         {
                             m_State = DbState.BackupEnd;
-                            DbExternal.SyncEnd(-5, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.BackupEnd, m_SyncTran);
                         }
                     }
                     break;
                 case DbState.BackupEnd:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_Tran == m_SyncTran) && (DbExternal.m_UserRef == -5))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_Tran == m_SyncTran) && (DbExternal.m_UserRef == DbConst.BackupEnd))
                     {
                         if (HandleError(false))
                             break;
@@ -2970,7 +2970,7 @@ namespace Wrapper
             }
 
             m_State = DbState.RestoreBegin;
-            DbExternal.SyncBegin(-6,EDbSyncType.RestoreAndHoldOn,!saving,null,-1);
+            DbExternal.SyncBegin(DbConst.RestoreBegin,EDbSyncType.RestoreAndHoldOn,!saving,null,-1);
             WrapperMain.ShowProgress("WRAPPER_SYNC_RESTORE", "COMMON_CANCEL", total);
         }
 
@@ -3010,7 +3010,7 @@ namespace Wrapper
                     if (first == true)
                     {
                         WrapperMain.AddProgress(add);
-                        DbExternal.SyncDataReqSend(-7);
+                        DbExternal.SyncDataReqSend(DbConst.RestoreReq);
                         return;
                     }
                     if (m_SyncActTab >= m_StoredDb.Tables.Count)
@@ -3018,7 +3018,7 @@ namespace Wrapper
                 }
             }
             m_State = DbState.RestoreCommit;
-            DbExternal.SyncCommit(-8, m_SyncTran,false);
+            DbExternal.SyncCommit(DbConst.RestoreCommit, m_SyncTran,false);
         }
 
         private static void RestoreEvent()
@@ -3026,7 +3026,7 @@ namespace Wrapper
             switch (m_State)
             {
                 case DbState.RestoreBegin:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -6))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.RestoreBegin))
                     {
                         if (HandleError(false))
                             break;
@@ -3038,7 +3038,7 @@ namespace Wrapper
                     }
                     break;
                 case DbState.RestoreReq:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -7) && (m_SyncTran == DbExternal.m_Tran))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.RestoreReq) && (m_SyncTran == DbExternal.m_Tran))
                     {
                         if (HandleError(false))
                             break;
@@ -3046,7 +3046,7 @@ namespace Wrapper
                     }
                     break;
                 case DbState.RestoreCommit:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -8) && (m_SyncTran == DbExternal.m_Tran))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.RestoreCommit) && (m_SyncTran == DbExternal.m_Tran))
                     {
                         if (HandleError(false))
                             break;
@@ -3060,7 +3060,7 @@ namespace Wrapper
                         else
                         {
                             m_State = DbState.RestoreEnd;
-                            DbExternal.SyncEnd(-10, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.RestoreEnd, m_SyncTran);
                         }
                     }
                     break;
@@ -3110,13 +3110,13 @@ namespace Wrapper
                             if (m_SyncPages <= 0)
                             {
                                 m_State = DbState.RestoreEnd;
-                                DbExternal.SyncEnd(-10, m_SyncTran);
+                                DbExternal.SyncEnd(DbConst.RestoreEnd, m_SyncTran);
                             }
                         }
                     }
                     break;
                 case DbState.RestoreEnd:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -10) && (DbExternal.m_Tran == m_SyncTran))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.RestoreEnd) && (DbExternal.m_Tran == m_SyncTran))
                     {
                         if (HandleError(false))
                             break;
@@ -3209,7 +3209,7 @@ namespace Wrapper
             {
                 WrapperMain.AddStatus("WRAPPER_FINISHING_LAST");
                 m_State = DbState.GetTranState;
-                DbExternal.SyncTranState(-11, m_StoredTransaction);
+                DbExternal.SyncTranState(DbConst.GetTranState, m_StoredTransaction);
             }
             else
             {
@@ -3230,7 +3230,7 @@ namespace Wrapper
 
             WrapperMain.ShowProgress(m_NextProgressString, "COMMON_CANCEL", 0);
             m_State = DbState.GetBegin;
-            DbExternal.SyncBegin(-12,EDbSyncType.GetChanges,!m_SyncSaving && !((m_ChangesRowsCount > 0)),m_StoredGuid.ToByteArray(),m_StoredLogNr);
+            DbExternal.SyncBegin(DbConst.GetBegin,EDbSyncType.GetChanges,!m_SyncSaving && !((m_ChangesRowsCount > 0)),m_StoredGuid.ToByteArray(),m_StoredLogNr);
         }
 
         private static void GetEvent()
@@ -3238,7 +3238,7 @@ namespace Wrapper
             switch (m_State)
             {
                 case DbState.GetTranState:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -11) && (DbExternal.m_Tran == m_StoredTransaction))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.GetTranState) && (DbExternal.m_Tran == m_StoredTransaction))
                     {
                         if (HandleError(false))
                             break;
@@ -3253,7 +3253,7 @@ namespace Wrapper
                     }
                     break;
                 case DbState.GetBegin:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -12))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.GetBegin))
                     {
                         if (HandleError(false))
                             break;
@@ -3269,7 +3269,7 @@ namespace Wrapper
                         else
                         {
                             m_State = DbState.GetEnd;
-                            DbExternal.SyncEnd(-13, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.GetEnd, m_SyncTran);
                         }
                     }
                     break;
@@ -3393,12 +3393,12 @@ namespace Wrapper
                             }
                             m_SyncPageRecords = null;
                             m_State = DbState.GetEnd;
-                            DbExternal.SyncEnd(-13, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.GetEnd, m_SyncTran);
                         }
                     }
                     break;
                 case DbState.GetEnd:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_Tran == m_SyncTran) && (DbExternal.m_UserRef == -13))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_Tran == m_SyncTran) && (DbExternal.m_UserRef == DbConst.GetEnd))
                     {
                         if (HandleError(false))
                             break;
@@ -3456,7 +3456,7 @@ namespace Wrapper
                 case DbState.PutReq:
                 case DbState.PutNul:
                 case DbState.PutCommit:
-                    DbExternal.SyncEnd(-13, m_SyncTran);
+                    DbExternal.SyncEnd(DbConst.GetEnd, m_SyncTran);
                     m_State = DbState.Connected;
                     RestoreDb();
                     break;
@@ -3466,7 +3466,7 @@ namespace Wrapper
         private static void PutStart()
         {
             m_State = DbState.PutBegin;
-            DbExternal.SyncBegin(-14,EDbSyncType.PutChanges,false,m_StoredGuid.ToByteArray(),m_StoredLogNr);
+            DbExternal.SyncBegin(DbConst.PutBegin,EDbSyncType.PutChanges,false,m_StoredGuid.ToByteArray(),m_StoredLogNr);
         }
 
         private static void PutSendNextMsg()
@@ -3540,7 +3540,7 @@ namespace Wrapper
                     if (first == true)
                     {
                         WrapperMain.AddProgress(add);
-                        DbExternal.SyncDataReqSend(-15);
+                        DbExternal.SyncDataReqSend(DbConst.PutReq);
                         return;
                     }
                     if (m_SyncActTab >= m_StoredDb.Tables.Count)
@@ -3556,7 +3556,7 @@ namespace Wrapper
             else
             {
                 m_State = DbState.PutLockTran;
-                DbExternal.SyncLock(-16, m_SyncTran);
+                DbExternal.SyncLock(DbConst.PutLockTran, m_SyncTran);
             }
         }
 
@@ -3572,7 +3572,7 @@ namespace Wrapper
             {
                 m_NulRows = null;
                 m_State = DbState.PutLockTran;
-                DbExternal.SyncLock(-16, m_SyncTran);
+                DbExternal.SyncLock(DbConst.PutLockTran, m_SyncTran);
             }
         }
 
@@ -3581,7 +3581,7 @@ namespace Wrapper
             switch (m_State)
             {
                 case DbState.PutBegin:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -14))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.PutBegin))
                     {
                         if (HandleError(false))
                             break;
@@ -3593,54 +3593,54 @@ namespace Wrapper
                     }
                     break;
                 case DbState.PutReq:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -15) && (m_SyncTran == DbExternal.m_Tran))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.PutReq) && (m_SyncTran == DbExternal.m_Tran))
                     {
                         if (HandleError(true))
                         {
-                            DbExternal.SyncEnd(-19, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.PutEnd, m_SyncTran);
                             break;
                         }
                         PutSendNextMsg();
                     }
                     break;
                 case DbState.PutNul:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_Ref == m_ActRef) && (DbExternal.m_UserRef == -1) && (DbExternal.m_Tran == m_SyncTran))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_Ref == m_ActRef) && (DbExternal.m_UserRef == DbConst.Save) && (DbExternal.m_Tran == m_SyncTran))
                     {
                         if (HandleError(true))
                         {
-                            DbExternal.SyncEnd(-19, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.PutEnd, m_SyncTran);
                             break;
                         }
                         PutSendNextNulMsg();
                     }
                     break;
                 case DbState.PutLockTran:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -16) && (m_SyncTran == DbExternal.m_Tran))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.PutLockTran) && (m_SyncTran == DbExternal.m_Tran))
                     {
                         m_StoredTransaction = m_SyncTran;
                         if (SaveTranToDb() == false)
                         {
                             DbExternal.m_Error = "Cannot save db transaction";
                             HandleError(false);
-                            DbExternal.SyncEnd(-19, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.PutEnd, m_SyncTran);
                             break;
                         }
                         m_State = DbState.PutCommit;
-                        DbExternal.SyncCommit(-17, m_SyncTran, true);
+                        DbExternal.SyncCommit(DbConst.PutCommit, m_SyncTran, true);
                     }
                     break;
                 case DbState.PutCommit:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -17) && (m_SyncTran == DbExternal.m_Tran))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.PutCommit) && (m_SyncTran == DbExternal.m_Tran))
                     {
                         m_StoredTransaction = -1;
                         if (HandleError(true))
                         {
                             SaveTranToDb();
-                            DbExternal.SyncEnd(-19, m_SyncTran);
+                            DbExternal.SyncEnd(DbConst.PutEnd, m_SyncTran);
                             break;
                         }
                         m_State = DbState.PutEnd;
-                        DbExternal.SyncEnd(-19, m_SyncTran);
+                        DbExternal.SyncEnd(DbConst.PutEnd, m_SyncTran);
                         m_StoredDb.AcceptChanges();
                         m_StoredChanges.Clear();
                         m_StoredChanges.AcceptChanges();
@@ -3648,7 +3648,7 @@ namespace Wrapper
                     }
                     break;
                 case DbState.PutEnd:
-                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == -19) && (DbExternal.m_Tran == m_SyncTran))
+                    if ((DbExternal.m_Event == EDbEvent.Command) && (DbExternal.m_UserRef == DbConst.PutEnd) && (DbExternal.m_Tran == m_SyncTran))
                     {
                         if (HandleError(true))
                             break;

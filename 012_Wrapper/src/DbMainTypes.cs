@@ -402,15 +402,15 @@ namespace Wrapper {
         public int SendReq(int tran) {
             switch (m_Action) {
                 case DbSaveAction.Insert:
-                    return DbExternal.Insert(m_LocalDb, -1, tran,
+                    return DbExternal.Insert(m_LocalDb, DbConst.Save, tran,
                         m_TableId, m_Rec);
 
                 case DbSaveAction.Delete:
-                    return DbExternal.Delete(m_LocalDb, -1, tran, m_TableId,
+                    return DbExternal.Delete(m_LocalDb, DbConst.Save, tran, m_TableId,
                         m_Timecond, m_Key);
 
                 case DbSaveAction.Update:
-                    return DbExternal.Update(m_LocalDb, -1, tran,
+                    return DbExternal.Update(m_LocalDb, DbConst.Save, tran,
                         m_TableId, m_Timecond, m_Key, m_Orders, m_Rec);
 
                 default:
@@ -489,13 +489,13 @@ namespace Wrapper {
             this.m_Tran = -1;
             this.m_SetTc = new List<DataRow>();
             this.m_Refs = new int[MAX_CMD];
-            this.m_Refs[0] = DbExternal.BeginTran(m_LocalDb, -1);
+            this.m_Refs[0] = DbExternal.BeginTran(m_LocalDb, DbConst.Save);
             this.m_State = DbSaveState.BeginTran;
         }
 
         public void Finish() {
             if (this.m_Tran != -1) {
-                DbExternal.EndTran(m_LocalDb, -1, this.m_Tran, true);
+                DbExternal.EndTran(m_LocalDb, DbConst.Save, this.m_Tran, true);
                 this.m_Tran = -1;
             }
             this.m_State = DbSaveState.Finished;

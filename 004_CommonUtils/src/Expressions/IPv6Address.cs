@@ -249,17 +249,17 @@ namespace CommonUtils.Expressions
 			{
 				int result = CompareSubnet(address, this);
 
-				if (result == -1)
+				if (result == Less)
 				{
-					return 1;
+					return Greater;
 				}
 
-				if (result == 1)
+				if (result == Greater)
 				{
-					return -1;
+					return Less;
 				}
 
-				return 0;
+				return Equal;
 			}
 
 			return Equal;

@@ -76,7 +76,7 @@ namespace ZenvoFen.VirtualSoundCard.Entities
         {
             get
             {
-                return FreeRideId > -1 ;
+                return FreeRideId > ELLELIX_SEST_SESSIONS.FreeRideId.NoFreeRideId ;
             }
         }
 
@@ -87,7 +87,7 @@ namespace ZenvoFen.VirtualSoundCard.Entities
         {
             get
             {
-                return FreeRideId == -1;
+                return FreeRideId == ELLELIX_SEST_SESSIONS.FreeRideId.NoFreeRideId;
             }
         }
          
