@@ -122,7 +122,7 @@ namespace CommonUtils
                         TerminatePreDrag(true);
                         return;
                     }
-                    ((DragArg)m_actualArgs).source.DoDragDrop(m_actualArgs, DragDropEffects.Move);
+                    m_actualArgs.source.DoDragDrop(m_actualArgs, DragDropEffects.Move);
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace CommonUtils
 			{
 				if (m_MultiSelect)
 				{
-					return (m_SelectedNodes.Count > 0) ? (TreeNode)m_SelectedNodes[0] : null;
+					return (m_SelectedNodes.Count > 0) ? m_SelectedNodes[0] : null;
 				}
 				else
 				{
@@ -48,7 +48,7 @@ namespace CommonUtils
 					}
 					if (m_SelectedNodes.Count == 1)
 					{
-						base.SelectedNode = (TreeNode)m_SelectedNodes[0];
+						base.SelectedNode = m_SelectedNodes[0];
 					}
 					else
 					{

@@ -21,7 +21,7 @@ namespace ZenvoFen.VirtualSoundCard
         /// <returns>The object <paramref name="obj"/> casted to <typeparamref name="T"/>.</returns>
         private static T GetObject<T>(object obj, T substituteNull)
         {
-            return (obj is DBNull) ? (T)substituteNull : (T)obj;
+            return (obj is DBNull) ? substituteNull : (T)obj;
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace ZenvoFen.VirtualSoundCard
         /// <returns>The object.</returns>
         public static object GetObject(this DataRow row, int columnIndex)
         {
-            return (object)row[columnIndex];
+            return row[columnIndex];
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace ZenvoFen.VirtualSoundCard
         /// <returns>The object.</returns>
         public static object GetObject(this DataRow row, string columnName)
         {
-            return (object)row[columnName];
+            return row[columnName];
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace ZenvoFenUtils.Destinations
         }
 
         public static readonly System.Windows.DependencyProperty IsCheckEnabledProperty =
-            System.Windows.DependencyProperty.Register("IsCheckEnabled", typeof(bool), typeof(DestinationItem), new System.Windows.UIPropertyMetadata((bool)true));
+            System.Windows.DependencyProperty.Register("IsCheckEnabled", typeof(bool), typeof(DestinationItem), new System.Windows.UIPropertyMetadata(true));
         public bool IsCheckEnabled
         {
             get

@@ -196,7 +196,7 @@ namespace Wrapper
 			{
 				DbDataColumn dbcol = (DbDataColumn)m_Table.Columns[m_Table.m_TcIndex];
 				if (dbcol.m_DbType != null)
-					dbcol.m_DbType.Parse(m_NewRow, (string)m_Keys[keys_count]);
+					dbcol.m_DbType.Parse(m_NewRow, m_Keys[keys_count]);
 				m_NewRow[m_Table.m_TcOrigIndex] = m_NewRow[m_Table.m_TcIndex];
 			}
 

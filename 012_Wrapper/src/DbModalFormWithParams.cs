@@ -68,7 +68,7 @@ namespace Wrapper
 				dbv = c as DbBasicView;
 				if (dbv != null && dbv != this.m_BasicView && dbv.GetParentView() == null)
 				{
-					m_BasicView.AddChildView((IDbCommonView) dbv);
+					m_BasicView.AddChildView(dbv);
 				}
 			}
 		}

@@ -24,12 +24,12 @@ namespace Wrapper
                     DbXmlExc.Throw(m_Task, "Enum '{0}' is empty", enum_name);
                 dec = items[0].Value;
                 if (exists != null)
-                    m_Task.SetExpression(exists, (object)false);
+                    m_Task.SetExpression(exists, false);
                 else if (m_Task.m_Debug)
                     m_Task.OutputText(WrapperOutputType.Warning, string.Format("Item '{0}' not defined in enum '{1}'", val, enum_name));
             }
             else if(exists != null)
-                m_Task.SetExpression(exists, (object)true);
+                m_Task.SetExpression(exists, true);
             
             m_Task.SetExpression(var_name, dec);
             Done();

@@ -689,7 +689,7 @@ namespace Wrapper.TracePrint
 
 		    MH = Parser.Elements[0] as TraceRecordElementMessageHead;
 		    MGD = Parser.Descs[MH.Group];
-            ms = FormatEnum((int)MH.MessId, MGD.IdEnum);
+            ms = FormatEnum(MH.MessId, MGD.IdEnum);
             Node.Head.Append(Format("Msg ( {1} -> {2} ) : {0} ", ms, Parser.Record.Core.GetHandleName((int)MH.Source,this), Parser.Record.Core.GetHandleName((int)MH.Dest,this)));
 	    }
 
