@@ -152,7 +152,7 @@ namespace ZenvoFenConsoleWpfAPI.Main
 
 			m_ConsolePrefFileName = storage.GetConfigFilePath(m_IniFileName); 
 
-			RolesStorage.Init(storage);    // F08-52
+			RolesStorage.Init(storage);
 			LoadSettings();
 
 			m_frame = parentFrame;

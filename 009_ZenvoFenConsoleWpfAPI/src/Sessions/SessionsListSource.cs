@@ -240,7 +240,7 @@ namespace ZenvoFenConsoleWpfAPI.Sessions
 			{
 				SessionsListItem item = (SessionsListItem)m_Items[i];
 
-				if (item.SessionId == (decimal)serverSession["SessionId"]) //F09-v096: item je ok
+				if (item.SessionId == (decimal)serverSession["SessionId"]) // item je ok
 				{
 					itemNew = false;
 					item.Refill(serverSession, serverSessionSource);
