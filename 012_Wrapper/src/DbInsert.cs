@@ -84,7 +84,7 @@ namespace Wrapper
 			{
 				if (table.m_LoadState == EDbLoadState.None && table.m_Con == null)
 				{
-					DbExternal.Subscribe(table.m_LocalDb, -2, table.GetDbId());
+					DbExternal.Subscribe(table.m_LocalDb, DbConst.Insert, table.GetDbId());
 					table.m_LoadState = EDbLoadState.Some;
 				}
 				if (table.m_AssignedAutoPkRemains > 0)
@@ -196,7 +196,7 @@ namespace Wrapper
 			{
 				DbDataColumn dbcol = (DbDataColumn)m_Table.Columns[m_Table.m_TcIndex];
 				if (dbcol.m_DbType != null)
-					dbcol.m_DbType.Parse(m_NewRow, (string)m_Keys[keys_count]);
+					dbcol.m_DbType.Parse(m_NewRow, m_Keys[keys_count]);
 				m_NewRow[m_Table.m_TcOrigIndex] = m_NewRow[m_Table.m_TcIndex];
 			}
 
