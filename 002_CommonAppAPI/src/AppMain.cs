@@ -110,7 +110,6 @@ namespace CommonAppAPI
                 using (Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
                     m_AppPref = (AppPref)ser.Deserialize(stream);
-                    stream.Close();
                 }
             }
             catch
@@ -161,7 +160,6 @@ namespace CommonAppAPI
                 using (Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
                     m_HelpPref = (HelpPref)ser.Deserialize(stream);
-                    stream.Close();
                 }
             }
             catch

@@ -191,10 +191,6 @@ namespace CommonUtils
 			Init();	// init the public props
 		}
 
-		~SkinnedBackground()
-		{
-		}
-
 		#endregion
 
 		#region Public methods

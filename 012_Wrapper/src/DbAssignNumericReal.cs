@@ -47,7 +47,6 @@ namespace Wrapper
                 if(!FormatInput(m_Control.Text, out d)) {
                     InputErr();
                 } else {
-
                     Value = CorrectValue = d;
                     if(m_ErrorLabel != null) {
                         m_ErrorLabel.Visible = false;
