@@ -13,7 +13,7 @@ using ZenvoFenUtils;
 namespace Tests
 {
     /// <summary>
-    /// The console's (009) and ZenvoFenUtils' (010) jobs through their non-WPF code on the stand-in device
+    /// The console's (ZenvoFenConsoleWpfAPI) and ZenvoFenUtils' jobs through their non-WPF code on the stand-in device
     /// (pages and DbWpf sources are WPF and do not load under Mono).
     /// </summary>
     [Collection("Wrapper")]
