@@ -1208,17 +1208,22 @@ namespace Wrapper
       }
       catch (DbXmlExc e)
       {
-        WrapperMain.OutDebug(WrapperOutputType.Error, e.Message);
-        DbXmlTask p = this;
-        for (; ; )
-        {
-          if (p.m_ParentTask == null)
-            break;
-          p = p.m_ParentTask;
-        }
-        if (p.m_TaskDone != null)
-          p.m_TaskDone(null);
+        Failed(e);
       }
+    }
+
+    private void Failed(DbXmlExc e)
+    {
+      WrapperMain.OutDebug(WrapperOutputType.Error, e.Message);
+      DbXmlTask p = this;
+      for (; ; )
+      {
+        if (p.m_ParentTask == null)
+          break;
+        p = p.m_ParentTask;
+      }
+      if (p.m_TaskDone != null)
+        p.m_TaskDone(null);
     }
 
     public void ProcessCode(List<DbXmlNode> nodes)
@@ -1261,12 +1266,7 @@ namespace Wrapper
         }
         catch (DbXmlExc e)
         {
-          WrapperMain.OutDebug(WrapperOutputType.Error, e.Message);
-          DbXmlTask p = this;
-          while (p.m_ParentTask != null)
-            p = p.m_ParentTask;
-          if (p.m_TaskDone != null)
-            p.m_TaskDone(null);
+          Failed(e);
         }
 
       }
