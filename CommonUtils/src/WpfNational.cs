@@ -12,24 +12,13 @@ namespace CommonUtils
         private static ConditionalWeakTable<object, string> m_Keys = new ConditionalWeakTable<object, string>();
         private static ConditionalWeakTable<object, string> m_HeaderKeys = new ConditionalWeakTable<object, string>();
 
-        private static string TranslateHeader(object owner, string text)
+        private static string Translate(ConditionalWeakTable<object, string> keys, object owner, string text)
         {
             string key;
-            if (!m_HeaderKeys.TryGetValue(owner, out key))
+            if (!keys.TryGetValue(owner, out key))
             {
                 key = text;
-                m_HeaderKeys.Add(owner, key);
-            }
-            return National.TextExists(key) ? National.GetText(key) : text;
-        }
-
-        private static string Translate(object owner, string text)
-        {
-            string key;
-            if (!m_Keys.TryGetValue(owner, out key))
-            {
-                key = text;
-                m_Keys.Add(owner, key);
+                keys.Add(owner, key);
             }
             return National.TextExists(key) ? National.GetText(key) : text;
         }
@@ -38,15 +27,15 @@ namespace CommonUtils
         {
             if (element == null) return;
             if (element is Window)
-                ((Window)element).Title = Translate(element, ((Window)element).Title);
+                ((Window)element).Title = Translate(m_Keys, element, ((Window)element).Title);
             if (element is HeaderedItemsControl && ((HeaderedItemsControl)element).Header is string)
-                ((HeaderedItemsControl)element).Header = Translate(element, (string)((HeaderedItemsControl)element).Header);
+                ((HeaderedItemsControl)element).Header = Translate(m_Keys, element, (string)((HeaderedItemsControl)element).Header);
             else if (element is HeaderedContentControl && ((HeaderedContentControl)element).Header is string)
-                ((HeaderedContentControl)element).Header = TranslateHeader(element, (string)((HeaderedContentControl)element).Header);
+                ((HeaderedContentControl)element).Header = Translate(m_HeaderKeys, element, (string)((HeaderedContentControl)element).Header);
             if (element is ContentControl && !(element is Window) && ((ContentControl)element).Content is string)
-                ((ContentControl)element).Content = Translate(element, (string)((ContentControl)element).Content);
+                ((ContentControl)element).Content = Translate(m_Keys, element, (string)((ContentControl)element).Content);
             if (element is TextBlock)
-                ((TextBlock)element).Text = Translate(element, ((TextBlock)element).Text);
+                ((TextBlock)element).Text = Translate(m_Keys, element, ((TextBlock)element).Text);
             foreach (object child in LogicalTreeHelper.GetChildren(element))
             {
                 if (child is DependencyObject)
