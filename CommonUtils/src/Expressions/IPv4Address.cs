@@ -35,12 +35,10 @@ namespace CommonUtils.Expressions
         //	-1, 0 or 1; an address inside a subnet compares equal to it
         public int CompareTo(IPv4Address address)
         {
-            if (MaskUsed && address.MaskUsed)
+            if (MaskUsed == address.MaskUsed)
                 return Value.CompareTo(address.Value) < 0 ? -1 : Value == address.Value ? 0 : 1;
             if (MaskUsed)
                 return -address.CompareTo(this);
-            if (!address.MaskUsed)
-                return Value.CompareTo(address.Value) < 0 ? -1 : Value == address.Value ? 0 : 1;
             uint net = address.Mask <= 0 ? 0 : address.Mask >= 32 ? uint.MaxValue : uint.MaxValue << (32 - address.Mask);
             if (Value < (address.Value & net))
                 return -1;
