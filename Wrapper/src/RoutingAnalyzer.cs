@@ -644,10 +644,7 @@ namespace Wrapper
                                             if (m_Tar.SetElement("CP_IE_CALLED_ADDRESS") > 0)
                                                 called = m_Tar.GetStrOfElement(' ', ')');
                                             string ext = "IN calling:" + calling + "~" + "IN called:" + called;
-                                            if (m_LastStpRouterExtra.ContainsKey(st.GetValue(Rec.Time).Value))
-                                                m_LastStpRouterExtra[st.GetValue(Rec.Time).Value] = ext;                                            
-                                            else
-                                                m_LastStpRouterExtra.Add(st.GetValue(Rec.Time).Value, ext);                                                                                           
+                                            m_LastStpRouterExtra[st.GetValue(Rec.Time).Value] = ext;
                                         }
                                     }
                                 }
