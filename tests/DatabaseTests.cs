@@ -194,15 +194,15 @@ namespace Tests
         }
 
         [Fact]
-        public void Xml_table_export_is_read_back_with_quotes_and_dates()
+        public void Xml_table_export_is_read_back_with_quotes_dates_and_bytes()
         {
             Assert.Equal(DbMode.Online, LogIn("admin", "admin123", true));
             string export = Path.Combine(f.Dir, "names.xml");
             int load = DbXmlExecutor.AddResource("Names.xml",
-                "<root><table Name=\"Names\" Fields=\"n,d\" Default=\"'',#d1/1/1601 0:00:00#\">" +
-                "<rec Rec=\"'O\\'Brien C:\\\\x',#d31/1/2020 13:05:07#\"/></table>" +
+                "<root><table Name=\"Names\" Fields=\"n,d,b\" Default=\"'',#d1/1/1601 0:00:00#,#b#\">" +
+                "<rec Rec=\"'O\\'Brien C:\\\\x',#d31/1/2020 13:05:07#,#b0aff#\"/></table>" +
                 "<func Name=\"ExportNames\" Pars=\"file\"><xml_select Table=\"'Names'\" Var=\"all\"/>" +
-                "<exporttables2xml File=\"file\" OverWrite=\"true\"><t Rows=\"all\" Name=\"'Names2'\" Columns=\"n,d\"/></exporttables2xml>" +
+                "<exporttables2xml File=\"file\" OverWrite=\"true\"><t Rows=\"all\" Name=\"'Names2'\" Columns=\"n,d,b\"/></exporttables2xml>" +
                 "</func></root>");
             Assert.True(load >= 0);
             object done = null;
@@ -214,6 +214,7 @@ namespace Tests
             DataRow row = DbXmlExecutor.GetTable("Names2").Rows[0];
             Assert.Equal("O'Brien C:\\x", row["n"]);
             Assert.Equal(new DateTime(2020, 1, 31, 13, 5, 7), row["d"]);
+            Assert.Equal(new byte[] { 0x0a, 0xff }, row["b"]);
             DbXmlExecutor.DeleteItems(back);
             DbXmlExecutor.DeleteItems(load);
             f.LogOut();

@@ -136,8 +136,8 @@ namespace Wrapper
                     {
                         view = item.m_View;
                         param = item.m_Param;
+                        break;
                     }
-                    break;
                 }
                 else if (item.m_Value.Equals(val))
                 {

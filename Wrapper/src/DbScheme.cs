@@ -655,7 +655,7 @@ namespace Wrapper
               
               if (dbtc.m_DbTable.Volatile)
               {
-                dbtc.Columns.Add(new DbDataColumn(null, "__volid", typeof(byte)));
+                dbtc.Columns.Add(new DbDataColumn(null, "__volid", typeof(int)));
                 dbtc.m_LoadState = EDbLoadState.Volatile;
               }
             }

@@ -80,7 +80,7 @@ namespace Wrapper
                             else if (d.Table.Columns[col].DataType == typeof(DateTime))
                                 def = "#d1/1/1601 0:00:00#";
                             else if (d.Table.Columns[col].DataType == typeof(byte []))
-                                def = "#b0#";
+                                def = "#b#";
     
                             schema = schema + ","+col;
                             schema_def = schema_def + "," + def;
@@ -120,7 +120,7 @@ namespace Wrapper
 
                                 else if (r.Table.Columns[col].DataType == typeof(byte []))
                                 {
-                                    rec = rec + ",#b" + Convert.ToString(r[col])+"#";
+                                    rec = rec + ",#b" + BitConverter.ToString(r[col] as byte[] ?? new byte[0]).Replace("-", "")+"#";
                                 }
                             }
                             if (rec.Length > 0)

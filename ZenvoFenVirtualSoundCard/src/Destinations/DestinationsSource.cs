@@ -122,14 +122,14 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
 
             var groupsRecs = AEntity.CreateEntities<ELLELIX_SRVT_GROUPS_RECS_Entity>(GetPar(_recsPar));
 
-            if (e == null || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_SPEAKERS.TableName || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_GROUPS_RECS.TableName)
+            if (e == null || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_SPEAKERS.TableName || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_GROUPS_RECS.TableName || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_GROUPS.TableName)
             {
                 var speakers = AEntity.CreateEntities<ELLELIX_SRVT_SPEAKERS_Entity>(GetPar(_speakersPar));
                 AssemblySpeakers(speakers, groupsRecs);
             }
 
 
-            if (e == null || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_COMMON_DSTS.TableName || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_GROUPS_RECS.TableName)
+            if (e == null || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_COMMON_DSTS.TableName || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_GROUPS_RECS.TableName || e.m_Row.Table.TableName == Tables.ELLELIX_SRVT_GROUPS.TableName)
             {
                 var commons = AEntity.CreateEntities<ELLELIX_SRVT_COMMON_DSTS_Entity>(GetPar(_commonPar));
                 AssemblyCommons(commons, groupsRecs);
@@ -697,6 +697,8 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
                 destGroup.Text = (string)speakerRow["pName"];
                 destGroup.Volume = Convert.ToInt16((decimal)speakerRow["Volume"]);
                 destGroup.Muted = (bool)speakerRow["Flags_MUTE"];
+                if (destGroup.Parent == null)
+                    AddToGroupNew(destGroup, parentId);
             }
             else
             {
@@ -908,6 +910,8 @@ namespace ZenvoFen.VirtualSoundCard.Destinations
                 destGroup.Text = (string)commonRow["pName"];
                 destGroup.Volume = 0;
                 destGroup.Muted = true;
+                if (destGroup.Parent == null && _groups.ContainsKey(parentId) && _dests.Remove(destGroup))
+                    AddToGroupNew(destGroup, parentId);
             }
             else
             {
